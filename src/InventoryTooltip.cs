@@ -1,0 +1,151 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class InventoryTooltip : MonoBehaviour
+{
+    private itemBase item;
+
+    private Image img_icon;
+    private Text txt_title;
+    private Text txt_category;
+    private Text txt_desc;
+    private Text txt_sellCost;
+    private GameObject tooltip;
+
+    private Button btn_use;
+    private Button btn_sell;
+    private Button btn_destroy;
+
+    /// <summary>
+    /// Weights passed to GameSystem.Choose. Index 0 carries 0.2, the infection chance in UseItem.
+    /// </summary>
+    private float[] f = { 0.2f, 0.8f };
+
+    private void Start()
+    {
+        tooltip = transform.Find("tooltip").gameObject;
+        btn_use = tooltip.transform.Find("btn_use").GetComponent<Button>();
+        btn_use.onClick.AddListener(() => { UseItem(); });
+        btn_destroy = tooltip.transform.Find("btn_destroy").GetComponent<Button>();
+        btn_destroy.onClick.AddListener(() => { RemoveItem(); });
+        btn_sell = tooltip.transform.Find("btn_sell").GetComponent<Button>();
+        btn_sell.onClick.AddListener(() => { SellItem();  });
+        img_icon = tooltip.transform.Find("img_icon").GetComponent<Image>();
+        txt_title = tooltip.transform.Find("txt_title").GetComponent<Text>();
+        txt_category = tooltip.transform.Find("txt_category").GetComponent<Text>();
+        txt_desc = tooltip.transform.Find("txt_desc").GetComponent<Text>();
+        txt_sellCost = tooltip.transform.Find("txt_sellCost").GetComponent<Text>();
+        
+        tooltip.SetActive(false);
+    }
+
+    public void Activate(itemBase _item)
+    {
+        item = _item;
+        ConstructDataString();
+        // Only one tooltip shows at a time, so the shop tooltip is closed first.
+        UImanager.Instance.shop.GetComponent<ShopTooltip>().Deactivate();
+        tooltip.SetActive(true);
+        // Items cannot be destroyed while the shop is open. Selling takes that role there.
+        btn_destroy.gameObject.SetActive(!Shop.Instance.isActived);
+    }
+
+    public void Deactivate()
+    {
+        tooltip.SetActive(false);
+    }
+
+    public void ConstructDataString()
+    {
+        img_icon.sprite = item.sprite;
+        txt_title.text = item.koreaName;
+        txt_category.text = item.type;
+        txt_desc.text = item.desc;
+        
+        if (item.isSell)
+        {
+            txt_sellCost.text = "판매가 " + item.sellCost + " $";
+        }
+        else
+        {
+            txt_sellCost.text = "판매불가";
+        }
+
+        if (Shop.Instance.isActived)
+        {
+            // The sell button's visibility changes only while the shop is open. Otherwise it keeps
+            // its last state.
+            btn_sell.gameObject.SetActive(item.isSell);
+        }
+
+
+    }
+
+    private void BuyItem()
+    {
+        BGMmanager.Instance.PlayEffectSound(eSound.buy);
+        UImanager.Instance.inventory.AddItem(item.ID);
+    }
+    private void RemoveItem()
+    {
+
+        UImanager.Instance.inventory.RemoveItem();
+
+    }
+
+    private void SellItem()
+    {
+        BGMmanager.Instance.PlayEffectSound(eSound.buy);
+        DataManager.Instance.MoneyAdd(item.sellCost);
+        UImanager.Instance.inventory.RemoveItem();
+    }
+
+    private void UseItem()
+    {
+        BGMmanager.Instance.PlayEffectSound(eSound.eat);
+        // The cast throws InvalidCastException if the item is equipment, since use assumes a
+        // consumable.
+        UsableItem _item = (UsableItem)item;
+        UImanager.Instance.ShowMessage(item.koreaName + "을(를) 먹었습니다.");
+
+        /// 세균감염 2/10 확률로 발생
+        if((DataManager.Instance.pData.stats["hunger"].value>=200)&&((int)(_item.ID*0.001f) == (int)eItemType.usableDrink)
+            &&((int)GameSystem.Instance.Choose(f)==0))
+        {
+            PlayerManager.Instance.Dead = DeadState.Obstruction;
+            GameSystem.Instance.isDying = true;
+        }
+
+
+
+
+        if (_item.hungry != 0)
+        {
+            DataManager.Instance.pData.stats["hunger"].usedItem(_item.hungry);
+        }
+        if (_item.thirsty!= 0)
+        {
+            DataManager.Instance.pData.stats["thirsty"].usedItem(_item.thirsty);
+        }
+        if (_item.alchol != 0)
+        {
+            DataManager.Instance.pData.stats["alchol"].usedItem(_item.alchol);
+        }
+        if (_item.stress != 0)
+        {
+            DataManager.Instance.pData.stats["stress"].usedItem(_item.stress);
+        }
+        if (_item.fatigue != 0)
+        {
+            DataManager.Instance.pData.stats["fatigue"].usedItem(_item.fatigue);
+        }
+        if (_item.temp != 0)
+        {
+            DataManager.Instance.pData.stats["temp"].usedItem(_item.temp);
+        }
+        // The UI is refreshed before removal, and removal clears the slot in curItemIndex, the one
+        // OnPointerDown set.
+        UImanager.Instance.UIchange();
+        UImanager.Instance.inventory.RemoveItem();
+
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SuddenButton : MonoBehaviour
+{
+    public int number;
+    public List<int[]> values = new List<int[]>();
+    /// <summary>
+    /// Turns the percents into weights, for example 70 to 0.7, and sends the reward of the option
+    /// Choose picks.
+    /// </summary>
+    public void ClickButton()
+    {
+        List<float> valuesPer = new List<float>();
+        for (int i = 0; i < values.Count; i++)
+        {
+            valuesPer.Add((float)values[i][1]*0.01f);
+        }
+        float[] values1 = valuesPer.ToArray();
+        UImanager.Instance.suddenChoice.SetActive(false);
+        UImanager.Instance.suddenResult.SetActive(true);
+        SuddenEvent.Instance.Setresult(values[(int)GameSystem.Instance.Choose(values1)][0].ToString());
+    }
+
+}
