@@ -175,7 +175,7 @@ public class BGMmanager : MonoBehaviour
 
         switch (_sound)
         {
-            case eSound.telk:
+            case eSound.walk:
                 MoveSound.PlayOneShot(soundList[(int)_sound]);
                 break;
         }

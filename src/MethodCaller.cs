@@ -2,8 +2,7 @@ using UnityEngine;
 using TAO.Dialogue;
 using CodeStage.AntiCheat.ObscuredTypes;
 
-using static ItemDatabase;
-using static NPcEvent;
+using static ItemDataBase;
 using static TimelineManager;
 
 //플레이어, 알바, 가게, 퀘스트 등 메소드 

@@ -1,0 +1,46 @@
+// Stand-in for Anti-Cheat Toolkit's ObscuredBool (the toolkit can't be had here): holds the bool as it is.
+using System;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+    [Serializable]
+    public struct ObscuredBool : IEquatable<ObscuredBool>
+    {
+        private bool value;
+
+        private ObscuredBool(bool value)
+        {
+            this.value = value;
+        }
+
+        public static implicit operator ObscuredBool(bool value)
+        {
+            return new ObscuredBool(value);
+        }
+
+        public static implicit operator bool(ObscuredBool obscured)
+        {
+            return obscured.value;
+        }
+
+        public bool Equals(ObscuredBool other)
+        {
+            return value == other.value;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ObscuredBool && Equals((ObscuredBool)obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return value.ToString();
+        }
+    }
+}

@@ -1,0 +1,56 @@
+// Stand-in for Anti-Cheat Toolkit's ObscuredInt (the toolkit can't be had here): holds the int as it is.
+using System;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+    [Serializable]
+    public struct ObscuredInt : IEquatable<ObscuredInt>
+    {
+        private int value;
+
+        private ObscuredInt(int value)
+        {
+            this.value = value;
+        }
+
+        public static implicit operator ObscuredInt(int value)
+        {
+            return new ObscuredInt(value);
+        }
+
+        public static implicit operator int(ObscuredInt obscured)
+        {
+            return obscured.value;
+        }
+
+        public static ObscuredInt operator ++(ObscuredInt obscured)
+        {
+            return new ObscuredInt(obscured.value + 1);
+        }
+
+        public static ObscuredInt operator --(ObscuredInt obscured)
+        {
+            return new ObscuredInt(obscured.value - 1);
+        }
+
+        public bool Equals(ObscuredInt other)
+        {
+            return value == other.value;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ObscuredInt && Equals((ObscuredInt)obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return value.ToString();
+        }
+    }
+}
