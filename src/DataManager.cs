@@ -133,6 +133,9 @@ public class DataManager : MonoBehaviour
         suddenResultList = LoadObject<List<SuddenResultclass>>("suddenResultList");
         pData = LoadObject<PlayerData>("PlayerStat");
         AlbaNpcs = LoadObject<List<AlbaState>>("AlbaNpcs");
+        // Saved job states go back to the job NPCs, in albaNpcs order, before their Start reads them.
+        for (int i = 0; i < AlbaNpcs.Count; i++)
+            GameSystem.Instance.albaNpcs[i].albaState = AlbaNpcs[i];
         for (int i = 0; i < items.Length; i++)
         {
             // -1 marks an empty inventory slot.

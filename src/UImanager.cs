@@ -84,7 +84,7 @@ public class UImanager : MonoBehaviour
     void Start()
     {
         // Stores the season seen at start; showingSeason only shows the hint when the current
-        // season differs from this value.
+        // season differs from this value, then stores the new one.
         saveSeason = GameSystem.Instance.gameData.season;
     }
 
@@ -260,6 +260,7 @@ public class UImanager : MonoBehaviour
         {
             seasonHelp.transform.parent.gameObject.SetActive(true);
             seasonHelp.text = seasonText[(int)GameSystem.Instance.gameData.season];
+            saveSeason = GameSystem.Instance.gameData.season;
             // Hides the hint after 3 seconds. The call goes by method name, so renaming
             // falseSeason breaks it silently.
             Invoke("falseSeason", 3);
@@ -292,6 +293,7 @@ public class UImanager : MonoBehaviour
         // The Dead enum's integer value is the index into deadNum.
         DataManager.Instance.deadNum[(int)PlayerManager.Instance.Dead]++;
         DataManager.Instance.totalDeadNum++;
+        DataManager.Instance.SaveData(true);
         yield return StartCoroutine(FadeOut(1.5f));
 
         for (int i = 0; i < img_ending.Length; i++)
