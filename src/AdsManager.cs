@@ -36,6 +36,11 @@ public class AdsManager : MonoBehaviour
 
         MobileAds.Initialize(appId);
 
+        this.rewardBasedVideo = RewardBasedVideoAd.Instance;
+        this.rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+        this.rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        RequestRewardBasedVideo();
+
         // With ads switched off at start, neither banner nor interstitial is created, so
         // bannerView and interstitial stay null.
         if (!isNoAds)
@@ -174,7 +179,7 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// rewardBasedVideo is never assigned in the shown code, so it is null unless set elsewhere.
+    /// Shows the loaded video; if none is loaded yet, a new request is made instead of showing.
     /// </summary>
     public void ShowRewardAds(int _num)
     {

@@ -266,6 +266,8 @@ public class NPcManager : MonoBehaviour
             // The exit graph must be named <ID>_exit; if it is missing, exitDialogue is null.
             DialogueGraph exitDialouge = Resources.Load("NPCDialouge/" + temp.npcState.ID + "/exit/" + temp.npcState.ID + "_exit") as DialogueGraph;
             temp.npcState.exitDialogue = exitDialouge;
+            // Like graphs are read from NPCDialouge/<ID>/like, one per like level in load order.
+            temp.npcState.likeDialouge = Resources.LoadAll<DialogueGraph>("NPCDialouge/" + temp.npcState.ID + "/like");
 
 
             if (temp.npcState.isLike == true)
