@@ -108,20 +108,21 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        // Self first, then children depth first; inactive objects only when asked.
+        // Self first (always searched, active or not), then children depth first; inactive
+        // children only when asked.
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
         {
             result.Clear();
-            Collect(this, includeInactive, result);
+            Collect(this, true, result, includeInactive);
         }
 
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> result)
+        static void Collect<T>(GameObject go, bool self, List<T> result, bool includeInactive)
         {
-            if (go.destroyed || (!includeInactive && !go.activeInHierarchy)) return;
+            if (go.destroyed || (!self && !includeInactive && !go.activeInHierarchy)) return;
             foreach (Component c in go.components)
                 if (c is T) result.Add((T)(object)c);
             foreach (Transform child in go.trans.children.ToArray())
-                Collect(child.gameObject, includeInactive, result);
+                Collect(child.gameObject, false, result, includeInactive);
         }
 
         public T GetComponentInParent<T>()
