@@ -72,7 +72,7 @@ public class StateViewChange : MonoBehaviour
         stat[1].changeSlider((int) DataManager.Instance.pData.LUK);
         stat[2].changeSlider((int)DataManager.Instance.pData.FRI);
         // SPD is scaled by ten before the cast, so 2.5 shows as 25.
-        stat[3].changeSlider(((int)DataManager.Instance.pData.SPD*10));
+        stat[3].changeSlider((int)(DataManager.Instance.pData.SPD*10));
         stat[4].changeSlider((int)DataManager.Instance.pData.karma);
 
         return stateIcon[num];

@@ -28,7 +28,7 @@ public class MethodCaller: MonoBehaviour
     //=================== 알바 관련 시작 모아둠
     public void AlbaStart(int alba)
     {
-        if (Alba.Instance.GetAlbaActive((AlbaName)alba))
+        if (!Alba.Instance.GetAlbaActive((AlbaName)alba))
         {
             if (alba == 2 && DataManager.Instance.q010Clear == false)
             {

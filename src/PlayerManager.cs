@@ -426,6 +426,7 @@ public class PlayerManager : MonoBehaviour
     /// </summary>
     public void AllsetData()//전체 캐릭터 데이터 상황 반영
     {
+        sList.Clear();
         List<string> keys = new List<string>(DataManager.Instance.pData.stats.Keys);
         for (int i = 0; i < DataManager.Instance.pData.stats.Count; i++) {
             setData($"{keys[i]}");
@@ -457,16 +458,6 @@ public class PlayerManager : MonoBehaviour
             {
                 string[] ss = stateList[i].Split(',');
                 state.Add(ss[0]);
-            }
-            // States already listed in stateList are taken out of sList, so sumStat re-adds only
-            // new states.
-            for (int i = 0; i < sList.Count; i++)
-            {
-                if (state.Contains(sList[i]))
-                {
-                    sList.RemoveAt(i);
-                    i--;
-                }
             }
             sumStat();
         }

@@ -1,0 +1,137 @@
+using Example;
+using TAO.Dialogue;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Job 5: walking by the movement buttons, the prompts, the interact button.</summary>
+    public class Job05MoveTest : GameTest
+    {
+        const string Chat = "Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)";
+        GameObject player;
+
+        /// <summary>A new game with its opening talk clicked through: the player stands free at x 3 in the room.</summary>
+        void Free()
+        {
+            Game();
+            Engine.Run(2f);
+            Do("click " + Chat);
+            Do("click " + Chat);
+            Engine.Run(1f);
+            player = GameObject.Find("Player");
+        }
+
+        float X { get { return player.transform.position.x; } }
+        bool Flipped { get { return player.GetComponent<SpriteRenderer>().flipX; } }
+        bool Walking { get { return player.GetComponent<Animator>().GetBool("Walking"); } }
+        bool Prompt(string name) { return player.transform.Find(name).gameObject.activeSelf; }
+
+        [Fact]
+        public void WalkingLeftToTheMailboxAndInteractingOpensItsTalk()
+        {
+            Free();
+            float spd = DataManager.Instance.pData.SPD;
+            Do("down Canvas/inGame/btn_left");
+            Engine.Run(1f);
+            // 21 frames of 0.05 s
+            Assert.InRange(X, 3f - spd * 1.05f - 0.01f, 3f - spd * 1.05f + 0.01f);
+            Assert.True(Flipped);
+            Assert.True(Walking);
+            AudioSource step = BGMmanager.Instance.MoveSound;
+            Assert.True(step.isPlaying);
+            Assert.Equal("walk", step.lastOneShotClip.name);
+            Assert.Equal("mailbox", IngameDialogue.Instance.collObj.name);
+            Assert.True(Prompt("interactionDefault"));
+
+            Do("up Canvas/inGame/btn_left");
+            Do("click Canvas/inGame/btn_interaction");
+            Assert.Same(Dialogues.BoxRent, IngameDialogue.Instance.dialogueGraph);
+            Assert.Equal("(집세 고지서가 붙어 있다. 다음 집세는 500$.)", GameObject.Find(Chat + "/txt_dialog").GetComponent<Text>().text);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void RightFacesRightStopsAtTheMapEdgeAndReleaseStops()
+        {
+            Free();
+            PlayerManager.Instance.FlipPlayer(true);
+            Do("down Canvas/inGame/btn_right");
+            Assert.False(Flipped);
+            Engine.Run(3f);
+            // the room spans x -3 to 6
+            Assert.Equal(6f, X, 3);
+            Do("up Canvas/inGame/btn_right");
+            Assert.False(Walking);
+            Assert.False(Flipped);
+            player.transform.position = new Vector3(4f, player.transform.position.y, 0f);
+            Engine.Run(0.5f);
+            Assert.Equal(4f, X, 3);
+        }
+
+        [Fact]
+        public void StandsStillWhileBusyAndWalksOnAfter()
+        {
+            Free();
+            Do("down Canvas/inGame/btn_left");
+            Engine.Run(1f);
+            Do("click Canvas/inGame/btn_inven");
+            float x = X;
+            Engine.Run(1f);
+            Assert.Equal(x, X);
+            Assert.False(Walking);
+            // near the mailbox, the prompt hides and interact does nothing while the menu is open
+            Assert.Equal("mailbox", IngameDialogue.Instance.collObj.name);
+            Assert.False(Prompt("interactionDefault"));
+            Do("click Canvas/inGame/btn_interaction");
+            Assert.False(PlayerManager.Instance.isDia);
+
+            Do("click Canvas/inventory/btn_close");
+            Engine.Run(0.5f);
+            Assert.True(X < x);
+            Assert.True(Walking);
+            Assert.True(Prompt("interactionDefault"));
+        }
+
+        [Fact]
+        public void PromptsByKindAndInteractTalksToNpcsOrUsesAnItem()
+        {
+            Free();
+            // a door shows the door prompt; leaving it clears the prompt and the target
+            player.transform.position = new Vector3(5f, player.transform.position.y, 0f);
+            Engine.Run(0.2f);
+            Assert.True(Prompt("interactionDoor"));
+            Assert.False(Prompt("interactionDefault"));
+            player.transform.position = new Vector3(3f, player.transform.position.y, 0f);
+            Engine.Run(0.2f);
+            Assert.False(Prompt("interactionDoor"));
+            Assert.Null(IngameDialogue.Instance.collObj);
+
+            // an item on the floor is used at once: every need drops by 100
+            GameObject item = new GameObject("item");
+            item.tag = "interactionItem";
+            item.transform.SetParent(GameObject.Find("MapManager/Map_01").transform);
+            item.transform.position = player.transform.position;
+            item.AddComponent<BoxCollider2D>().isTrigger = true;
+            Engine.Run(0.2f);
+            Assert.True(Prompt("interactionDefault"));
+            DataManager.Instance.pData.stats["hunger"].SetValue(150);
+            Do("click Canvas/inGame/btn_interaction");
+            Assert.Equal(50f, DataManager.Instance.pData.stats["hunger"].value);
+            Assert.False(PlayerManager.Instance.isDia);
+            Object.Destroy(item);
+            DataManager.Instance.pData.stats["temp"].SetValue(36);
+
+            // an NPC talks through NPcManager: the landlord on the street
+            Do("call TimelineCaller TimelineCaller.MapChange 0");
+            Engine.Run(4f);
+            player.transform.position = new Vector3(1f, player.transform.position.y, 0f);
+            Engine.Run(0.2f);
+            Assert.Equal("npc_5", IngameDialogue.Instance.collObj.name);
+            Do("click Canvas/inGame/btn_interaction");
+            Assert.Equal("5_normal0", IngameDialogue.Instance.dialogueGraph.name);
+            Assert.True(PlayerManager.Instance.isDia);
+        }
+    }
+}

@@ -1,0 +1,136 @@
+using System.Reflection;
+using Example;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Job 8: the inventory opened by btn_inven, its item pointer events and tooltip buttons.</summary>
+    public class Job08InventoryTest : GameTest
+    {
+        const string Chat = "Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)";
+        const string Slots = "Canvas/inventory/slotPanel/";
+        const string Tip = "Canvas/inventory/tooltip/";
+
+        void Free()
+        {
+            Game();
+            Engine.Run(2f);
+            Do("click " + Chat);
+            Do("click " + Chat);
+            Engine.Run(1f);
+        }
+
+        static Inventory Inv { get { return Inventory.Instance; } }
+        /// <summary>Items added as a purchase would; they can be tapped from the next frame.</summary>
+        static void Add(params int[] ids)
+        {
+            foreach (int id in ids)
+                Inv.AddItem(id);
+            Engine.Frame();
+        }
+
+        static float Need(string key) { return DataManager.Instance.pData.stats[key].value; }
+
+        /// <summary>A tap on the item in slot i (its name is the item's English name).</summary>
+        static void Pick(int slot, string name)
+        {
+            Do("down " + Slots + "Slot(Clone)[" + slot + "]/" + name);
+            Do("up " + Slots + name);
+        }
+
+        [Fact]
+        public void SavedItemsFillSlotsAndUsingOneEmptiesIt()
+        {
+            Game();
+            Add(4001, 5001);
+            DataManager.Instance.SaveData(false);
+            Free();
+            Do("click Canvas/inGame/btn_inven");
+            Assert.True(Inv.GetComponent<Canvas>().enabled);
+            Assert.Equal(MenuState.inventory, UImanager.Instance.currentMenu);
+            Assert.Equal("300 $", Inv.txt_money.text);
+            Assert.Equal(new[] { 4001, 5001, -1 }, new[] { Inv.items[0].ID, Inv.items[1].ID, Inv.items[2].ID });
+            Assert.NotNull(Host.Find(Slots + "Slot(Clone)[1]/Bread"));
+
+            DataManager.Instance.pData.stats["thirsty"].SetValue(100);
+            Pick(0, "Water");
+            Assert.Equal("생수", GameObject.Find(Tip + "txt_title").GetComponent<Text>().text);
+            Do("click " + Tip + "btn_use");
+            Assert.Equal(40f, Need("thirsty"));
+            Assert.Equal(-1, Inv.items[0].ID);
+            Assert.Equal(0, Inv.slots[0].transform.childCount);
+            Assert.Null(GameObject.Find(Tip));
+
+            Do("click Canvas/inventory/btn_close");
+            Assert.False(Inv.GetComponent<Canvas>().enabled);
+            Assert.Equal(MenuState.none, UImanager.Instance.currentMenu);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void InfectionOnlyFromADrinkAtFullHunger()
+        {
+            Free();
+            Do("click Canvas/inGame/btn_inven");
+            // the 2-in-10 roll made certain
+            typeof(InventoryTooltip).GetField("f", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(Inv.GetComponent<InventoryTooltip>(), new float[] { 1f, 0f });
+            foreach (int hunger in new[] { 199, 200 })
+            {
+                DataManager.Instance.pData.stats["hunger"].SetValue(hunger);
+                Add(5010);
+                Pick(0, "Candy");
+                Do("click " + Tip + "btn_use");
+                Assert.False(GameSystem.Instance.isDying);
+                DataManager.Instance.pData.stats["hunger"].SetValue(hunger);
+                Add(4001);
+                Pick(0, "Water");
+                Do("click " + Tip + "btn_use");
+                Assert.Equal(hunger == 200, GameSystem.Instance.isDying);
+            }
+            Assert.Equal(DeadState.Obstruction, PlayerManager.Instance.Dead);
+        }
+
+        [Fact]
+        public void DragMovesOrSwapsAndDestroyAndSellEmptyTheSlot()
+        {
+            Free();
+            Do("click Canvas/inGame/btn_inven");
+            Add(4001, 5001);
+            Drag(0, "Water", 3);
+            Assert.Equal(new[] { -1, 5001, -1, 4001 }, new[] { Inv.items[0].ID, Inv.items[1].ID, Inv.items[2].ID, Inv.items[3].ID });
+            Drag(1, "Bread", 3);
+            Assert.Equal(new[] { 4001, 5001 }, new[] { Inv.items[1].ID, Inv.items[3].ID });
+            Assert.NotNull(Host.Find(Slots + "Slot(Clone)[1]/Water"));
+            Assert.NotNull(Host.Find(Slots + "Slot(Clone)[3]/Bread"));
+
+            Pick(3, "Bread");
+            Do("click " + Tip + "btn_destroy");
+            Assert.Equal(-1, Inv.items[3].ID);
+            Assert.Equal(300, (int)DataManager.Instance.money);
+
+            // in a shop the destroy button gives way to selling: water sells for 2
+            Do("call MethodCaller MethodCaller.ShowShop 0");
+            Pick(1, "Water");
+            Assert.Null(GameObject.Find(Tip + "btn_destroy"));
+            Do("click " + Tip + "btn_sell");
+            Assert.Equal(302, (int)DataManager.Instance.money);
+            Assert.Equal("302 $", Inv.txt_money.text);
+            Assert.Equal(-1, Inv.items[1].ID);
+            Assert.Empty(Engine.Errors);
+        }
+
+        /// <summary>Press on the item, drop it on slot to (the drop the engine would send), release.</summary>
+        static void Drag(int from, string name, int to)
+        {
+            Do("down " + Slots + "Slot(Clone)[" + from + "]/" + name);
+            PointerEventData drop = new PointerEventData(Object.FindObjectOfType<EventSystem>());
+            drop.pointerDrag = GameObject.Find(Slots + name);
+            Inv.slots[to].GetComponent<Slot>().OnDrop(drop);
+            Do("up " + Slots + "Slot(Clone)[" + to + "]/" + name);
+        }
+    }
+}

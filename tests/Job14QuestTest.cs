@@ -1,0 +1,245 @@
+using System;
+using System.IO;
+using Example;
+using TAO.Dialogue;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Steps the tests of jobs 14 to 19 share.</summary>
+    static class Play
+    {
+        public const string Chat = "Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)";
+
+        /// <summary>Clicks through whatever talk is open until the player is free again.</summary>
+        public static void Talk()
+        {
+            for (int i = 0; i < 60 && !PlayerMovement.Instance.CanInteraction(); i++)
+            {
+                if (Host.Find(Chat) != null)
+                    Host.Run("click " + Chat);
+                else
+                    Engine.Run(0.25f);
+            }
+            Assert.True(PlayerMovement.Instance.CanInteraction());
+        }
+
+        /// <summary>The line on the message bar (Canvas/Top/txt_quest), or null while it is hidden.</summary>
+        public static string Message()
+        {
+            GameObject bar = Host.Find("Canvas/Top/txt_quest");
+            return bar == null ? null : bar.GetComponent<Text>().text;
+        }
+
+        /// <summary>Console output from now on (Application.OpenURL, the ads' logs).</summary>
+        public static StringWriter Capture()
+        {
+            before = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            return output;
+        }
+
+        public static void Release()
+        {
+            Console.SetOut(before);
+        }
+
+        static TextWriter before;
+    }
+
+    public class Job14QuestTest : GameTest
+    {
+        static DataManager Data { get { return DataManager.Instance; } }
+
+        /// <summary>The graph the current talk runs.</summary>
+        static string Showing { get { return IngameDialogue.Instance.dialogueGraph.name; } }
+
+        static void Call(string method)
+        {
+            Do("call MethodCaller MethodCaller." + method);
+        }
+
+        void FreeGame()
+        {
+            Game();
+            Play.Talk();
+        }
+
+        [Fact]
+        public void StealingLessonTalkClearsItsStep()
+        {
+            FreeGame();
+            Call("CallQuest 14");
+            Assert.Equal("Q014_2", Showing);
+            Play.Talk();
+
+            Assert.Equal(200, (int)Data.money);
+            Assert.Equal(5, Data.pData.karma);
+            Assert.Equal(1, (int)Data.learnSteelNum);
+            Assert.Equal(QuestClearMessage.str[12], Play.Message());
+            Assert.Empty(Engine.Errors);
+        }
+
+        static int Like(int id)
+        {
+            foreach (NpcData npc in NPcManager.Instance.npcList)
+                if (npc.npcState.ID == id)
+                    return npc.npcState.like.like;
+            return -1;
+        }
+
+        [Fact]
+        public void LessonPickedByMoneyThenByStepsLearnt()
+        {
+            FreeGame();
+            int like = Like(3);
+            Data.money = 99;
+            Data.learnSteelNum = 2;
+            Call("CallQuest 14");
+            Assert.Equal("Q014_1", Showing);
+            Play.Talk();
+            Assert.Equal(99, (int)Data.money);
+
+            Data.money = 100;
+            Data.learnSteelNum = 1;
+            Call("CallQuest 14");
+            Assert.Equal("Q014_3", Showing);
+            Play.Talk();
+            Assert.Equal(new[] { 0, 2, 5, like + 10 }, new[] { (int)Data.money, (int)Data.learnSteelNum, Data.pData.karma, Like(3) });
+
+            Data.money = 100;
+            Call("CallQuest 14");
+            Assert.Equal("Q014_4", Showing);
+            Play.Talk();
+            Assert.True(Data.npcTheft);
+            Assert.Equal(QuestClearMessage.str[15], Play.Message());
+
+            Data.learnSteelNum = 3;
+            Call("CallQuest 14");
+            Assert.Equal("Q014_5", Showing);
+            Play.Talk();
+            Assert.Equal(new[] { 0, like + 20 }, new[] { (int)Data.money, Like(3) });
+            Assert.Equal("-100$", Play.Message());
+        }
+
+        [Fact]
+        public void ClearQuestMatchesItsIdsOnly()
+        {
+            FreeGame();
+            Call("ClearQuest 14");
+            Assert.True(Data.q014Clear);
+            Assert.Equal(QuestClearMessage.str[10], Play.Message());
+            Call("ClearQuest 2");
+            Assert.True(Data.q002FirstMoneyAlba);
+            Call("ClearQuest 14_1");
+            Call("ClearQuest 15");
+            Call("CallQuest 13");
+            Assert.Equal(new[] { 300, 0, 0 }, new[] { (int)Data.money, (int)Data.learnSteelNum, Data.pData.karma });
+            Assert.True(PlayerMovement.Instance.CanInteraction());
+        }
+
+        static bool JobLocked(AlbaName job)
+        {
+            return GameSystem.Instance.albaNpcs[(int)job].albaState.isQuest[0];
+        }
+
+        [Fact]
+        public void StoryClearsSetTheirFlagsAndMessages()
+        {
+            FreeGame();
+            Data.money = 600;
+            Data.playerHouseLock = true;
+            Call("ClearQ003_1");
+            Assert.Equal(new[] { 100, 8 }, new[] { (int)Data.money, (int)Data.housePayday });
+            Assert.False(Data.playerHouseLock);
+            Assert.Equal(QuestClearMessage.str[0], Play.Message());
+
+            var clears = new (string call, Func<bool> done, int message)[] {
+                ("ClearQ003_2ANDQ004", () => Data.playerHouseLock, 1),
+                ("ClearQ006_11", () => Data.q006Clear && Data.pData.stats["stress"].value == 10, 3),
+                ("ClearQ009", () => Data.q009Clear, 5),
+                ("ClearQ010", () => Data.q010Clear && !JobLocked(AlbaName.HopeAlba), 6),
+                ("ClearQ011", () => Data.q011Clear && !JobLocked(AlbaName.GroceryAlba), 7),
+                ("ClearQ012", () => Data.q012Clear, 8),
+                ("ClearQ013", () => Data.q013Clear && !JobLocked(AlbaName.GambleAlba), 9) };
+            foreach (var clear in clears)
+            {
+                Assert.False(clear.done(), clear.call);
+                Call(clear.call);
+                Assert.True(clear.done(), clear.call);
+                Assert.Equal(QuestClearMessage.str[clear.message], Play.Message());
+            }
+            Call("ClearQ006_12");
+            Assert.Equal(0, (int)Data.money);
+            Assert.Equal(QuestClearMessage.str[4], Play.Message());
+            Call("ClearQ010_2");
+            Call("ClearQ011_2");
+            Assert.True(Data.q010_2Clear && Data.q011_2Clear);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void MoneyAndHungerChecksAndChanges()
+        {
+            FreeGame();
+            MethodCaller caller = UnityEngine.Object.FindObjectOfType<MethodCaller>();
+            Call("ChangeMoney 50");
+            Assert.Equal(350, (int)Data.money);
+            Assert.Equal("+50$", Play.Message());
+            Call("ChangeMoney -400");
+            Assert.Equal(0, (int)Data.money);
+            Assert.Equal("-400$", Play.Message());
+            Data.money = 100;
+            Assert.True(caller.HaveMoney(100));
+            Assert.False(caller.HaveMoney(101));
+
+            Data.pData.stats["hunger"].SetValue(30);
+            Assert.True(caller.CheckHunger(30));
+            Assert.False(caller.CheckHunger(31));
+            Call("Hungry 120");
+            Assert.Equal(120, Data.pData.stats["hunger"].value);
+            Assert.Equal(QuestClearMessage.str[2], Play.Message());
+            Call("VeryHungryMessage");
+            Assert.Equal(QuestClearMessage.str[11], Play.Message());
+            int fri = Data.pData.FRI;
+            Call("Friend 5");
+            Assert.Equal(fri + 5, Data.pData.FRI);
+        }
+
+        [Fact]
+        public void OpenedDoorOfTheRoomStaysAfterAReload()
+        {
+            FreeGame();
+            Call("SetMap01");
+            Assert.Equal(1, (int)Data.mapSet01);
+            Assert.True(Room("door").GetComponentInChildren<Animator>().GetBool("closeDoor"));
+            Assert.Equal(new[] { 0, 1, 0, 1 }, Array.ConvertAll(new[] { "bed", "sofa", "mailbox", "door" },
+                n => Room(n).GetComponent<ObjectDialog>().currentDialogIndex));
+
+            Data.SaveData(false);
+            Game();
+            Assert.False(TimelineManager.Instance.isTimeline);
+            Assert.Equal(1, Room("sofa").GetComponent<ObjectDialog>().currentDialogIndex);
+            Assert.Equal("door_out", Room("door").GetComponent<ObjectDialog>().GetDialogGraph().name);
+        }
+
+        static Transform Room(string thing)
+        {
+            return MapManager.Instance.mapList[1].transform.Find(thing);
+        }
+
+        [Fact]
+        public void SetDeadStartsThatEnding()
+        {
+            FreeGame();
+            Call("SetDead " + (int)DeadState.Puppy);
+            Assert.True(Engine.RunUntil(() => UImanager.Instance.endingCanvas.enabled, 5));
+            Assert.NotNull(Host.Find("Canvas/Ending/Puppy"));
+            Assert.Null(Host.Find("Canvas/Ending/starvation"));
+            Assert.Equal(1, (int)Data.deadNum[(int)DeadState.Puppy]);
+        }
+    }
+}

@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using TAO;
+using TAO.StateMachine;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Job 20: ControllableCharacterController driving a ControllablePlayerCharacter.</summary>
+    public class Job20CharacterTest : GameTest
+    {
+        // As the editor sets them up: body and character on one object, the visuals on a child.
+        static ControllablePlayerCharacter Character()
+        {
+            GameObject go = new GameObject("Character");
+            go.AddComponent<Rigidbody2D>();
+            GameObject visual = new GameObject("Visual");
+            visual.transform.SetParent(go.transform);
+            visual.AddComponent<SpriteRenderer>();
+            visual.AddComponent<Animator>();
+            return go.AddComponent<ControllablePlayerCharacter>();
+        }
+
+        static ControllableCharacterController Controller(Controllable target)
+        {
+            ControllableCharacterController c = new GameObject("Controller").AddComponent<ControllableCharacterController>();
+            c.defaultTarget = target;
+            return c;
+        }
+
+        [Fact]
+        public void MoveScaleWalksAndZeroReturnsToIdle()
+        {
+            ControllablePlayerCharacter character = Character();
+            ControllableCharacterController controller = Controller(character);
+            Animator anim = character.GetComponentInChildren<Animator>();
+            SpriteRenderer sprite = character.GetComponentInChildren<SpriteRenderer>();
+            Rigidbody2D body = character.GetComponent<Rigidbody2D>();
+            Engine.Frame();
+            Assert.True(anim.GetBool("Idling"));
+
+            controller.SetMoveScale(-1f);
+            Engine.Run(0.3f);
+            Assert.True(anim.GetBool("Walking"));
+            Assert.False(anim.GetBool("Idling"));
+            Assert.True(sprite.flipX);
+            Assert.Equal(-1.5f, body.velocity.x, 3);
+            Assert.True(character.transform.position.x < 0f);
+
+            controller.SetMoveScale(0f);
+            Engine.Run(0.2f);
+            Assert.True(anim.GetBool("Idling"));
+            Assert.False(anim.GetBool("Walking"));
+            Assert.Equal(0f, body.velocity.x);
+            Assert.True(sprite.flipX);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TargetIsSetByDefaultAndClearingItStopsTheCharacter()
+        {
+            ControllablePlayerCharacter character = Character();
+            ControllableCharacterController idle = Controller(null);
+            ControllableCharacterController controller = Controller(character);
+            Engine.Frame();
+
+            idle.SetMoveScale(1f);
+            idle.InvokeInteraction();
+            Assert.Equal(0f, character.moveScale);
+
+            controller.SetMoveScale(1f);
+            Assert.Equal(1f, character.moveScale);
+            controller.ClearControlTarget();
+            Assert.Equal(0f, character.moveScale);
+            controller.SetMoveScale(1f);
+            Assert.Equal(0f, character.moveScale);
+            Assert.Empty(Engine.Errors);
+        }
+
+        class Recorded : State
+        {
+            public static List<string> log = new List<string>();
+            public override void OnEnterState() { log.Add("enter " + GetType().Name); }
+            public override void OnExitState() { log.Add("exit " + GetType().Name); }
+            public override void Update() { log.Add("update " + GetType().Name); }
+        }
+
+        class A : Recorded { }
+
+        class B : Recorded { }
+
+        class Machine : SubStateMachine
+        {
+            protected override void SetupState()
+            {
+                AddState<A>();
+                ChangeState<A>();
+            }
+        }
+
+        [Fact]
+        public void SubStateMachineIgnoresUnregisteredAndCurrentStates()
+        {
+            Recorded.log.Clear();
+            Machine machine = new Machine();
+            machine.Initialize(new GameObject("Owner"));
+            machine.Start();
+            machine.ChangeState<B>();
+            machine.Update();
+            machine.ChangeState<A>();
+            machine.Update();
+            Assert.Equal(new[] { "enter A", "update A", "update A" }, Recorded.log);
+        }
+    }
+}
