@@ -351,7 +351,7 @@ public class SuddenEvent : MonoBehaviour
             int.TryParse(value, out outNum);
             // Percentage of current money, truncated toward zero. Example: 250 money at 10 gives
             // 25; a negative percent takes money away.
-            outNum = (int)(DataManager.Instance.money * (outNum * 0.01f));
+            outNum = DataManager.Instance.money * outNum / 100;
             DataManager.Instance.MoneyAdd(outNum);
         }
         else if (temp.Equals("moneyValue"))

@@ -125,8 +125,8 @@ namespace Tests
 
             Do("call SuddenEvent SuddenEvent.testSud 1");
             Answer(0);
-            // -20% of 300, the float product truncated toward zero
-            Assert.InRange((int)DataManager.Instance.money, 240, 241);
+            // -20% of 300
+            Assert.Equal(240, (int)DataManager.Instance.money);
             Exit();
 
             int luk = p.LUK, fri = p.FRI;
