@@ -108,7 +108,7 @@ namespace Tests
             Assert.False(Prompt("interactionDoor"));
             Assert.Null(IngameDialogue.Instance.collObj);
 
-            // an item on the floor is used at once: every need drops by 100
+            // an item on the floor is used at once: every need drops by 100, temp stays
             GameObject item = new GameObject("item");
             item.tag = "interactionItem";
             item.transform.SetParent(GameObject.Find("MapManager/Map_01").transform);
@@ -119,9 +119,9 @@ namespace Tests
             DataManager.Instance.pData.stats["hunger"].SetValue(150);
             Do("click Canvas/inGame/btn_interaction");
             Assert.Equal(50f, DataManager.Instance.pData.stats["hunger"].value);
+            Assert.Equal(36f, DataManager.Instance.pData.stats["temp"].value);
             Assert.False(PlayerManager.Instance.isDia);
             Object.Destroy(item);
-            DataManager.Instance.pData.stats["temp"].SetValue(36);
 
             // an NPC talks through NPcManager: the landlord on the street
             Do("call TimelineCaller TimelineCaller.MapChange 0");

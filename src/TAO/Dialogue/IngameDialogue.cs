@@ -107,8 +107,9 @@ namespace TAO.Dialogue
             List<string> keys = new List<string>(DataManager.Instance.pData.stats.Keys);
 
             for (int i = 0; i < keys.Count; i++) {
-                // Applies -100 to every stat, hunger, temp and hurt alike, each clamped to its own
-                // range: for example temp 36 becomes its minimum of 26.
+                // Applies -100 to every stat but temp and hurt (usedItem is not for them), each
+                // clamped to its own range.
+                if (keys[i].Equals("temp") || keys[i].Equals("hurt")) continue;
                 DataManager.Instance.pData.stats[keys[i]].usedItem(-100);
                 UImanager.Instance.UIchange();
             }
