@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's Animator (the Unity engine can't be had here): no animation runs; it keeps
-// the bool and trigger parameters and the layer weights, so they can be read back. The controller's
-// layers can't be authored here: the host lists their names in `layerNames`.
+// the bool and trigger parameters, so they can be read back. The controller's layers can't be authored
+// here: the host lists their names in `layerNames`.
 // (A list rather than a dictionary, so that Instantiate gives a copy its own values.)
 using System.Collections.Generic;
 
@@ -18,7 +18,6 @@ namespace UnityEngine
         public List<string> layerNames = new List<string> { "Base Layer" };
 
         private List<Parameter> parameters = new List<Parameter>();
-        private List<float> layerWeights = new List<float>();
 
         public void SetBool(string name, bool value)
         {
@@ -55,27 +54,14 @@ namespace UnityEngine
             return layerNames.IndexOf(layerName);
         }
 
-        // The base layer weighs 1 and the others 0 until set.
+        // Nothing reads the weights back; a layer the controller lacks is an error, as in Unity.
         public void SetLayerWeight(int layerIndex, float weight)
         {
             if (layerIndex < 0 || layerIndex >= layerNames.Count)
-            {
                 Debug.LogError("Invalid Layer Index '" + layerIndex + "'");
-                return;
-            }
-            while (layerWeights.Count <= layerIndex)
-                layerWeights.Add(layerWeights.Count == 0 ? 1f : 0f);
-            layerWeights[layerIndex] = weight;
         }
 
-        public float GetLayerWeight(int layerIndex)
-        {
-            if (layerIndex < layerWeights.Count)
-                return layerWeights[layerIndex];
-            return layerIndex == 0 ? 1f : 0f;
-        }
-
-        // Back to the default state: parameters cleared; the layer weights stay as set.
+        // Back to the default state: parameters cleared.
         public void Rebind()
         {
             parameters.Clear();

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's ParticleSystem and ParticleSystemRenderer (the Unity engine can't be had
 // here): no particles; Play/Stop and the cycle timing are kept. A playing system with `main.loop` off
-// stops at the end of its current cycle of `main.duration` seconds (scaled time).
+// stops at the end of its current cycle of 5 seconds (Unity's default duration; scaled time).
 namespace UnityEngine
 {
     public class ParticleSystem : Component
@@ -19,12 +19,6 @@ namespace UnityEngine
             {
                 get { return system.looping; }
                 set { system.SetLoop(value); }
-            }
-
-            public float duration
-            {
-                get { return system.cycle; }
-                set { system.cycle = value; }
             }
         }
 

@@ -7,11 +7,7 @@ namespace UnityEngine.UI
 {
     public class Button : MonoBehaviour, IPointerClickHandler
     {
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public UnityEvent onClick { get; } = new UnityEvent();
 
         public void OnPointerClick(PointerEventData eventData)
         {

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.UI's Graphic, Text and Image (the Unity engine can't be had here): nothing is
-// drawn; the text, colour and sprite the game sets are kept to be read back. `raycastTarget` tells the
-// host whether pointer events may hit the graphic.
+// drawn; the text, colour, sprite and raycastTarget the game sets are kept to be read back (the host
+// picks the object a pointer event goes to itself).
 using UnityEngine;
 
 namespace UnityEngine.UI

@@ -2,7 +2,7 @@
 // can't be had here). A timeline's tracks and clips are made in the editor and can't be authored here,
 // so the host gives the director its length (`duration`) and the moments its clips act
 // (`AddClipEvent`). While playing, `time` runs by Time.deltaTime each frame; clip events fire once when
-// the time reaches them; at the end the director stops (wrap None), holds (Hold) or starts over (Loop).
+// the time reaches them; at the end the director stops (wrap None) or holds (Hold).
 using System;
 using System.Collections.Generic;
 
@@ -17,7 +17,6 @@ namespace UnityEngine.Playables
     public enum DirectorWrapMode
     {
         Hold = 0,
-        Loop = 1,
         None = 2
     }
 
@@ -102,13 +101,6 @@ namespace UnityEngine.Playables
                 return;
             if (extrapolationMode == DirectorWrapMode.Hold)
                 current = duration;
-            else if (extrapolationMode == DirectorWrapMode.Loop)
-            {
-                current = duration > 0 ? current % duration : 0;
-                foreach (ClipEvent e in clipEvents)
-                    e.fired = false;
-                FireDue();
-            }
             else
                 Stop();
         }

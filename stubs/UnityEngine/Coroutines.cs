@@ -1,19 +1,14 @@
-// Stand-in for Unity's coroutine scheduler, Coroutine, YieldInstruction, WaitForSeconds, WaitUntil, WaitForEndOfFrame and AsyncOperation (the Unity engine can't be had here).
+// Stand-in for Unity's coroutine scheduler, Coroutine, WaitForSeconds, WaitUntil, WaitForEndOfFrame and AsyncOperation (the Unity engine can't be had here).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal object waitFor;
         internal float resumeAt;
         internal int yieldFrame;
@@ -22,38 +17,27 @@ namespace UnityEngine
         internal Coroutine waiter;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public sealed class WaitUntil
     {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
+        internal readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal int sceneIndex;
         internal int readyFrame;
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
-        public bool allowSceneActivation = true;
     }
 
     internal static class Coroutines
@@ -61,7 +45,7 @@ namespace UnityEngine
         static readonly List<Coroutine> running = new List<Coroutine>();
         static int phase;
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (Object.IsNull(owner) || !owner.gameObject.activeInHierarchy)
@@ -69,7 +53,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + (Object.IsNull(owner) ? "" : owner.name) + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            Coroutine co = new Coroutine { owner = owner, routine = routine };
             running.Add(co);
             Advance(co);
             return co;
@@ -106,9 +90,9 @@ namespace UnityEngine
                 co.yieldFrame = Time.frameCount;
                 co.yieldPhase = phase;
                 if (y is WaitForSeconds) co.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
-                else if (y is IEnumerator && !(y is CustomYieldInstruction))
+                else if (y is IEnumerator)
                 {
-                    Coroutine child = Start(co.owner, (IEnumerator)y, null);
+                    Coroutine child = Start(co.owner, (IEnumerator)y);
                     co.waitFor = child;
                     y = child;
                 }
@@ -141,19 +125,18 @@ namespace UnityEngine
                 if (endOfFrame) ready = w is WaitForEndOfFrame && co.yieldPhase < phase;
                 else if (co.yieldFrame >= Time.frameCount || w is WaitForEndOfFrame || w is Coroutine) ready = false;
                 else if (w is WaitForSeconds) ready = Time.time + 1e-4f >= co.resumeAt;
-                else if (w is CustomYieldInstruction) ready = !((CustomYieldInstruction)w).keepWaiting;
-                else if (w is AsyncOperation) ready = ((AsyncOperation)w).isDone;
+                else if (w is WaitUntil) ready = ((WaitUntil)w).predicate();
                 else ready = true;
                 if (ready) Advance(co);
             }
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine, Coroutine handle, string methodName)
+        internal static void Stop(MonoBehaviour owner, IEnumerator routine, Coroutine handle)
         {
             foreach (Coroutine co in running.ToArray())
             {
                 if (!ReferenceEquals(co.owner, owner)) continue;
-                if ((routine != null && co.routine == routine) || (handle != null && co == handle) || (methodName != null && co.methodName == methodName))
+                if ((routine != null && co.routine == routine) || (handle != null && co == handle))
                     End(co);
             }
         }

@@ -36,7 +36,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public float due;
-            public float repeat;
         }
 
         // ---- host API ----
@@ -65,7 +64,6 @@ namespace UnityEngine
         {
             running = true;
             Time.frameCount++;
-            Time.unscaledDeltaTime = Step;
             Time.deltaTime = Step * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.unscaledTime += Step;
@@ -116,11 +114,8 @@ namespace UnityEngine
             foreach (AsyncOperation op in asyncLoads.ToArray())
             {
                 if (Time.frameCount < op.readyFrame) continue;
-                op.progress = 0.9f;
-                if (!op.allowSceneActivation) continue;
                 asyncLoads.Remove(op);
                 LoadScene(op.sceneIndex);
-                op.progress = 1f;
                 op.isDone = true;
             }
             keysDown = new HashSet<KeyCode>();
@@ -164,7 +159,6 @@ namespace UnityEngine
             Time.time = 0f;
             Time.unscaledTime = 0f;
             Time.deltaTime = 0f;
-            Time.unscaledDeltaTime = 0f;
             Time.timeScale = 1f;
             Time.frameCount = 0;
             fixedRemainder = 0f;
@@ -382,19 +376,9 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.time + time, repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(e => e.owner == owner && (method == null || e.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(e => e.owner == owner && e.method == method);
+            invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.time + time });
         }
 
         static void RunInvokes()
@@ -404,8 +388,7 @@ namespace UnityEngine
                 if (!invokes.Contains(e)) continue;
                 if (Object.IsNull(e.owner)) { invokes.Remove(e); continue; }
                 if (e.due > Time.time + 1e-4f) continue;
-                if (e.repeat > 0f) e.due += e.repeat;
-                else invokes.Remove(e);
+                invokes.Remove(e);
                 MethodInfo m = Messages.FindByName(e.owner.GetType(), e.method);
                 if (m == null) { Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called."); continue; }
                 try { m.Invoke(e.owner, null); }
@@ -478,7 +461,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; internal set; }
@@ -486,7 +468,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 

@@ -12,9 +12,6 @@ namespace UnityEngine
         Transform trans;
 
         public string tag = "Untagged";
-        public int layer;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -23,13 +20,6 @@ namespace UnityEngine
             trans.Attach(this);
             components.Add(trans);
             Engine.Register(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            Engine.BeginDefer();
-            foreach (Type t in components) AddComponent(t);
-            Engine.EndDefer();
         }
 
         public Transform transform { get { return trans; } }
@@ -61,11 +51,9 @@ namespace UnityEngine
 
         public bool CompareTag(string t) { return tag == t; }
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            Component c = (Component)Activator.CreateInstance(type);
+            T c = Activator.CreateInstance<T>();
             Serialization.ApplyDefaults(c);
             c.Attach(this);
             components.Add(c);
@@ -73,13 +61,11 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-
-        public Component GetComponent(Type type)
+        public T GetComponent<T>()
         {
             foreach (Component c in components)
-                if (type.IsInstanceOfType(c)) return c;
-            return null;
+                if (c is T) return (T)(object)c;
+            return default(T);
         }
 
         public T[] GetComponents<T>()
@@ -125,16 +111,6 @@ namespace UnityEngine
                 Collect(child.gameObject, false, result, includeInactive);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = trans; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
         // Active objects only. "a/b/c": "a" is a root (or any object of that name), then children by name.
         public static GameObject Find(string name)
         {
@@ -159,14 +135,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.AllObjects())
-                if (go.activeInHierarchy && go.tag == tag) return go;
-            return null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
     }
 }

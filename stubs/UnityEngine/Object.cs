@@ -38,24 +38,11 @@ namespace UnityEngine
 
         public override int GetHashCode() { return instanceId; }
 
-        internal Object ShallowCopy()
-        {
-            Object copy = (Object)MemberwiseClone();
-            copy.instanceId = ++nextId;
-            return copy;
-        }
-
         // Destroy takes effect at the end of the frame (or after t seconds of scaled time).
         public static void Destroy(Object obj, float t = 0f)
         {
             if (IsNull(obj)) return;
             Engine.QueueDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            Engine.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -65,14 +52,10 @@ namespace UnityEngine
             if (go != null) go.keepOnLoad = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, true, false, Vector3.zero); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, false, false, Vector3.zero); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Cloner.Clone(original, parent, worldPositionStays, false, Vector3.zero); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, null, true, true, position); }
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, true, false, Vector3.zero); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, false, Vector3.zero); }
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return Cloner.Clone(original, parent, worldPositionStays, false, Vector3.zero); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, true, true, position); }
+        // The game instantiates GameObjects only.
+        public static T Instantiate<T>(T original) where T : Object { return (T)(Object)Cloner.Clone(original, null, true); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)(Object)Cloner.Clone(original, parent, false); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)(Object)Cloner.Clone(original, parent, worldPositionStays); }
 
         // Components on active GameObjects only, in creation order.
         public static Object FindObjectOfType(Type type)

@@ -6,21 +6,17 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
-        // World axis-aligned box from the transform position, its scale, offset and the shape.
+        // World axis-aligned box from the transform position and the shape.
         public Bounds bounds
         {
             get
             {
-                Vector3 s = transform.lossyScale;
                 Vector3 p = transform.position;
                 Vector2 min, max;
                 LocalBox(out min, out max);
-                float x1 = p.x + (min.x + offset.x) * s.x, x2 = p.x + (max.x + offset.x) * s.x;
-                float y1 = p.y + (min.y + offset.y) * s.y, y2 = p.y + (max.y + offset.y) * s.y;
-                if (x1 > x2) { float t = x1; x1 = x2; x2 = t; }
-                if (y1 > y2) { float t = y1; y1 = y2; y2 = t; }
+                float x1 = p.x + min.x, x2 = p.x + max.x;
+                float y1 = p.y + min.y, y2 = p.y + max.y;
                 return new Bounds(new Vector3((x1 + x2) / 2f, (y1 + y2) / 2f, p.z), new Vector3(x2 - x1, y2 - y1, 0f));
             }
         }

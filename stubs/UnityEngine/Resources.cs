@@ -10,11 +10,7 @@ namespace UnityEngine
     {
         readonly byte[] data;
 
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] data) { this.data = data; }
-
-        public byte[] bytes { get { return data; } }
 
         public string text
         {
@@ -33,7 +29,7 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
-        public static Object Load(string path, Type type)
+        static Object Load(string path, Type type)
         {
             foreach (KeyValuePair<string, Object> entry in Engine.resources)
                 if (entry.Key == path && type.IsInstanceOfType(entry.Value) && !Object.IsNull(entry.Value)) return entry.Value;
@@ -56,7 +52,7 @@ namespace UnityEngine
             return result;
         }
 
-        public static Object[] LoadAll(string path, Type type)
+        static Object[] LoadAll(string path, Type type)
         {
             string folder = path.TrimEnd('/');
             List<Object> found = new List<Object>();

@@ -4,7 +4,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name { get { return "Scene" + buildIndex; } }
     }
 
     public static class SceneManager
@@ -12,7 +11,7 @@ namespace UnityEngine.SceneManagement
         // At the end of the running frame, or at once outside a frame.
         public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(sceneBuildIndex); }
 
-        // Completes on the next frame (once allowSceneActivation is true).
+        // Completes on the next frame.
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Engine.RequestLoadAsync(sceneBuildIndex); }
 
         public static Scene GetActiveScene() { return new Scene { buildIndex = Engine.activeScene }; }

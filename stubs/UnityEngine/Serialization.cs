@@ -76,28 +76,10 @@ namespace UnityEngine
     {
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, bool usePosition, Vector3 position)
+        internal static GameObject Clone(Object original, Transform parent, bool worldPositionStays)
         {
             if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject go = original as GameObject;
-            Component comp = original as Component;
-            if (go == null && comp != null) go = comp.gameObject;
-            if (go == null)
-            {
-                if (original is ScriptableObject)
-                {
-                    ScriptableObject so = (ScriptableObject)Activator.CreateInstance(original.GetType());
-                    CopyFields(original, so, original.GetType(), new Dictionary<object, object>(ReferenceEqualityComparer.Instance), 0);
-                    so.name = original.name + "(Clone)";
-                    Messages.Send(so, "Awake");
-                    Messages.Send(so, "OnEnable");
-                    return so;
-                }
-                Object copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
-
+            GameObject go = (GameObject)original;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             List<Component> originals = new List<Component>();
             Engine.BeginDefer();
@@ -105,8 +87,6 @@ namespace UnityEngine
             root.name = go.name + "(Clone)";
             bool stays = worldPositionStays || parent == null;
             root.transform.localPosition = stays ? go.transform.position : go.transform.localPosition;
-            root.transform.localScale = stays ? go.transform.lossyScale : go.transform.localScale;
-            if (usePosition) root.transform.localPosition = position;
             foreach (Component c in originals)
             {
                 Component copy = (Component)map[c];
@@ -115,7 +95,7 @@ namespace UnityEngine
             }
             if (parent != null) root.transform.SetParent(parent, worldPositionStays);
             Engine.EndDefer();
-            return comp != null ? (Object)map[comp] : root;
+            return root;
         }
 
         static GameObject CopyTree(GameObject source, Dictionary<object, object> map, List<Component> originals)
@@ -123,9 +103,7 @@ namespace UnityEngine
             GameObject copy = new GameObject(source.name);
             copy.SetActiveRaw(source.activeSelf);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.transform.localPosition = source.transform.localPosition;
-            copy.transform.localScale = source.transform.localScale;
             map[source] = copy;
             map[source.transform] = copy.transform;
             foreach (Component c in source.components)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Transform (the Unity engine can't be had here): hierarchy, position and scale (no rotation).
+// Stand-in for UnityEngine's Transform (the Unity engine can't be had here): hierarchy and position (no rotation, no scale).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -9,31 +9,16 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
         Vector3 local;
-        Vector3 scale = new Vector3(1f, 1f, 1f);
 
         public Vector3 localPosition { get { return local; } set { local = value; } }
-        public Vector3 localScale { get { return scale; } set { scale = value; } }
-
-        public Vector3 lossyScale
-        {
-            get { return parentTransform == null ? scale : Vector3.Scale(parentTransform.lossyScale, scale); }
-        }
 
         public Vector3 position
         {
-            get { return parentTransform == null ? local : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, local); }
-            set
-            {
-                if (parentTransform == null) { local = value; return; }
-                Vector3 s = parentTransform.lossyScale;
-                Vector3 d = value - parentTransform.position;
-                local = new Vector3(Div(d.x, s.x), Div(d.y, s.y), Div(d.z, s.z));
-            }
+            get { return parentTransform == null ? local : parentTransform.position + local; }
+            set { local = parentTransform == null ? value : value - parentTransform.position; }
         }
 
-        static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
-
-        public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+        public Transform parent { get { return parentTransform; } }
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
@@ -47,7 +32,6 @@ namespace UnityEngine
         {
             if (ReferenceEquals(p, parentTransform)) return;
             Vector3 world = position;
-            Vector3 worldScale = lossyScale;
             List<GameObject> tree = new List<GameObject>();
             Engine.CollectTree(gameObject, tree);
             List<bool> before = new List<bool>();
@@ -56,12 +40,7 @@ namespace UnityEngine
             if (parentTransform != null) parentTransform.children.Remove(this);
             parentTransform = p;
             if (p != null) p.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = world;
-                Vector3 ps = p == null ? new Vector3(1f, 1f, 1f) : p.lossyScale;
-                scale = new Vector3(Div(worldScale.x, ps.x), Div(worldScale.y, ps.y), Div(worldScale.z, ps.z));
-            }
+            if (worldPositionStays) position = world;
             Engine.ApplyActivation(tree, before);
         }
 
@@ -87,15 +66,6 @@ namespace UnityEngine
         }
 
         public void Translate(Vector3 translation) { position = position + translation; }
-
-        public void SetAsLastSibling()
-        {
-            if (parentTransform == null) return;
-            parentTransform.children.Remove(this);
-            parentTransform.children.Add(this);
-        }
-
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }

@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads AppLovin mediation adapter's Android client (the Android
-// plugin can't be had here): it keeps what it is told.
+// plugin can't be had here): it says it is initialized and ignores the consent settings.
 using GoogleMobileAds.Common.Mediation.AppLovin;
 using UnityEngine;
 
@@ -9,28 +9,21 @@ namespace GoogleMobileAds.Android.Mediation.AppLovin
     {
         public static readonly AppLovinClient Instance = new AppLovinClient();
 
-        public bool IsInitialized { get; private set; }
-        public bool HasUserConsent { get; private set; }
-        public bool IsAgeRestrictedUser { get; private set; }
-
         private AppLovinClient()
         {
         }
 
         public void Initialize()
         {
-            IsInitialized = true;
             Debug.Log("[Ads] AppLovin initialized");
         }
 
         public void SetHasUserConsent(bool hasUserConsent)
         {
-            HasUserConsent = hasUserConsent;
         }
 
         public void SetIsAgeRestrictedUser(bool isAgeRestrictedUser)
         {
-            IsAgeRestrictedUser = isAgeRestrictedUser;
         }
     }
 }

@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public struct ObscuredInt : IEquatable<ObscuredInt>
+    public struct ObscuredInt
     {
         private int value;
 
@@ -26,26 +26,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static ObscuredInt operator ++(ObscuredInt obscured)
         {
             return new ObscuredInt(obscured.value + 1);
-        }
-
-        public static ObscuredInt operator --(ObscuredInt obscured)
-        {
-            return new ObscuredInt(obscured.value - 1);
-        }
-
-        public bool Equals(ObscuredInt other)
-        {
-            return value == other.value;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredInt && Equals((ObscuredInt)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return value.GetHashCode();
         }
 
         public override string ToString()

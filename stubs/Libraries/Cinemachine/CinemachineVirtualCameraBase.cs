@@ -4,13 +4,11 @@ using UnityEngine;
 namespace Cinemachine
 {
     /// <summary>
-    /// A virtual camera. The live one is the active camera of highest Priority; among equal
-    /// priorities the one enabled or moved to the top of its subqueue last wins.
+    /// A virtual camera. The live one is the active camera enabled or moved to the top of its
+    /// subqueue last (the game leaves every Priority at its default).
     /// </summary>
     public abstract class CinemachineVirtualCameraBase : MonoBehaviour
     {
-        public int Priority = 10;
-
         static int s_TopStamp = 0;
         int m_TopStamp;
 
@@ -36,8 +34,7 @@ namespace Cinemachine
                 {
                     if (!cam.enabled)
                         continue;
-                    if (live == null || cam.Priority > live.Priority
-                        || (cam.Priority == live.Priority && cam.m_TopStamp > live.m_TopStamp))
+                    if (live == null || cam.m_TopStamp > live.m_TopStamp)
                         live = cam;
                 }
                 return live;

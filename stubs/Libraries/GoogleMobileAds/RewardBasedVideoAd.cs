@@ -9,7 +9,6 @@ namespace GoogleMobileAds.Api
     {
         public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
 
-        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
 
@@ -22,8 +21,6 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             loaded = true;
-            if (OnAdLoaded != null)
-                OnAdLoaded(this, EventArgs.Empty);
         }
 
         public bool IsLoaded()

@@ -93,12 +93,10 @@ namespace XNode
         [AttributeUsage(AttributeTargets.Field)]
         public class InputAttribute : Attribute
         {
-            public ShowBackingValue backingValue;
             public ConnectionType connectionType;
 
             public InputAttribute(ShowBackingValue backingValue = ShowBackingValue.Unconnected, ConnectionType connectionType = ConnectionType.Multiple)
             {
-                this.backingValue = backingValue;
                 this.connectionType = connectionType;
             }
         }
@@ -120,11 +118,8 @@ namespace XNode
         [AttributeUsage(AttributeTargets.Class)]
         public class NodeTintAttribute : Attribute
         {
-            public string hex;
-
             public NodeTintAttribute(string hex)
             {
-                this.hex = hex;
             }
         }
 

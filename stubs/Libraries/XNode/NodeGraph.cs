@@ -1,5 +1,4 @@
 // Stand-in for xNode's XNode.NodeGraph (the xNode package can't be had here).
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,12 +13,7 @@ namespace XNode
 
         public T AddNode<T>() where T : Node
         {
-            return AddNode(typeof(T)) as T;
-        }
-
-        public virtual Node AddNode(Type type)
-        {
-            Node node = (Node)CreateInstance(type);
+            T node = CreateInstance<T>();
             node.graph = this;
             nodes.Add(node);
             return node;
