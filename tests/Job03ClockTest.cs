@@ -114,6 +114,9 @@ namespace Tests
             Assert.Equal("이 행성의 겨울은 몹시 혹독합니다..", Shown("Canvas/inGame/txt_seasonHelper/Text"));
             Engine.Run(3.1f);
             Assert.Null(Example.Host.Find("Canvas/inGame/txt_seasonHelper"));
+            // the next winter day is no change: no hint
+            GameSystem.Instance.DayReckoning(1440);
+            Assert.Null(Example.Host.Find("Canvas/inGame/txt_seasonHelper"));
             Assert.Empty(Engine.Errors);
         }
     }
