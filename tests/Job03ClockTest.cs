@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -10,22 +9,10 @@ namespace Tests
 
         static PlayerStat Stat(string key) { return DataManager.Instance.pData.stats[key]; }
 
-        static string Shown(string path) { return Example.Host.Find(path).GetComponent<Text>().text; }
-
-        /// <summary>Clicks through the opening talk of a new game until the player is free.</summary>
-        internal static void EndOpening()
-        {
-            Engine.RunUntil(() => PlayerManager.Instance.isDia, 5);
-            for (int i = 0; i < 5 && PlayerManager.Instance.isDia; i++)
-                Example.Host.Run("click Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)");
-            Engine.RunUntil(() => !TimelineManager.Instance.isTimeline, 3);
-        }
-
         [Fact]
         public void EachTickMovesTheClockAndTheNeeds()
         {
-            Game();
-            EndOpening();
+            GameWithPlayerFree();
             Assert.Equal(600f, Clock.Time);
             Engine.RunUntil(() => Clock.Time >= 610, 6);
             Assert.Equal(610f, Clock.Time);
@@ -35,8 +22,8 @@ namespace Tests
             Assert.Equal(0.401f, Stat("fatigue").value, 4);
             Assert.Equal(0f, Stat("stress").value);
             Assert.Equal(36f, Stat("temp").value);
-            Assert.Equal("1 MON", Shown("Canvas/Top/txt_day"));
-            Assert.Equal("10 : 10", Shown("Canvas/Top/txt_time"));
+            Assert.Equal("1 MON", ShownText("Canvas/Top/txt_day"));
+            Assert.Equal("10 : 10", ShownText("Canvas/Top/txt_time"));
             Engine.RunUntil(() => Clock.Time >= 620, 6);
             Assert.Equal(0.606f, Stat("hunger").value, 4);
             Assert.Empty(Engine.Errors);
@@ -68,7 +55,7 @@ namespace Tests
             player.setData("hunger");
             Assert.Equal(1, Stat("hunger").Danager);
             Assert.Equal(PlayerState.Hungry, data.playerState);
-            Assert.Equal("배고픔", Shown("Canvas/StateView/img_back/Panel/hunger/Text"));
+            Assert.Equal("배고픔", ShownText("Canvas/StateView/img_back/Panel/hunger/Text"));
             Stat("temp").SetValue(35);
             player.setData("temp");
             Assert.Equal(0, Stat("temp").Danager);
@@ -93,8 +80,7 @@ namespace Tests
         [Fact]
         public void MidnightMovesDayWeatherSeasonAndRent()
         {
-            Game();
-            EndOpening();
+            GameWithPlayerFree();
             // values fall can't draw, so a new draw shows
             Clock.weather = Weather.Blizzard;
             Clock.Temp = Temper.Frost;
@@ -111,7 +97,7 @@ namespace Tests
             Clock.Day = 60;
             GameSystem.Instance.DayReckoning(1440);
             Assert.Equal(Season.Winter, Clock.season);
-            Assert.Equal("이 행성의 겨울은 몹시 혹독합니다..", Shown("Canvas/inGame/txt_seasonHelper/Text"));
+            Assert.Equal("이 행성의 겨울은 몹시 혹독합니다..", ShownText("Canvas/inGame/txt_seasonHelper/Text"));
             Engine.Run(3.1f);
             Assert.Null(Example.Host.Find("Canvas/inGame/txt_seasonHelper"));
             // the next winter day is no change: no hint

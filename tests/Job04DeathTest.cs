@@ -1,7 +1,6 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -14,18 +13,15 @@ namespace Tests
 
         static GameObject Find(string path) { return Example.Host.Find(path); }
 
-        static string Shown(string path) { return Find(path).GetComponent<Text>().text; }
-
         [Fact]
         public void StarvationEndsAfterTheRecheckAndTheEndingLeadsBackToTheTitle()
         {
-            Game();
-            Job03ClockTest.EndOpening();
+            GameWithPlayerFree();
             Stat("hunger").SetValue(200);
             Assert.True(Engine.RunUntil(() => PlayerManager.Instance.isDia, 6));
-            Assert.Equal("(배가 너무 고파서 눈앞이 캄캄하다...)", Shown("Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)/txt_dialog"));
-            Do("click Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)");
-            Do("click Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)");
+            Assert.Equal("(배가 너무 고파서 눈앞이 캄캄하다...)", ChatLine);
+            TapChat();
+            TapChat();
             Assert.False(PlayerManager.Instance.isDia);
             Assert.Equal(DeadState.none, PlayerManager.Instance.Dead);
 
@@ -40,10 +36,10 @@ namespace Tests
             // the text types out; a click shows it whole, the next goes back to the title
             string text = Find("Canvas/Ending/starvation").GetComponent<EndingSetText>().endingText;
             Engine.Run(0.5f);
-            string typed = Shown("Canvas/Ending/starvation/txt_Dead");
+            string typed = ShownText("Canvas/Ending/starvation/txt_Dead");
             Assert.True(typed.Length > 0 && typed.Length < text.Length && text.StartsWith(typed), typed);
             Do("click Canvas/Ending/starvation");
-            Assert.Equal(text, Shown("Canvas/Ending/starvation/txt_Dead"));
+            Assert.Equal(text, ShownText("Canvas/Ending/starvation/txt_Dead"));
             Assert.NotNull(Find("Canvas/Ending/Tab"));
             Do("click Canvas/Ending/starvation");
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
@@ -54,8 +50,7 @@ namespace Tests
         [Fact]
         public void TheRecheckComes300MinutesLaterOverMidnightAndSparesARecoveredNeed()
         {
-            Game();
-            Job03ClockTest.EndOpening();
+            GameWithPlayerFree();
             PlayerManager player = PlayerManager.Instance;
             Stat("hunger").SetValue(200);
             player.AllsetData();
@@ -82,8 +77,8 @@ namespace Tests
             // the ending waits for the open talk
             Engine.Run(2);
             Assert.False(UImanager.Instance.endingCanvas.enabled);
-            Do("click Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)");
-            Do("click Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)");
+            TapChat();
+            TapChat();
             Assert.True(Engine.RunUntil(() => UImanager.Instance.endingCanvas.enabled, 3));
             Assert.Empty(Engine.Errors);
         }
@@ -96,8 +91,7 @@ namespace Tests
             DeadState[] deaths = { DeadState.frozen, DeadState.heatstroke, DeadState.shock };
             for (int i = 0; i < deaths.Length; i++)
             {
-                Game();
-                Job03ClockTest.EndOpening();
+                GameWithPlayerFree();
                 Assert.Equal(300, (int)DataManager.Instance.money);
                 DataManager.Instance.money = 999;
                 Stat(stats[i]).SetValue(values[i]);

@@ -1,7 +1,6 @@
 using Example;
 using TAO.Dialogue;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -9,29 +8,18 @@ namespace Tests
     /// <summary>Job 5: walking by the movement buttons, the prompts, the interact button.</summary>
     public class Job05MoveTest : GameTest
     {
-        const string Chat = "Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)";
-        GameObject player;
+        /// <summary>The player; after GameWithPlayerFree() it stands free at x 3 in the room.</summary>
+        static GameObject Player { get { return GameObject.Find("Player"); } }
 
-        /// <summary>A new game with its opening talk clicked through: the player stands free at x 3 in the room.</summary>
-        void Free()
-        {
-            Game();
-            Engine.Run(2f);
-            Do("click " + Chat);
-            Do("click " + Chat);
-            Engine.Run(1f);
-            player = GameObject.Find("Player");
-        }
-
-        float X { get { return player.transform.position.x; } }
-        bool Flipped { get { return player.GetComponent<SpriteRenderer>().flipX; } }
-        bool Walking { get { return player.GetComponent<Animator>().GetBool("Walking"); } }
-        bool Prompt(string name) { return player.transform.Find(name).gameObject.activeSelf; }
+        static float X { get { return Player.transform.position.x; } }
+        static bool Flipped { get { return Player.GetComponent<SpriteRenderer>().flipX; } }
+        static bool Walking { get { return Player.GetComponent<Animator>().GetBool("Walking"); } }
+        static bool Prompt(string name) { return Player.transform.Find(name).gameObject.activeSelf; }
 
         [Fact]
         public void WalkingLeftToTheMailboxAndInteractingOpensItsTalk()
         {
-            Free();
+            GameWithPlayerFree();
             float spd = DataManager.Instance.pData.SPD;
             Do("down Canvas/inGame/btn_left");
             Engine.Run(1f);
@@ -48,14 +36,14 @@ namespace Tests
             Do("up Canvas/inGame/btn_left");
             Do("click Canvas/inGame/btn_interaction");
             Assert.Same(Dialogues.BoxRent, IngameDialogue.Instance.dialogueGraph);
-            Assert.Equal("(집세 고지서가 붙어 있다. 다음 집세는 500$.)", GameObject.Find(Chat + "/txt_dialog").GetComponent<Text>().text);
+            Assert.Equal("(집세 고지서가 붙어 있다. 다음 집세는 500$.)", ChatLine);
             Assert.Empty(Engine.Errors);
         }
 
         [Fact]
         public void RightFacesRightStopsAtTheMapEdgeAndReleaseStops()
         {
-            Free();
+            GameWithPlayerFree();
             PlayerManager.Instance.FlipPlayer(true);
             Do("down Canvas/inGame/btn_right");
             Assert.False(Flipped);
@@ -65,7 +53,7 @@ namespace Tests
             Do("up Canvas/inGame/btn_right");
             Assert.False(Walking);
             Assert.False(Flipped);
-            player.transform.position = new Vector3(4f, player.transform.position.y, 0f);
+            Player.transform.position = new Vector3(4f, Player.transform.position.y, 0f);
             Engine.Run(0.5f);
             Assert.Equal(4f, X, 3);
         }
@@ -73,7 +61,7 @@ namespace Tests
         [Fact]
         public void StandsStillWhileBusyAndWalksOnAfter()
         {
-            Free();
+            GameWithPlayerFree();
             Do("down Canvas/inGame/btn_left");
             Engine.Run(1f);
             Do("click Canvas/inGame/btn_inven");
@@ -97,13 +85,13 @@ namespace Tests
         [Fact]
         public void PromptsByKindAndInteractTalksToNpcsOrUsesAnItem()
         {
-            Free();
+            GameWithPlayerFree();
             // a door shows the door prompt; leaving it clears the prompt and the target
-            player.transform.position = new Vector3(5f, player.transform.position.y, 0f);
+            Player.transform.position = new Vector3(5f, Player.transform.position.y, 0f);
             Engine.Run(0.2f);
             Assert.True(Prompt("interactionDoor"));
             Assert.False(Prompt("interactionDefault"));
-            player.transform.position = new Vector3(3f, player.transform.position.y, 0f);
+            Player.transform.position = new Vector3(3f, Player.transform.position.y, 0f);
             Engine.Run(0.2f);
             Assert.False(Prompt("interactionDoor"));
             Assert.Null(IngameDialogue.Instance.collObj);
@@ -112,7 +100,7 @@ namespace Tests
             GameObject item = new GameObject("item");
             item.tag = "interactionItem";
             item.transform.SetParent(GameObject.Find("MapManager/Map_01").transform);
-            item.transform.position = player.transform.position;
+            item.transform.position = Player.transform.position;
             item.AddComponent<BoxCollider2D>().isTrigger = true;
             Engine.Run(0.2f);
             Assert.True(Prompt("interactionDefault"));
@@ -126,7 +114,7 @@ namespace Tests
             // an NPC talks through NPcManager: the landlord on the street
             Do("call TimelineCaller TimelineCaller.MapChange 0");
             Engine.Run(4f);
-            player.transform.position = new Vector3(1f, player.transform.position.y, 0f);
+            Player.transform.position = new Vector3(1f, Player.transform.position.y, 0f);
             Engine.Run(0.2f);
             Assert.Equal("npc_5", IngameDialogue.Instance.collObj.name);
             Do("click Canvas/inGame/btn_interaction");

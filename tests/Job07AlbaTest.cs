@@ -8,27 +8,9 @@ namespace Tests
     /// <summary>Job 7: part-time jobs started by MethodCaller.AlbaStart(n) as the NPCs' talks call it.</summary>
     public class Job07AlbaTest : GameTest
     {
-        const string Chat = "Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)";
-
-        void Free()
-        {
-            Game();
-            Engine.Run(2f);
-            Do("click " + Chat);
-            Do("click " + Chat);
-            Engine.Run(1f);
-        }
-
         static AlbaNPC Npc(int n) { return GameSystem.Instance.albaNpcs[n]; }
         static DialogueGraph Shown { get { return IngameDialogue.Instance.dialogueGraph; } }
         static float Need(string key) { return DataManager.Instance.pData.stats[key].value; }
-        static int Like(int id)
-        {
-            foreach (NpcData npc in NPcManager.Instance.npcList)
-                if (npc.npcState.ID == id)
-                    return npc.npcState.like.like;
-            return -1;
-        }
 
         static void Start(int n) { Do("call MethodCaller MethodCaller.AlbaStart " + n); }
 
@@ -36,19 +18,19 @@ namespace Tests
         static void Work(int n)
         {
             Start(n);
-            Do("click " + Chat);
+            TapChat();
             Engine.Run(4f);
-            Do("click " + Chat);
+            TapChat();
             Engine.Run(1.2f);
         }
 
         [Fact]
         public void AcceptedJobPlaysItsPanelPaysAndShowsTheReward()
         {
-            Free();
+            GameWithPlayerFree();
             Start(0);
             Assert.Same(Dialogues.AlbaAccept[0][0].dialogues[0], Shown);
-            Do("click " + Chat);
+            TapChat();
             Assert.True(GameSystem.Instance.isAlba);
             Assert.True(Alba.Instance.GetComponent<Canvas>().enabled);
             Assert.NotNull(GameObject.Find("Canvas/Alba/BlackPanel/MoneybegAlba"));
@@ -59,7 +41,7 @@ namespace Tests
             Assert.True(UImanager.Instance.DialogueCanvas.enabled);
             bool success = Shown == Dialogues.AlbaEnd[0][0].dialogues[0];
             Assert.Same(Dialogues.AlbaEnd[0][0].dialogues[success ? 0 : 1], Shown);
-            Do("click " + Chat);
+            TapChat();
             Engine.Run(1.2f);
 
             Assert.Equal(success ? 330 : 305, (int)DataManager.Instance.money);
@@ -74,17 +56,17 @@ namespace Tests
         [Fact]
         public void RefusedStaysRefusedForTheDayAndClosedHours()
         {
-            Free();
+            GameWithPlayerFree();
             AlbaNPC npc = Npc(0);
             npc.albaState.levelCount = 1;
             npc.albaData.acceptChance[0] = -1f; // LUK adds 0.01 a point
             Start(0);
             Assert.Same(Dialogues.AlbaAccept[0][0].dialogues[1], Shown);
-            Do("click " + Chat);
+            TapChat();
             npc.albaData.acceptChance[0] = 1f;
             Start(0);
             Assert.Same(Dialogues.AlbaAccept[0][0].dialogues[1], Shown);
-            Do("click " + Chat);
+            TapChat();
             Assert.False(GameSystem.Instance.isAlba);
 
             // 21:00 is past the begging hours (8 to 20)
@@ -92,7 +74,7 @@ namespace Tests
             Alba.Instance.AllCheck();
             Start(0);
             Assert.Same(Dialogues.AlbaNotActive[0], Shown);
-            Do("click " + Chat);
+            TapChat();
 
             // the next morning the same job is taken
             GameSystem.Instance.gameData.Day += 1;
@@ -106,28 +88,28 @@ namespace Tests
         [Fact]
         public void QuestLockedJobsShowTheirQuestTalk()
         {
-            Free();
+            GameWithPlayerFree();
             NpcDialogList quests = NPcManager.Instance.dialogList;
             Start(2);
             Assert.Same(quests.Q010, Shown);
-            Do("click " + Chat);
+            TapChat();
             Assert.True(DataManager.Instance.q010_2Clear);
             Start(2);
             Assert.Same(quests.Q010_3, Shown);
-            Do("click " + Chat);
+            TapChat();
             Assert.True(DataManager.Instance.q010Clear);
             Assert.False(Npc(2).albaState.isQuest[0]);
 
             Start(4);
             Assert.Same(quests.Q011, Shown);
-            Do("click " + Chat);
+            TapChat();
             Assert.False(GameSystem.Instance.isAlba);
         }
 
         [Fact]
         public void EndAppliesItsValuesBySuccessOrFailureAndTheDailyLimit()
         {
-            Free();
+            GameWithPlayerFree();
             DataManager.Instance.q002FirstMoneyAlba = true;
             PlayerData p = DataManager.Instance.pData;
             int fri = p.FRI, str = p.STR;
@@ -138,20 +120,20 @@ namespace Tests
             academy.albaData.chance[0] = 1f;
             academy.albaData.acceptChance[0] = 1f;
             Start(1);
-            Do("click " + Chat);
+            TapChat();
             Assert.Equal(350, (int)DataManager.Instance.money);
             Assert.Equal(new float[] { 20, 20, 20, 15 }, new[] { Need("hunger"), Need("thirsty"), Need("fatigue"), Need("stress") });
             Assert.Equal(fri + 1, p.FRI);
             Assert.Equal(13 * 60, GameSystem.Instance.gameData.Time);
-            Assert.Equal(2, Like(10));
+            Assert.Equal(2, NpcLike(10));
             Assert.Equal(1, academy.albaState.currentLevel);
             Engine.Run(4f);
             Assert.Same(Dialogues.AlbaEnd[1][1].dialogues[2], Shown);
-            Do("click " + Chat);
+            TapChat();
             // one academy shift a day
             Start(1);
             Assert.Same(Dialogues.AlbaAccept[1][1].dialogues[2], Shown);
-            Do("click " + Chat);
+            TapChat();
 
             // grocery (once its quest is cleared), a sure failure: money 20, stress 20, STR 1, no like
             Do("call MethodCaller MethodCaller.ClearQ011");
@@ -161,7 +143,7 @@ namespace Tests
             Assert.Equal(370, (int)DataManager.Instance.money);
             Assert.Equal(35f, Need("stress"));
             Assert.Equal(str + 1, p.STR);
-            Assert.Equal(0, Like(11));
+            Assert.Equal(0, NpcLike(11));
             Assert.Equal(16 * 60, GameSystem.Instance.gameData.Time);
             Assert.Equal("아르바이트 실패", UImanager.Instance.txt_rewardSucces.text);
             Assert.Empty(Engine.Errors);
@@ -170,14 +152,14 @@ namespace Tests
         [Fact]
         public void LevelUpTalkAndNoLevelPastTheLast()
         {
-            Free();
+            GameWithPlayerFree();
             AlbaNPC academy = Npc(1);
             Alba.Instance.currentAlba = 1;
             academy.albaState.levelCount = 6;
             Do("call MethodCaller MethodCaller.IsAlbaLeveup");
             Assert.Equal(1, academy.albaState.currentLevel);
             Assert.Same(Dialogues.AlbaAccept[1][1].dialogues[3], Shown);
-            Do("click " + Chat);
+            TapChat();
 
             academy.albaState.currentLevel = 2;
             academy.albaState.levelCount = 100;

@@ -2,7 +2,6 @@ using System.Reflection;
 using Example;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -10,18 +9,8 @@ namespace Tests
     /// <summary>Job 8: the inventory opened by btn_inven, its item pointer events and tooltip buttons.</summary>
     public class Job08InventoryTest : GameTest
     {
-        const string Chat = "Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)";
         const string Slots = "Canvas/inventory/slotPanel/";
         const string Tip = "Canvas/inventory/tooltip/";
-
-        void Free()
-        {
-            Game();
-            Engine.Run(2f);
-            Do("click " + Chat);
-            Do("click " + Chat);
-            Engine.Run(1f);
-        }
 
         static Inventory Inv { get { return Inventory.Instance; } }
         /// <summary>Items added as a purchase would; they can be tapped from the next frame.</summary>
@@ -47,7 +36,7 @@ namespace Tests
             Game();
             Add(4001, 5001);
             DataManager.Instance.SaveData(false);
-            Free();
+            GameWithPlayerFree();
             Do("click Canvas/inGame/btn_inven");
             Assert.True(Inv.GetComponent<Canvas>().enabled);
             Assert.Equal(MenuState.inventory, UImanager.Instance.currentMenu);
@@ -57,7 +46,7 @@ namespace Tests
 
             DataManager.Instance.pData.stats["thirsty"].SetValue(100);
             Pick(0, "Water");
-            Assert.Equal("생수", GameObject.Find(Tip + "txt_title").GetComponent<Text>().text);
+            Assert.Equal("생수", ShownText(Tip + "txt_title"));
             Do("click " + Tip + "btn_use");
             Assert.Equal(40f, Need("thirsty"));
             Assert.Equal(-1, Inv.items[0].ID);
@@ -73,7 +62,7 @@ namespace Tests
         [Fact]
         public void InfectionOnlyFromADrinkAtFullHunger()
         {
-            Free();
+            GameWithPlayerFree();
             Do("click Canvas/inGame/btn_inven");
             // the 2-in-10 roll made certain
             typeof(InventoryTooltip).GetField("f", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -97,7 +86,7 @@ namespace Tests
         [Fact]
         public void DragMovesOrSwapsAndDestroyAndSellEmptyTheSlot()
         {
-            Free();
+            GameWithPlayerFree();
             Do("click Canvas/inGame/btn_inven");
             Add(4001, 5001);
             Drag(0, "Water", 3);

@@ -1,37 +1,10 @@
 using System.Linq;
 using Example;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>The dialogue panel as the player reads and taps it (shared by the job 9 to 13 tests).</summary>
-    internal static class Chats
-    {
-        const string Chat = "Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)";
-
-        public static string Line
-        {
-            get { GameObject t = Host.Find(Chat + "/txt_dialog"); return t == null ? null : t.GetComponent<Text>().text; }
-        }
-
-        public static void Next() { Host.Run("click " + Chat); }
-
-        public static void Choose(int i) { Host.Run("click Canvas/Dialog/DialoguePanel/DefaultChoiceInterface(Clone)/layout/ChoiceButton(Clone)[" + i + "]"); }
-
-        /// <summary>A new game's opening played through: its two lines, then the player is free.</summary>
-        public static void Opening()
-        {
-            Engine.RunUntil(() => Line != null, 5);
-            Next();
-            Next();
-            Assert.True(Engine.RunUntil(() => PlayerMovement.Instance.CanInteraction(), 5));
-        }
-
-        public static string Message { get { return Host.Find("Canvas/Top/txt_quest").GetComponent<Text>().text; } }
-    }
-
     public class Job09ShopTest : GameTest
     {
         static GameObject Tooltip { get { return Host.Find("Canvas/shop/tooltip"); } }
@@ -39,8 +12,7 @@ namespace Tests
         [Fact]
         public void ShowShopListsItsStockWithTooltipsBuysAndEscapeCloses()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             Do("call MethodCaller MethodCaller.ShowShop 2");
             Assert.True(Shop.Instance.GetComponent<Canvas>().enabled);
             Assert.Equal(MenuState.shop, UImanager.Instance.currentMenu);
@@ -53,15 +25,15 @@ namespace Tests
             {
                 itemBase item = Shop.Instance.slots[i].GetComponent<ShopItem>().item;
                 Do("down Canvas/shop/slotPanel/" + item.name);
-                Assert.Equal(titles[i], Host.Find("Canvas/shop/tooltip/txt_title").GetComponent<Text>().text);
-                Assert.Equal("구매가 " + item.buyCost + " $", Host.Find("Canvas/shop/tooltip/txt_buyCost").GetComponent<Text>().text);
+                Assert.Equal(titles[i], ShownText("Canvas/shop/tooltip/txt_title"));
+                Assert.Equal("구매가 " + item.buyCost + " $", ShownText("Canvas/shop/tooltip/txt_buyCost"));
             }
 
             int cost = Shop.Instance.slots[3].GetComponent<ShopItem>().item.buyCost;
             Do("click Canvas/shop/tooltip/btn_buy");
             Assert.Equal(300 - cost, (int)DataManager.Instance.money);
             Assert.Equal(4004, Inventory.Instance.items[0].ID);
-            Assert.Equal("맥주을(를) 구매했습니다.", Chats.Message);
+            Assert.Equal("맥주을(를) 구매했습니다.", MessageBarText);
             Assert.Equal((300 - cost) + " $", Inventory.Instance.txt_money.text);
 
             Do("key Escape");
@@ -77,15 +49,14 @@ namespace Tests
         [Fact]
         public void ShopButtonOpensItsStoreAndBuyingNeedsMoneyThenSpace()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             Do("click Canvas/inGame/btn_shop");
             Assert.Equal(new[] { 1001, 2000, 2001, 2002, 0, 1 }, Shop.Instance.slots.Select(s => s.GetComponent<ShopItem>().item.ID));
 
             Do("down Canvas/shop/slotPanel/" + Shop.Instance.slots[0].name);
             DataManager.Instance.money = 0;
             Do("click Canvas/shop/tooltip/btn_buy");
-            Assert.Equal("돈이 부족합니다.", Chats.Message);
+            Assert.Equal("돈이 부족합니다.", MessageBarText);
             Assert.True(Inventory.Instance.CanAddItem());
             Assert.Equal(-1, Inventory.Instance.items[0].ID);
 
@@ -93,7 +64,7 @@ namespace Tests
             for (int i = 0; i < DataManager.SLOT_AMOUNT; i++)
                 Inventory.Instance.AddItem(5001);
             Do("click Canvas/shop/tooltip/btn_buy");
-            Assert.Equal("인벤토리 공간이 부족합니다.", Chats.Message);
+            Assert.Equal("인벤토리 공간이 부족합니다.", MessageBarText);
             Assert.Equal(5000, (int)DataManager.Instance.money);
             Assert.DoesNotContain(Inventory.Instance.items, it => it.ID == 1001);
             Assert.Empty(Engine.Errors);

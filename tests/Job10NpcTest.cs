@@ -13,8 +13,7 @@ namespace Tests
         [Fact]
         public void TalkShowsNormalDialogueAndLikeDialogueFollowsTheLikeLevel()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             Assert.Equal(new[] { 3, 4, 5, 9, 10, 11, 12, 16 }, NPcManager.Instance.npcList.Select(n => n.npcState.ID));
             Assert.Equal("게임장 주인", Npc(16).npcState.npcName);
             Assert.True(Npc(16).isEnding);
@@ -26,10 +25,10 @@ namespace Tests
             {
                 NPcManager.Instance.ADDlike(3, likes[level]);
                 Meet(3);
-                Assert.Equal("어이, 꼬마 외계인. 무슨 일이야?", Chats.Line);
-                Chats.Choose(1);
-                Assert.Equal(lines[level], Chats.Line);
-                Chats.Next();
+                Assert.Equal("어이, 꼬마 외계인. 무슨 일이야?", ChatLine);
+                TapChoice(1);
+                Assert.Equal(lines[level], ChatLine);
+                TapChat();
             }
             Assert.Equal(2, Npc(3).npcState.like.getLevel());
             Assert.Empty(Engine.Errors);
@@ -38,64 +37,62 @@ namespace Tests
         [Fact]
         public void QuestDialoguesComeBeforeNormalOnes()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             Meet(4);
-            Assert.Equal("처음 보는 얼굴이군. 이 도시는 처음인가?", Chats.Line);
-            Chats.Next();
-            Chats.Next();
+            Assert.Equal("처음 보는 얼굴이군. 이 도시는 처음인가?", ChatLine);
+            TapChat();
+            TapChat();
             Assert.True(DataManager.Instance.q009Clear);
             Meet(4);
-            Assert.Equal("...추운 밤이야. 오늘도 살아남아야지.", Chats.Line);
-            Chats.Next();
+            Assert.Equal("...추운 밤이야. 오늘도 살아남아야지.", ChatLine);
+            TapChat();
 
             Meet(16);
-            Assert.Equal("호프집 사장 소개로 왔나? 좋아, 여기서 일해 봐.", Chats.Line);
-            Chats.Next();
+            Assert.Equal("호프집 사장 소개로 왔나? 좋아, 여기서 일해 봐.", ChatLine);
+            TapChat();
             Assert.True(DataManager.Instance.q013Clear);
             Meet(16);
-            Assert.Equal("한 판 하러 왔나? 아니면 일하러?", Chats.Line);
-            Chats.Choose(1);
-            Chats.Next();
+            Assert.Equal("한 판 하러 왔나? 아니면 일하러?", ChatLine);
+            TapChoice(1);
+            TapChat();
 
             DataManager.Instance.q014Clear = true;
             Meet(3);
-            Assert.Equal("또 왔군. 뭘 하고 싶어?", Chats.Line);
+            Assert.Equal("또 왔군. 뭘 하고 싶어?", ChatLine);
             Assert.Empty(Engine.Errors);
         }
 
         [Fact]
         public void TheftNeedsLearningRunsOnceADayAndWinsMoneyOrLosesLike()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             Meet(11);
-            Chats.Choose(2);
-            Assert.Equal("(아직 훔치는 법을 모른다.)", Chats.Line);
-            Chats.Next();
+            TapChoice(2);
+            Assert.Equal("(아직 훔치는 법을 모른다.)", ChatLine);
+            TapChat();
 
             Do("call MethodCaller MethodCaller.ClearQuest 14_4");
             Npc(11).npcState.setChance(1);
             Meet(11);
-            Chats.Choose(2);
-            Assert.Equal("(아무도 모르게 돈을 슬쩍했다!)", Chats.Line);
+            TapChoice(2);
+            Assert.Equal("(아무도 모르게 돈을 슬쩍했다!)", ChatLine);
             Assert.InRange((int)DataManager.Instance.money, 320, 360);
             Assert.Equal(2, DataManager.Instance.pData.karma);
-            Chats.Next();
+            TapChat();
 
             Meet(11);
-            Chats.Choose(2);
-            Assert.Equal("(오늘은 이미 훔쳤다. 더 하면 들킬 것 같다.)", Chats.Line);
-            Chats.Next();
+            TapChoice(2);
+            Assert.Equal("(오늘은 이미 훔쳤다. 더 하면 들킬 것 같다.)", ChatLine);
+            TapChat();
 
             GameSystem.Instance.DayReckoning(1440);
             Npc(11).npcState.setChance(0);
             int money = (int)DataManager.Instance.money;
             Meet(11);
-            Chats.Choose(2);
-            Assert.Equal("이 도둑놈! 딱 걸렸어!", Chats.Line);
+            TapChoice(2);
+            Assert.Equal("이 도둑놈! 딱 걸렸어!", ChatLine);
             Assert.Equal(-5, Npc(11).npcState.like.like);
-            Chats.Next();
+            TapChat();
             Engine.Run(2);
             Assert.False(GameSystem.Instance.isimprisonment);
             Assert.Equal(money, (int)DataManager.Instance.money);
@@ -106,14 +103,13 @@ namespace Tests
         [Fact]
         public void FailedTheftOfAnNpcWithAnEndingSendsThePlayerToJail()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             DataManager.Instance.npcTheft = true;
             DataManager.Instance.q013Clear = true;
             Npc(16).npcState.setChance(0);
             Meet(16);
-            Chats.Choose(1);
-            Chats.Next();
+            TapChoice(1);
+            TapChat();
             Assert.True(GameSystem.Instance.isimprisonment);
             Assert.True(Engine.RunUntil(() => !GameSystem.Instance.isimprisonment, 15));
             Assert.Equal(0, (int)DataManager.Instance.money);

@@ -15,7 +15,7 @@ namespace Tests
 
         static string[] AnswerTexts { get { return Answers.Select(b => b.GetComponentInChildren<Text>().text).ToArray(); } }
 
-        static string Text(string path) { return Host.Find("Canvas/SuddenEvent/" + path).GetComponent<Text>().text; }
+        static string Text(string path) { return ShownText("Canvas/SuddenEvent/" + path); }
 
         static void Answer(int i) { Do("click " + Buttons + "/SuddenButton(Clone)[" + i + "]"); }
 
@@ -24,8 +24,7 @@ namespace Tests
         [Fact]
         public void SuddenStartShowsAHoldingEncounterAndAnAnswerAppliesItsResult()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             GameSystem.Instance.gameData.weekDay = Week.SAT;
             Do("call SuddenEvent SuddenEvent.SuddenStart");
             Assert.True(Host.Find("Player/interactionSudden") != null);
@@ -55,8 +54,7 @@ namespace Tests
         [Fact]
         public void OnlyEncountersWhoseConditionsHoldNowArePicked()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             GameDataClass data = GameSystem.Instance.gameData;
             List<int> Pool() { SuddenEvent_Get.Instance.getUsedSuddenEvent(); return SuddenEvent_Get.Instance.usedSuddenEvent; }
 
@@ -85,8 +83,7 @@ namespace Tests
         [Fact]
         public void AnswersShowOnlyWhereTheirRequirementHolds()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             Do("call SuddenEvent SuddenEvent.testSud 1");
             Assert.Equal(new[] { "돈을 준다", "도망친다" }, AnswerTexts);
             Assert.Equal(new[] { 0, 2 }, Answers.Select(b => b.number));
@@ -112,8 +109,7 @@ namespace Tests
         [Fact]
         public void AClickRollsTheWeightedResultAndAppliesItsRewards()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             PlayerData p = DataManager.Instance.pData;
             float fatigue = p.stats["fatigue"].value;
             Do("call SuddenEvent SuddenEvent.testSud 0");

@@ -1,7 +1,6 @@
 using Cinemachine;
 using Example;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -25,15 +24,14 @@ namespace Tests
             Assert.Equal(cameraSize, Object.FindObjectOfType<CinemachineVirtualCamera>().m_Lens.OrthographicSize);
         }
 
-        static string MapTitle { get { GameObject t = Host.Find("Canvas/inGame/mapTitle"); return t == null ? null : t.GetComponent<Text>().text; } }
+        static string MapTitle { get { return ShownText("Canvas/inGame/mapTitle"); } }
 
         static bool Weathers { get { return Host.Find("WeatherParticle/Rain2D") != null && Host.Find("WeatherParticle/Snow2D") != null && Host.Find("WeatherParticle/Clouds2D") != null; } }
 
         [Fact]
         public void MapChangeAndGateSwapMapsAndFitTheCamera()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             AssertOn(1, 1.5f);
             Assert.Null(Host.Find("WeatherParticle/Clouds2D"));
             Assert.Equal(1, Host.Find("WeatherParticle/Rain2D/rain0").GetComponent<ParticleSystemRenderer>().sortingOrder);
@@ -56,26 +54,25 @@ namespace Tests
         [Fact]
         public void InteriorsGreetByNpcOrEntranceDialogueShowTheirTitleAndHideWeather()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             Go(4);
             AssertOn(4, 1.5f);
-            Assert.Equal("어서 오세요. 싱싱한 재료가 많아요.", Chats.Line);
+            Assert.Equal("어서 오세요. 싱싱한 재료가 많아요.", ChatLine);
             Assert.Equal("식료품점", MapTitle);
             Assert.False(Weathers);
             Assert.Null(Host.Find("Canvas/Top/img_dayNight"));
 
-            Chats.Choose(3);
-            Assert.Equal("(밖으로 나왔다.)", Chats.Line);
+            TapChoice(3);
+            Assert.Equal("(밖으로 나왔다.)", ChatLine);
             Assert.Null(MapTitle);
             Assert.NotNull(Host.Find("Canvas/Top/img_dayNight"));
-            Chats.Next();
+            TapChat();
             Assert.True(Engine.RunUntil(() => !Maps.isMapChange, 5));
             AssertOn(0, 3f);
             Assert.True(Weathers);
 
             Go(6);
-            Assert.Equal("어서 오세요! 편의점입니다.", Chats.Line);
+            Assert.Equal("어서 오세요! 편의점입니다.", ChatLine);
             Assert.Equal("편의점", MapTitle);
             Assert.Empty(Engine.Errors);
         }
@@ -83,8 +80,7 @@ namespace Tests
         [Fact]
         public void ClosedDaysAndHoursAndTheLockedGamblingHouseShowTheClosedDialogue()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             GameDataClass data = GameSystem.Instance.gameData;
             void Closed(Week day, float hour, int map)
             {
@@ -92,8 +88,8 @@ namespace Tests
                 data.Time = hour * 60;
                 Do("call TimelineCaller TimelineCaller.MapChange " + map);
                 Assert.False(Maps.isMapChange);
-                Assert.Equal("(문이 닫혀 있다. 지금은 들어갈 수 없다.)", Chats.Line);
-                Chats.Next();
+                Assert.Equal("(문이 닫혀 있다. 지금은 들어갈 수 없다.)", ChatLine);
+                TapChat();
             }
             Closed(Week.SUN, 10, 2);
             Closed(Week.MON, 8.9f, 2);
@@ -105,7 +101,7 @@ namespace Tests
             DataManager.Instance.q012Clear = true;
             Go(8);
             AssertOn(8, 1.5f);
-            Chats.Next();
+            TapChat();
             data.Time = 60;
             Go(3);
             AssertOn(3, 1.5f);
@@ -115,8 +111,7 @@ namespace Tests
         [Fact]
         public void TheDreamMapIsAMildFallAndLeavingItDrawsTheSeasonAgain()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             GameDataClass data = GameSystem.Instance.gameData;
             data.Day = 70;
             data.SeasonCheck();
@@ -136,8 +131,7 @@ namespace Tests
         [Fact]
         public void ObjectsShowOnlyInTheirHoursAndDays()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             GameDataClass data = GameSystem.Instance.gameData;
             Transform street = Maps.mapList[0].transform;
             void At(Week day, int hour, bool npc, bool stall, bool stand)

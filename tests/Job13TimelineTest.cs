@@ -15,10 +15,9 @@ namespace Tests
         /// <summary>Clicks through the talk of the playing timeline until it has stopped.</summary>
         static void PlayOut()
         {
-            Assert.True(Engine.RunUntil(() => Chats.Line != null, 5));
-            for (int i = 0; i < 5 && PlayerManager.Instance.isDia; i++)
-                Chats.Next();
-            Assert.True(Engine.RunUntil(() => !Timelines.isTimeline, 5));
+            Assert.True(Engine.RunUntil(() => ChatLine != null, 5));
+            ClickThroughTalk();
+            Assert.False(Timelines.isTimeline);
         }
 
         [Fact]
@@ -34,14 +33,14 @@ namespace Tests
             Engine.Run(0.3f);
             Assert.Equal(3f, PlayerX, 3);
 
-            Assert.True(Engine.RunUntil(() => Chats.Line != null, 1));
-            Assert.Equal("(...여긴 어디지? 우주선이 추락했다.)", Chats.Line);
+            Assert.True(Engine.RunUntil(() => ChatLine != null, 1));
+            Assert.Equal("(...여긴 어디지? 우주선이 추락했다.)", ChatLine);
             Assert.Equal(PlayState.Paused, Director(0).state);
             Engine.Run(1);
             Assert.True(Timelines.isTimeline);
-            Chats.Next();
-            Assert.Equal("(살아남으려면 돈을 벌어야 한다. 밖으로 나가 보자.)", Chats.Line);
-            Chats.Next();
+            TapChat();
+            Assert.Equal("(살아남으려면 돈을 벌어야 한다. 밖으로 나가 보자.)", ChatLine);
+            TapChat();
             Assert.Equal(PlayState.Playing, Director(0).state);
             Assert.True(Engine.RunUntil(() => !Timelines.isTimeline, 2));
             Assert.False(Director(0).gameObject.activeSelf);
@@ -52,8 +51,7 @@ namespace Tests
         [Fact]
         public void AContinuedGameWithTheDoorOpenedPlaysNoOpening()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             Do("call MethodCaller MethodCaller.SetMap01");
             DataManager.Instance.SaveData(false);
             Game();
@@ -66,8 +64,7 @@ namespace Tests
         [Fact]
         public void OneDirectorPlaysAtATime()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             Do("call TimelineCaller TimelineCaller.Calltimeline 2");
             Assert.True(Director(2).gameObject.activeSelf);
             Do("call TimelineCaller TimelineCaller.Calltimeline 5");
@@ -83,8 +80,7 @@ namespace Tests
         [Fact]
         public void RentFirstJobAndQ006ChecksPickTheirTimelines()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             Do("call TimelineManager TimelineManager.CheckQ003");
             Assert.Equal(7, Timelines.currentIndex);
             PlayOut();
@@ -120,8 +116,7 @@ namespace Tests
         [Fact]
         public void ARunClipRunsThePlayerToItsXAtSpdWhileTheDirectorWaits()
         {
-            Game();
-            Chats.Opening();
+            GameWithPlayerFree();
             Do("call TimelineCaller TimelineCaller.Calltimeline 1");
             Assert.Equal(PlayState.Paused, Director(1).state);
             Assert.Equal(playerDirection.left, PlayerMovement.Instance.pWay);

@@ -1,55 +1,11 @@
 using System;
-using System.IO;
 using Example;
 using TAO.Dialogue;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>Steps the tests of jobs 14 to 19 share.</summary>
-    static class Play
-    {
-        public const string Chat = "Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)";
-
-        /// <summary>Clicks through whatever talk is open until the player is free again.</summary>
-        public static void Talk()
-        {
-            for (int i = 0; i < 60 && !PlayerMovement.Instance.CanInteraction(); i++)
-            {
-                if (Host.Find(Chat) != null)
-                    Host.Run("click " + Chat);
-                else
-                    Engine.Run(0.25f);
-            }
-            Assert.True(PlayerMovement.Instance.CanInteraction());
-        }
-
-        /// <summary>The line on the message bar (Canvas/Top/txt_quest), or null while it is hidden.</summary>
-        public static string Message()
-        {
-            GameObject bar = Host.Find("Canvas/Top/txt_quest");
-            return bar == null ? null : bar.GetComponent<Text>().text;
-        }
-
-        /// <summary>Console output from now on (Application.OpenURL, the ads' logs).</summary>
-        public static StringWriter Capture()
-        {
-            before = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            return output;
-        }
-
-        public static void Release()
-        {
-            Console.SetOut(before);
-        }
-
-        static TextWriter before;
-    }
-
     public class Job14QuestTest : GameTest
     {
         static DataManager Data { get { return DataManager.Instance; } }
@@ -62,76 +18,62 @@ namespace Tests
             Do("call MethodCaller MethodCaller." + method);
         }
 
-        void FreeGame()
-        {
-            Game();
-            Play.Talk();
-        }
-
         [Fact]
         public void StealingLessonTalkClearsItsStep()
         {
-            FreeGame();
+            GameWithPlayerFree();
             Call("CallQuest 14");
             Assert.Equal("Q014_2", Showing);
-            Play.Talk();
+            ClickThroughTalk();
 
             Assert.Equal(200, (int)Data.money);
             Assert.Equal(5, Data.pData.karma);
             Assert.Equal(1, (int)Data.learnSteelNum);
-            Assert.Equal(QuestClearMessage.str[12], Play.Message());
+            Assert.Equal(QuestClearMessage.str[12], MessageBarText);
             Assert.Empty(Engine.Errors);
-        }
-
-        static int Like(int id)
-        {
-            foreach (NpcData npc in NPcManager.Instance.npcList)
-                if (npc.npcState.ID == id)
-                    return npc.npcState.like.like;
-            return -1;
         }
 
         [Fact]
         public void LessonPickedByMoneyThenByStepsLearnt()
         {
-            FreeGame();
-            int like = Like(3);
+            GameWithPlayerFree();
+            int like = NpcLike(3);
             Data.money = 99;
             Data.learnSteelNum = 2;
             Call("CallQuest 14");
             Assert.Equal("Q014_1", Showing);
-            Play.Talk();
+            ClickThroughTalk();
             Assert.Equal(99, (int)Data.money);
 
             Data.money = 100;
             Data.learnSteelNum = 1;
             Call("CallQuest 14");
             Assert.Equal("Q014_3", Showing);
-            Play.Talk();
-            Assert.Equal(new[] { 0, 2, 5, like + 10 }, new[] { (int)Data.money, (int)Data.learnSteelNum, Data.pData.karma, Like(3) });
+            ClickThroughTalk();
+            Assert.Equal(new[] { 0, 2, 5, like + 10 }, new[] { (int)Data.money, (int)Data.learnSteelNum, Data.pData.karma, NpcLike(3) });
 
             Data.money = 100;
             Call("CallQuest 14");
             Assert.Equal("Q014_4", Showing);
-            Play.Talk();
+            ClickThroughTalk();
             Assert.True(Data.npcTheft);
-            Assert.Equal(QuestClearMessage.str[15], Play.Message());
+            Assert.Equal(QuestClearMessage.str[15], MessageBarText);
 
             Data.learnSteelNum = 3;
             Call("CallQuest 14");
             Assert.Equal("Q014_5", Showing);
-            Play.Talk();
-            Assert.Equal(new[] { 0, like + 20 }, new[] { (int)Data.money, Like(3) });
-            Assert.Equal("-100$", Play.Message());
+            ClickThroughTalk();
+            Assert.Equal(new[] { 0, like + 20 }, new[] { (int)Data.money, NpcLike(3) });
+            Assert.Equal("-100$", MessageBarText);
         }
 
         [Fact]
         public void ClearQuestMatchesItsIdsOnly()
         {
-            FreeGame();
+            GameWithPlayerFree();
             Call("ClearQuest 14");
             Assert.True(Data.q014Clear);
-            Assert.Equal(QuestClearMessage.str[10], Play.Message());
+            Assert.Equal(QuestClearMessage.str[10], MessageBarText);
             Call("ClearQuest 2");
             Assert.True(Data.q002FirstMoneyAlba);
             Call("ClearQuest 14_1");
@@ -149,13 +91,13 @@ namespace Tests
         [Fact]
         public void StoryClearsSetTheirFlagsAndMessages()
         {
-            FreeGame();
+            GameWithPlayerFree();
             Data.money = 600;
             Data.playerHouseLock = true;
             Call("ClearQ003_1");
             Assert.Equal(new[] { 100, 8 }, new[] { (int)Data.money, (int)Data.housePayday });
             Assert.False(Data.playerHouseLock);
-            Assert.Equal(QuestClearMessage.str[0], Play.Message());
+            Assert.Equal(QuestClearMessage.str[0], MessageBarText);
 
             var clears = new (string call, Func<bool> done, int message)[] {
                 ("ClearQ003_2ANDQ004", () => Data.playerHouseLock, 1),
@@ -170,11 +112,11 @@ namespace Tests
                 Assert.False(clear.done(), clear.call);
                 Call(clear.call);
                 Assert.True(clear.done(), clear.call);
-                Assert.Equal(QuestClearMessage.str[clear.message], Play.Message());
+                Assert.Equal(QuestClearMessage.str[clear.message], MessageBarText);
             }
             Call("ClearQ006_12");
             Assert.Equal(0, (int)Data.money);
-            Assert.Equal(QuestClearMessage.str[4], Play.Message());
+            Assert.Equal(QuestClearMessage.str[4], MessageBarText);
             Call("ClearQ010_2");
             Call("ClearQ011_2");
             Assert.True(Data.q010_2Clear && Data.q011_2Clear);
@@ -184,14 +126,14 @@ namespace Tests
         [Fact]
         public void MoneyAndHungerChecksAndChanges()
         {
-            FreeGame();
+            GameWithPlayerFree();
             MethodCaller caller = UnityEngine.Object.FindObjectOfType<MethodCaller>();
             Call("ChangeMoney 50");
             Assert.Equal(350, (int)Data.money);
-            Assert.Equal("+50$", Play.Message());
+            Assert.Equal("+50$", MessageBarText);
             Call("ChangeMoney -400");
             Assert.Equal(0, (int)Data.money);
-            Assert.Equal("-400$", Play.Message());
+            Assert.Equal("-400$", MessageBarText);
             Data.money = 100;
             Assert.True(caller.HaveMoney(100));
             Assert.False(caller.HaveMoney(101));
@@ -201,9 +143,9 @@ namespace Tests
             Assert.False(caller.CheckHunger(31));
             Call("Hungry 120");
             Assert.Equal(120, Data.pData.stats["hunger"].value);
-            Assert.Equal(QuestClearMessage.str[2], Play.Message());
+            Assert.Equal(QuestClearMessage.str[2], MessageBarText);
             Call("VeryHungryMessage");
-            Assert.Equal(QuestClearMessage.str[11], Play.Message());
+            Assert.Equal(QuestClearMessage.str[11], MessageBarText);
             int fri = Data.pData.FRI;
             Call("Friend 5");
             Assert.Equal(fri + 5, Data.pData.FRI);
@@ -212,7 +154,7 @@ namespace Tests
         [Fact]
         public void OpenedDoorOfTheRoomStaysAfterAReload()
         {
-            FreeGame();
+            GameWithPlayerFree();
             Call("SetMap01");
             Assert.Equal(1, (int)Data.mapSet01);
             Assert.True(Room("door").GetComponentInChildren<Animator>().GetBool("closeDoor"));
@@ -234,7 +176,7 @@ namespace Tests
         [Fact]
         public void SetDeadStartsThatEnding()
         {
-            FreeGame();
+            GameWithPlayerFree();
             Call("SetDead " + (int)DeadState.Puppy);
             Assert.True(Engine.RunUntil(() => UImanager.Instance.endingCanvas.enabled, 5));
             Assert.NotNull(Host.Find("Canvas/Ending/Puppy"));

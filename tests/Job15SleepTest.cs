@@ -8,12 +8,6 @@ namespace Tests
     {
         static GameSystem System { get { return GameSystem.Instance; } }
 
-        void FreeGame()
-        {
-            Game();
-            Play.Talk();
-        }
-
         static void Sleep(string how, int hours)
         {
             Do("call TimelineCaller TimelineCaller." + how + " " + hours);
@@ -23,7 +17,7 @@ namespace Tests
         [Fact]
         public void SleepPassesTheHoursAndRests()
         {
-            FreeGame();
+            GameWithPlayerFree();
             Engine.Run(1f); // the fade-in of the start ends
             PlayerStat fatigue = DataManager.Instance.pData.stats["fatigue"];
             fatigue.SetValue(150);
@@ -48,7 +42,7 @@ namespace Tests
         [Fact]
         public void SleepingOutsideWakesTheNextGameInThePark()
         {
-            FreeGame();
+            GameWithPlayerFree();
             Sleep("DoSleepOutSide", 6);
             Assert.Equal(960, System.gameData.Time);
             Engine.LoadScene(Example.Scenes.Game);
@@ -56,7 +50,7 @@ namespace Tests
             Assert.Equal(10.75f, PlayerMovement.Instance.transform.position.x);
 
             Engine.Frame();
-            Play.Talk();
+            ClickThroughTalk();
             Sleep("DoSleep", 8);
             Game();
             Assert.Equal(1, MapManager.Instance.currentMapNum);
@@ -65,20 +59,13 @@ namespace Tests
         [Fact]
         public void EveryThirdSleepShowsAnInterstitial()
         {
-            FreeGame();
-            StringWriter output = Play.Capture();
-            try
-            {
-                Sleep("DoSleep", 8);
-                Sleep("DoSleep", 8);
-                Assert.DoesNotContain("interstitial shown", output.ToString());
-                Sleep("DoSleep", 8);
-                Assert.Contains("interstitial shown", output.ToString());
-            }
-            finally
-            {
-                Play.Release();
-            }
+            GameWithPlayerFree();
+            StringWriter output = CaptureConsoleOut();
+            Sleep("DoSleep", 8);
+            Sleep("DoSleep", 8);
+            Assert.DoesNotContain("interstitial shown", output.ToString());
+            Sleep("DoSleep", 8);
+            Assert.Contains("interstitial shown", output.ToString());
         }
     }
 }

@@ -18,8 +18,7 @@ namespace Tests
 
         void MenuOpen()
         {
-            Game();
-            Play.Talk();
+            GameWithPlayerFree();
             Do("key Escape");
             Assert.True(MenuShown);
         }
@@ -70,7 +69,7 @@ namespace Tests
             Assert.Equal(50, (int)DataManager.Instance.money);
             Assert.Equal(1f, Time.timeScale);
 
-            Play.Talk();
+            ClickThroughTalk();
             Do("key Escape");
             Do("click " + Menu + "btn_newGame");
             Do("click " + Menu + "popup_newGame/btn_yes");
@@ -79,7 +78,7 @@ namespace Tests
             Assert.Equal("basic", BGMmanager.Instance.BackSound2.clip.name);
             Assert.True(BGMmanager.Instance.BackSound2.isPlaying);
 
-            Play.Talk();
+            ClickThroughTalk();
             Do("key Escape");
             Do("click " + Menu + "btn_exit");
             Do("click " + Menu + "popup_exit/btn_yes");
@@ -90,17 +89,10 @@ namespace Tests
         public void RateLikeAndMailOpenTheirAddresses()
         {
             MenuOpen();
-            StringWriter output = Play.Capture();
-            try
-            {
-                Do("click " + Menu + "btn_rate");
-                Do("click " + Menu + "btn_like");
-                Do("click " + Menu + "btn_sendMail");
-            }
-            finally
-            {
-                Play.Release();
-            }
+            StringWriter output = CaptureConsoleOut();
+            Do("click " + Menu + "btn_rate");
+            Do("click " + Menu + "btn_like");
+            Do("click " + Menu + "btn_sendMail");
             string[] urls = Array.FindAll(output.ToString().Split('\n'), line => line.StartsWith("OpenURL: "));
             Assert.Equal(3, urls.Length);
             Assert.Equal("OpenURL: market://details?id=com.example.game", urls[0].Trim());

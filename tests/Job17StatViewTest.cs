@@ -7,16 +7,10 @@ namespace Tests
     {
         static bool ViewShown { get { return UImanager.Instance.stateView.enabled; } }
 
-        void FreeGame()
-        {
-            Game();
-            Play.Talk();
-        }
-
         [Fact]
         public void StateButtonShowsTheStats()
         {
-            FreeGame();
+            GameWithPlayerFree();
             Engine.Run(GameSystem.TICK_SECOND + 0.1f); // a clock tick refreshes the views
             Do("click Canvas/inGame/btn_state");
             Assert.True(ViewShown);
@@ -36,12 +30,12 @@ namespace Tests
         [Fact]
         public void OpensOnlyWhileThePlayerIsFree()
         {
-            FreeGame();
+            GameWithPlayerFree();
             Do("call MethodCaller MethodCaller.CallQ010_1");
             Do("click Canvas/inGame/btn_state");
             Assert.False(ViewShown);
 
-            Play.Talk();
+            ClickThroughTalk();
             Do("click Canvas/inGame/btn_state");
             Assert.True(ViewShown);
             Do("call MethodCaller MethodCaller.CallQ010_2");
@@ -52,7 +46,7 @@ namespace Tests
         [Fact]
         public void IconsAndColoursFollowTheDangerBand()
         {
-            FreeGame();
+            GameWithPlayerFree();
             StateViewIcon view = GameObject.Find("Canvas/StateView/img_back/Panel/hunger").GetComponent<StateViewIcon>();
             GameObject badge = UImanager.Instance.transform.Find("inGame/MainState/hunger").gameObject;
             Color orange = new Color(1f, 0.64f, 0f);

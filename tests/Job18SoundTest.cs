@@ -27,7 +27,7 @@ namespace Tests
             Assert.True(music.isPlaying);
             Assert.Equal("basic", music.clip.name);
 
-            Play.Talk();
+            ClickThroughTalk();
             Do("down Canvas/inGame/btn_right");
             Engine.Run(0.2f);
             Do("up Canvas/inGame/btn_right");

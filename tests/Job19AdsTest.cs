@@ -13,13 +13,7 @@ namespace Tests
 
         public Job19AdsTest()
         {
-            output = Play.Capture();
-        }
-
-        public override void Dispose()
-        {
-            Play.Release();
-            base.Dispose();
+            output = CaptureConsoleOut();
         }
 
         int Seen(string log)

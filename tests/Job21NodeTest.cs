@@ -11,22 +11,13 @@ namespace Tests
     /// <summary>Job 21: DebugLogNode executions and DialogueAgentComponent starting its graph.</summary>
     public class Job21NodeTest : GameTest
     {
-        readonly StringWriter output = new StringWriter();
-        readonly StringWriter errors = new StringWriter();
-        readonly TextWriter oldOut = Console.Out;
-        readonly TextWriter oldError = Console.Error;
+        readonly StringWriter output;
+        readonly StringWriter errors;
 
         public Job21NodeTest()
         {
-            Console.SetOut(output);
-            Console.SetError(errors);
-        }
-
-        public override void Dispose()
-        {
-            Console.SetOut(oldOut);
-            Console.SetError(oldError);
-            base.Dispose();
+            output = CaptureConsoleOut();
+            errors = CaptureConsoleError();
         }
 
         static DebugLogNode Node(DebugLogNode.LogType type, string log)

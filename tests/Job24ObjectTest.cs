@@ -10,8 +10,6 @@ namespace Tests
     /// <summary>Job 24: object states and dialogues, the room's door, the patrol, job texts, the plain panels.</summary>
     public class Job24ObjectTest : GameTest
     {
-        const string Chat = "Canvas/Dialog/DialoguePanel/DefaultChatInterface(Clone)";
-
         // Map parts, found under MapManager (maps other than the current one are inactive).
         static GameObject Part(string path)
         {
@@ -26,11 +24,7 @@ namespace Tests
         [Fact]
         public void DoorTalkOpensTheRoom()
         {
-            Game();
-            Engine.Run(2f);
-            Do("click " + Chat);
-            Do("click " + Chat);
-            Engine.Run(1f);
+            GameWithPlayerFree();
             ObjectDialog door = Talk("Map_01/door");
             ObjectDialog sofa = Talk("Map_01/sofa");
             Animator anim = door.GetComponentInChildren<Animator>();
@@ -40,7 +34,7 @@ namespace Tests
 
             Do("click Canvas/inGame/btn_interaction");
             Assert.Same(Dialogues.DoorFirst, IngameDialogue.Instance.dialogueGraph);
-            Do("click " + Chat);
+            TapChat();
             Engine.Run(3f);
             Assert.Equal(1, door.currentDialogIndex);
             Assert.Same(Dialogues.DoorOut, door.GetDialogGraph());
