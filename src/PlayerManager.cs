@@ -451,20 +451,7 @@ public class PlayerManager : MonoBehaviour
                 StopCoroutine(realDead());
             }
         }
-        List<string> state = new List<string>();
-        if (stateList.Count > 0)
-        {
-            for (int i = 0; i < stateList.Count; i++)
-            {
-                string[] ss = stateList[i].Split(',');
-                state.Add(ss[0]);
-            }
-            sumStat();
-        }
-        else
-        {
-            sumStat();
-        }
+        sumStat();
     }
 
     /// <summary>
