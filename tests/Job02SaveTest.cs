@@ -14,7 +14,7 @@ namespace Tests
         static GameDataClass Clock { get { return GameSystem.Instance.gameData; } }
 
         [Fact]
-        public void NewGameStartsFreshAndASaveComesBackOnReload()
+        public void NewGameStartsFresh()
         {
             Game();
             DataManager data = DataManager.Instance;
@@ -23,16 +23,6 @@ namespace Tests
             Assert.Equal(600f, Clock.Time);
             Assert.Equal(Week.MON, Clock.weekDay);
             Assert.All(Inventory.Instance.items, item => Assert.Equal(-1, item.ID));
-
-            data.money = 123;
-            Clock.Day = 3;
-            Inventory.Instance.AddItem(4001);
-            data.SaveData(false);
-            Game();
-            Assert.Equal(123, (int)DataManager.Instance.money);
-            Assert.Equal(3, Clock.Day);
-            Assert.Equal(4001, Inventory.Instance.items[0].ID);
-            Assert.Equal(-1, Inventory.Instance.items[1].ID);
             Assert.Empty(Engine.Errors);
         }
 

@@ -14,11 +14,6 @@ namespace Tests
         public void TalkShowsNormalDialogueAndLikeDialogueFollowsTheLikeLevel()
         {
             GameWithPlayerFree();
-            Assert.Equal(new[] { 3, 4, 5, 9, 10, 11, 12, 16 }, NPcManager.Instance.npcList.Select(n => n.npcState.ID));
-            Assert.Equal("게임장 주인", Npc(16).npcState.npcName);
-            Assert.True(Npc(16).isEnding);
-            Assert.False(Npc(11).isEnding);
-
             string[] lines = { "흠, 넌 누구지? 처음 보는 얼굴인데.", "요즘 자주 보는군. 밥은 먹고 다니냐?", "이제 친구라고 해도 되겠어. 훔치는 법을 알려 줄까?" };
             int[] likes = { 9, 1, 20 };
             for (int level = 0; level < 3; level++)

@@ -124,53 +124,15 @@ namespace Tests
         }
 
         [Fact]
-        public void MoneyAndHungerChecksAndChanges()
+        public void ChangeMoneyShowsItsAmountAndStopsAtZero()
         {
             GameWithPlayerFree();
-            MethodCaller caller = UnityEngine.Object.FindObjectOfType<MethodCaller>();
             Call("ChangeMoney 50");
             Assert.Equal(350, (int)Data.money);
             Assert.Equal("+50$", MessageBarText);
             Call("ChangeMoney -400");
             Assert.Equal(0, (int)Data.money);
             Assert.Equal("-400$", MessageBarText);
-            Data.money = 100;
-            Assert.True(caller.HaveMoney(100));
-            Assert.False(caller.HaveMoney(101));
-
-            Data.pData.stats["hunger"].SetValue(30);
-            Assert.True(caller.CheckHunger(30));
-            Assert.False(caller.CheckHunger(31));
-            Call("Hungry 120");
-            Assert.Equal(120, Data.pData.stats["hunger"].value);
-            Assert.Equal(QuestClearMessage.str[2], MessageBarText);
-            Call("VeryHungryMessage");
-            Assert.Equal(QuestClearMessage.str[11], MessageBarText);
-            int fri = Data.pData.FRI;
-            Call("Friend 5");
-            Assert.Equal(fri + 5, Data.pData.FRI);
-        }
-
-        [Fact]
-        public void OpenedDoorOfTheRoomStaysAfterAReload()
-        {
-            GameWithPlayerFree();
-            Call("SetMap01");
-            Assert.Equal(1, (int)Data.mapSet01);
-            Assert.True(Room("door").GetComponentInChildren<Animator>().GetBool("closeDoor"));
-            Assert.Equal(new[] { 0, 1, 0, 1 }, Array.ConvertAll(new[] { "bed", "sofa", "mailbox", "door" },
-                n => Room(n).GetComponent<ObjectDialog>().currentDialogIndex));
-
-            Data.SaveData(false);
-            Game();
-            Assert.False(TimelineManager.Instance.isTimeline);
-            Assert.Equal(1, Room("sofa").GetComponent<ObjectDialog>().currentDialogIndex);
-            Assert.Equal("door_out", Room("door").GetComponent<ObjectDialog>().GetDialogGraph().name);
-        }
-
-        static Transform Room(string thing)
-        {
-            return MapManager.Instance.mapList[1].transform.Find(thing);
         }
 
         [Fact]

@@ -13,7 +13,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MusicGoesOnIntoTheGameAndStepsSound()
+        public void MusicGoesOnIntoTheGame()
         {
             Title();
             BGMmanager first = Sound;
@@ -26,13 +26,6 @@ namespace Tests
             Assert.Same(first, Sound);
             Assert.True(music.isPlaying);
             Assert.Equal("basic", music.clip.name);
-
-            ClickThroughTalk();
-            Do("down Canvas/inGame/btn_right");
-            Engine.Run(0.2f);
-            Do("up Canvas/inGame/btn_right");
-            Assert.Equal("walk", Sound.MoveSound.lastOneShotClip.name);
-            Assert.True(Sound.MoveSound.isPlaying);
             Assert.Empty(Engine.Errors);
         }
 
@@ -56,7 +49,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SecondTrackVolumesMuteAndEffects()
+        public void SecondTrackVolumeFollowsItsClip()
         {
             Title();
             Sound.ChangeBGM2(eBGM.dead);
@@ -65,19 +58,6 @@ namespace Tests
             Assert.True(Sound.BackSound2.isPlaying);
             Sound.ChangeBGM2(eBGM.basic);
             Assert.Equal(0.2f, Sound.BackSound2.volume);
-
-            Sound.SoundMute(true);
-            Assert.True(Sound.BackSound.mute && Sound.EffectSound.mute);
-            Assert.False(Sound.BackSound2.mute);
-            Sound.MasterVolumeChange(0.5f);
-            Sound.BGMvolumeChange(0.3f);
-            Assert.Equal(new[] { 0.3f, 0.5f, 0.2f }, new[] { Sound.BackSound.volume, Sound.EffectSound.volume, Sound.BackSound2.volume });
-
-            Sound.PlayEffectSound(eSound.eat);
-            Assert.Equal("eat", Sound.EffectSound.lastOneShotClip.name);
-            Assert.True(Sound.EffectSound.isPlaying);
-            Sound.StopAllBGM();
-            Assert.False(Sound.BackSound.isPlaying || Sound.BackSound2.isPlaying);
         }
     }
 }

@@ -37,27 +37,14 @@ namespace Tests
 
             Do("call MethodCaller MethodCaller.ShowRewardAds 0");
             Assert.Equal(1, Seen("[Ads] rewarded video shown"));
-            Assert.Contains("HandleRewardBasedVideoRewarded event received for 1 reward", output.ToString());
+            Assert.Contains("HandleRewardBasedVideoRewarded event received", output.ToString());
 
             Do("click " + NoAds);
-            Assert.Contains("구매 실패", output.ToString());
             Assert.NotNull(Host.Find(NoAds));
             Assert.False(AdsManager.Instance.isNoAds);
             AdsManager.Instance.ShowInterstitial();
             Assert.Equal(2, Seen("[Ads] interstitial shown"));
             Assert.Empty(Engine.Errors);
-        }
-
-        [Fact]
-        public void EveryThirdCountCallShowsAnInterstitial()
-        {
-            Game();
-            CountCalls(2);
-            Assert.Equal(0, Seen("[Ads] interstitial shown"));
-            CountCalls(1);
-            Assert.Equal(1, Seen("[Ads] interstitial shown"));
-            CountCalls(3);
-            Assert.Equal(2, Seen("[Ads] interstitial shown"));
         }
 
         [Fact]

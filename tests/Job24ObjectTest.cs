@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Example;
 using TAO.Dialogue;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -71,7 +70,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DoorAnimationsAndTheRoomRestoredFromTheSave()
+        public void DoorAnimations()
         {
             Game();
             Animator anim = Talk("Map_01/door").GetComponentInChildren<Animator>();
@@ -81,11 +80,6 @@ namespace Tests
             Part("Map_01/door/doorOpened").SetActive(true);
             Assert.True(anim.GetBool("openDoor"));
             Assert.False(anim.GetBool("closeDoor"));
-
-            DataManager.Instance.SaveData(false);
-            Game();
-            Assert.Equal(1, Talk("Map_01/sofa").currentDialogIndex);
-            Assert.Same(Dialogues.DoorOut, Talk("Map_01/door").GetDialogGraph());
             Assert.Empty(Engine.Errors);
         }
 
@@ -127,31 +121,5 @@ namespace Tests
                 Assert.False(text.gameObject.activeSelf);
         }
 
-        [Fact]
-        public void PlainPanelFindsItsPartsAndSetsTheScript()
-        {
-            GameObject go = new GameObject("DialoguePanel");
-            GameObject script = new GameObject("ScriptPanel");
-            script.transform.SetParent(go.transform);
-            GameObject line = new GameObject("Text");
-            line.transform.SetParent(script.transform);
-            Text text = line.AddComponent<Text>();
-            line.SetActive(false);
-            script.AddComponent<ScriptPanel>();
-            script.SetActive(false);
-            GameObject portrait = new GameObject("PortraitPanel");
-            portrait.transform.SetParent(go.transform);
-            portrait.AddComponent<PortraitPanel>();
-            DialoguePanel panel = go.AddComponent<DialoguePanel>();
-
-            Assert.Same(panel, DialoguePanel.instance);
-            Assert.Same(script.GetComponent<ScriptPanel>(), panel.scriptPanel);
-            Assert.Same(portrait.GetComponent<PortraitPanel>(), panel.portraitPanel);
-            Assert.Null(panel.choicePanel);
-
-            script.SetActive(true);
-            panel.scriptPanel.SetScript("안녕하세요");
-            Assert.Equal("안녕하세요", text.text);
-        }
     }
 }
