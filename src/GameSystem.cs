@@ -105,8 +105,9 @@ public class GameSystem : MonoBehaviour
     /// </summary>
     public void gameTimer()
     {
-        PlayerManager.Instance.setPlayer();
+        // 죽음 체크는 이번 틱의 변화 전에 한다 (hurt 최대치가 회복되기 전에 쇼크 판정)
         PlayerManager.Instance.AllsetData();
+        PlayerManager.Instance.setPlayer();
         dayNight.ChangeDayAndNight(gameData.Time);
         MapManager.Instance.CheckActivatedObjects();
         Alba.Instance.AllCheck();

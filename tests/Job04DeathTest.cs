@@ -94,10 +94,12 @@ namespace Tests
                 GameWithPlayerFree();
                 Assert.Equal(300, (int)DataManager.Instance.money);
                 DataManager.Instance.money = 999;
-                Stat(stats[i]).SetValue(values[i]);
-                // shock comes on a 30% roll
-                for (int roll = 0; roll < 100 && PlayerManager.Instance.Dead == DeadState.none; roll++)
-                    PlayerManager.Instance.AllsetData();
+                // the value held when each tick comes; shock comes on a 30% roll
+                for (int tick = 0; tick < 40 && PlayerManager.Instance.Dead == DeadState.none; tick++)
+                {
+                    Stat(stats[i]).SetValue(values[i]);
+                    Engine.Run(GameSystem.TICK_SECOND);
+                }
                 Assert.Equal(deaths[i], PlayerManager.Instance.Dead);
                 Assert.True(GameSystem.Instance.isDead);
                 Assert.False(PlayerManager.Instance.isDia);
