@@ -162,8 +162,10 @@ public class DataManager : MonoBehaviour
         ObscuredPrefs.DeleteKey("q014Clear");
         ObscuredPrefs.DeleteKey("mapSet01");
         //오브젝트
+        ObscuredPrefs.DeleteKey("isTheft");
         ObscuredPrefs.DeleteKey("playerHouseLock");
         ObscuredPrefs.DeleteKey("isOutSleep");
+        ObscuredPrefs.DeleteKey("NpcEvent");
 
         ObscuredPrefs.DeleteKey("suddenResultList");
         ObscuredPrefs.DeleteKey("PlayerStat");

@@ -33,11 +33,13 @@ namespace Tests
             Assert.Equal(1, Scene);
         }
 
-        /// <summary>A game with 77 money saved, then the title with the menu shown.</summary>
+        /// <summary>A game with 77 money and a theft done today saved, then the title with the menu shown.</summary>
         void TitleOverASave()
         {
             Game();
             DataManager.Instance.money = 77;
+            DataManager.Instance.npcTheft = true;
+            NPcManager.Instance.npcList[0].npcState.todayEvent = true;
             DataManager.Instance.SaveData(false);
             Title();
             Do("click StartSceneMenu/btn_tabStart");
@@ -56,12 +58,15 @@ namespace Tests
             Do("click StartSceneMenu/btn_continue");
             Assert.Equal(1, Scene);
             Assert.Equal(77, (int)DataManager.Instance.money);
+            Assert.True(NPcManager.Instance.npcList[0].npcState.todayEvent);
 
             TitleOverASave();
             Do("click StartSceneMenu/btn_new");
             Do("click StartSceneMenu/popup_newGame/btn_yes");
             Assert.Equal(1, Scene);
             Assert.Equal(300, (int)DataManager.Instance.money);
+            Assert.False(DataManager.Instance.npcTheft);
+            Assert.False(NPcManager.Instance.npcList[0].npcState.todayEvent);
             Assert.Empty(Engine.Errors);
         }
 
