@@ -206,6 +206,16 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
+    /// The rewarded video is one shared instance: a manager that goes with its scene takes its
+    /// handlers off it, so each video rewards once.
+    /// </summary>
+    private void OnDestroy()
+    {
+        RewardBasedVideoAd.Instance.OnAdClosed -= HandleRewardBasedVideoClosed;
+        RewardBasedVideoAd.Instance.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+    }
+
+    /// <summary>
     /// 광고 제거버전 구입시
     /// </summary>
     public void StopAds()

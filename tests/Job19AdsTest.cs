@@ -35,9 +35,11 @@ namespace Tests
             AdsManager.Instance.ShowInterstitial();
             Assert.Equal(1, Seen("[Ads] interstitial shown"));
 
+            // after a reload of the scene, one reward a video
+            Game();
             Do("call MethodCaller MethodCaller.ShowRewardAds 0");
             Assert.Equal(1, Seen("[Ads] rewarded video shown"));
-            Assert.Contains("HandleRewardBasedVideoRewarded event received", output.ToString());
+            Assert.Equal(1, Seen("HandleRewardBasedVideoRewarded event received"));
 
             Do("click " + NoAds);
             Assert.NotNull(Host.Find(NoAds));
