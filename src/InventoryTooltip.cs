@@ -47,6 +47,8 @@ public class InventoryTooltip : MonoBehaviour
         tooltip.SetActive(true);
         // Items cannot be destroyed while the shop is open. Selling takes that role there.
         btn_destroy.gameObject.SetActive(!Shop.Instance.isActived);
+        // Only consumables can be used.
+        btn_use.gameObject.SetActive(item is UsableItem);
     }
 
     public void Deactivate()
@@ -102,8 +104,7 @@ public class InventoryTooltip : MonoBehaviour
     private void UseItem()
     {
         BGMmanager.Instance.PlayEffectSound(eSound.eat);
-        // The cast throws InvalidCastException if the item is equipment, since use assumes a
-        // consumable.
+        // The use button shows for consumables only (Activate).
         UsableItem _item = (UsableItem)item;
         UImanager.Instance.ShowMessage(item.koreaName + "을(를) 먹었습니다.");
 

@@ -34,15 +34,18 @@ namespace Tests
         public void SavedItemsFillSlotsAndUsingOneEmptiesIt()
         {
             Game();
-            Add(4001, 5001);
+            Add(4001, 5001, 1001);
             DataManager.Instance.SaveData(false);
             GameWithPlayerFree();
             Do("click Canvas/inGame/btn_inven");
             Assert.True(Inv.GetComponent<Canvas>().enabled);
             Assert.Equal(MenuState.inventory, UImanager.Instance.currentMenu);
             Assert.Equal("300 $", Inv.txt_money.text);
-            Assert.Equal(new[] { 4001, 5001, -1 }, new[] { Inv.items[0].ID, Inv.items[1].ID, Inv.items[2].ID });
+            Assert.Equal(new[] { 4001, 5001, 1001, -1 }, new[] { Inv.items[0].ID, Inv.items[1].ID, Inv.items[2].ID, Inv.items[3].ID });
             Assert.NotNull(Host.Find(Slots + "Slot(Clone)[1]/Bread"));
+            // equipment can't be used
+            Pick(2, "Coat");
+            Assert.Null(Host.Find(Tip + "btn_use"));
 
             DataManager.Instance.pData.stats["thirsty"].SetValue(100);
             Pick(0, "Water");
