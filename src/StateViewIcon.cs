@@ -83,9 +83,9 @@ using UnityEngine.UI;
             int num= 0;
             for(int i=0; i < minMaxValue.Count; i++)
             {
-                // Bands are open at MIN and closed at MAX, so a value equal to the lowest MIN
-                // matches nothing; the first matching band wins.
-                if (statSlider.value > minMaxValue[i].value[0] && statSlider.value <= minMaxValue[i].value[1])
+                // Bands are closed at both ends, so a value equal to the lowest MIN takes the lowest
+                // band; the first matching band wins.
+                if (statSlider.value >= minMaxValue[i].value[0] && statSlider.value <= minMaxValue[i].value[1])
                 {
                     danger = minMaxValue[i].Danger;
                     num = minMaxValue[i].value[1];

@@ -53,7 +53,8 @@ namespace Tests
             var bands = new (int hunger, int danger, Color from, Color to, int max)[] {
                 (150, 2, orange, Color.red, 170),
                 (100, 1, Color.gray, orange, 130),
-                (10, 0, Color.green, Color.gray, 30) };
+                (10, 0, Color.green, Color.gray, 30),
+                (0, 0, Color.green, Color.gray, 30) };
             foreach (var band in bands)
             {
                 DataManager.Instance.pData.stats["hunger"].SetValue(band.hunger);
