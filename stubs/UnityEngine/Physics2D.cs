@@ -1,4 +1,5 @@
-// Stand-in for Unity's 2D physics (the Unity engine can't be had here): Collider2D bounds, trigger messages, Rigidbody2D velocity.
+// Stand-in for Unity's 2D physics (the Unity engine can't be had here): Collider2D bounds, trigger messages, Rigidbody2D velocity;
+// the 3D trigger boxes (Collider.cs) send their messages from the same pass.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -64,7 +65,7 @@ namespace UnityEngine
 
     internal static class Physics2DWorld
     {
-        static readonly Dictionary<long, KeyValuePair<Collider2D, Collider2D>> touching = new Dictionary<long, KeyValuePair<Collider2D, Collider2D>>();
+        static readonly Dictionary<long, KeyValuePair<Component, Component>> touching = new Dictionary<long, KeyValuePair<Component, Component>>();
 
         internal static void Clear() { touching.Clear(); }
 
@@ -84,41 +85,53 @@ namespace UnityEngine
             return a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y;
         }
 
+        // Two 2D colliders or two 3D ones (these in depth too), one of them a trigger.
+        static bool Touch(Component a, Component b)
+        {
+            Collider2D a2 = a as Collider2D, b2 = b as Collider2D;
+            if (a2 != null && b2 != null) return (a2.isTrigger || b2.isTrigger) && Overlap(a2.bounds, b2.bounds);
+            Collider a3 = a as Collider, b3 = b as Collider;
+            if (a3 == null || b3 == null || !(a3.isTrigger || b3.isTrigger)) return false;
+            Bounds p = a3.bounds, q = b3.bounds;
+            return Overlap(p, q) && p.min.z <= q.max.z && q.min.z <= p.max.z;
+        }
+
         // Enter on the first frame of overlap, Stay on the frames after, Exit when it ends.
         internal static void UpdateTriggers()
         {
-            List<Collider2D> colliders = new List<Collider2D>();
+            List<Component> colliders = new List<Component>();
             foreach (GameObject go in Engine.AllObjects())
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components)
-                        if (c is Collider2D && ((Collider2D)c).enabled && !c.destroyed) colliders.Add((Collider2D)c);
+                        if ((c is Collider2D && ((Collider2D)c).enabled || c is Collider) && !c.destroyed) colliders.Add(c);
 
-            Dictionary<long, KeyValuePair<Collider2D, Collider2D>> now = new Dictionary<long, KeyValuePair<Collider2D, Collider2D>>();
+            Dictionary<long, KeyValuePair<Component, Component>> now = new Dictionary<long, KeyValuePair<Component, Component>>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider2D a = colliders[i], b = colliders[j];
-                    if (ReferenceEquals(a.gameObject, b.gameObject) || !(a.isTrigger || b.isTrigger)) continue;
-                    if (!Overlap(a.bounds, b.bounds)) continue;
-                    if (a.GetInstanceID() > b.GetInstanceID()) { Collider2D t = a; a = b; b = t; }
-                    now[((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID()] = new KeyValuePair<Collider2D, Collider2D>(a, b);
+                    Component a = colliders[i], b = colliders[j];
+                    if (ReferenceEquals(a.gameObject, b.gameObject) || !Touch(a, b)) continue;
+                    if (a.GetInstanceID() > b.GetInstanceID()) { Component t = a; a = b; b = t; }
+                    now[((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID()] = new KeyValuePair<Component, Component>(a, b);
                 }
 
-            foreach (KeyValuePair<long, KeyValuePair<Collider2D, Collider2D>> old in new List<KeyValuePair<long, KeyValuePair<Collider2D, Collider2D>>>(touching))
-                if (!now.ContainsKey(old.Key)) Notify(old.Value.Key, old.Value.Value, "OnTriggerExit2D");
-            foreach (KeyValuePair<long, KeyValuePair<Collider2D, Collider2D>> pair in now)
-                Notify(pair.Value.Key, pair.Value.Value, touching.ContainsKey(pair.Key) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+            foreach (KeyValuePair<long, KeyValuePair<Component, Component>> old in new List<KeyValuePair<long, KeyValuePair<Component, Component>>>(touching))
+                if (!now.ContainsKey(old.Key)) Notify(old.Value.Key, old.Value.Value, "OnTriggerExit");
+            foreach (KeyValuePair<long, KeyValuePair<Component, Component>> pair in now)
+                Notify(pair.Value.Key, pair.Value.Value, touching.ContainsKey(pair.Key) ? "OnTriggerStay" : "OnTriggerEnter");
             touching.Clear();
-            foreach (KeyValuePair<long, KeyValuePair<Collider2D, Collider2D>> pair in now) touching.Add(pair.Key, pair.Value);
+            foreach (KeyValuePair<long, KeyValuePair<Component, Component>> pair in now) touching.Add(pair.Key, pair.Value);
         }
 
-        static void Notify(Collider2D a, Collider2D b, string message)
+        // The 2D messages carry the 2D suffix.
+        static void Notify(Component a, Component b, string message)
         {
+            if (a is Collider2D) message += "2D";
             Deliver(a.gameObject, b, message);
             Deliver(b.gameObject, a, message);
         }
 
-        static void Deliver(GameObject target, Collider2D other, string message)
+        static void Deliver(GameObject target, Component other, string message)
         {
             if (Object.IsNull(target) || !target.activeInHierarchy) return;
             foreach (Component c in target.components.ToArray())
