@@ -23,7 +23,8 @@ namespace Example
     ///   click PATH                          a tap: the object's IPointerClickHandlers (a Button's onClick)
     ///   down PATH / up PATH                 pointer press / release (IPointerDownHandler / IPointerUpHandler)
     ///   key NAME                            a key press (KeyCode name, e.g. Escape)
-    ///   call PATH Component.Method [args]   a public method of a component on that object
+    ///   call PATH Component.Method [args]   a public method of a component on that object, or, where no
+    ///                                       object has that path, of the asset registered under that name
     ///   show PATH                           every active Text under that object, "path: text"
     ///   quit                                end
     /// PATH is like GameObject.Find's ("Canvas/inGame/btn_inven"), over active objects; a part may end
@@ -200,14 +201,18 @@ namespace Example
 
         static void Call(string path, string target, string[] args)
         {
-            GameObject go = Target(path);
             int dot = target.LastIndexOf('.');
             if (dot <= 0)
                 throw new HostException("call wants Component.Method, not " + target);
             string typeName = target.Substring(0, dot);
             string methodName = target.Substring(dot + 1);
-            Component component = null;
-            foreach (Component c in go.GetComponents<Component>())
+            GameObject go = Find(path);
+            // where no object has that path, an asset the host registered by name (e.g. a dialogue graph)
+            UnityEngine.Object asset = go == null ? Resources.Load(path) : null;
+            if (go == null && asset == null)
+                throw new HostException("no active object or registered asset at " + path);
+            UnityEngine.Object component = null;
+            foreach (UnityEngine.Object c in go == null ? new UnityEngine.Object[] { asset } : go.GetComponents<Component>())
                 if (c.GetType().Name == typeName || c.GetType().FullName == typeName)
                 {
                     component = c;
