@@ -11,7 +11,8 @@ namespace Tests
 {
     /// <summary>
     /// Each test starts from a clean engine and an empty save folder, with the scenes of the start
-    /// (example/) registered; Title() and Game() load scene 0 or 1 as the program does. The steps
+    /// (example/) registered; Title(), Game() and SamplesScene() load scene 0, 1 or the samples scene
+    /// as the program does. The steps
     /// many tests take (through a talk, the message bar, the console) are here too.
     /// </summary>
     public abstract class GameTest : IDisposable
@@ -30,6 +31,7 @@ namespace Tests
             Engine.Reset();
             Engine.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
             Scenes.Register();
+            Samples.Register();
         }
 
         protected void Title()
@@ -42,6 +44,13 @@ namespace Tests
         protected void Game()
         {
             Engine.LoadScene(Scenes.Game);
+            Engine.Frame();
+        }
+
+        /// <summary>The samples scene, as `-- samples` starts it.</summary>
+        protected void SamplesScene()
+        {
+            Engine.LoadScene(Samples.Scene);
             Engine.Frame();
         }
 

@@ -6,40 +6,20 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 20: ControllableCharacterController driving a ControllablePlayerCharacter.</summary>
+    /// <summary>Job 20: ControllableCharacterController driving a ControllablePlayerCharacter (samples scene).</summary>
     public class Job20CharacterTest : GameTest
     {
-        // As the editor sets them up: body and character on one object, the visuals on a child.
-        static ControllablePlayerCharacter Character()
-        {
-            GameObject go = new GameObject("Character");
-            go.AddComponent<Rigidbody2D>();
-            GameObject visual = new GameObject("Visual");
-            visual.transform.SetParent(go.transform);
-            visual.AddComponent<SpriteRenderer>();
-            visual.AddComponent<Animator>();
-            return go.AddComponent<ControllablePlayerCharacter>();
-        }
-
-        static ControllableCharacterController Controller(Controllable target)
-        {
-            ControllableCharacterController c = new GameObject("Controller").AddComponent<ControllableCharacterController>();
-            c.defaultTarget = target;
-            return c;
-        }
-
         [Fact]
-        public void MoveScaleWalksAndZeroReturnsToIdle()
+        public void ButtonWalksTheCharacterAndReleaseReturnsToIdle()
         {
-            ControllablePlayerCharacter character = Character();
-            ControllableCharacterController controller = Controller(character);
+            SamplesScene();
+            GameObject character = GameObject.Find("Character");
             Animator anim = character.GetComponentInChildren<Animator>();
             SpriteRenderer sprite = character.GetComponentInChildren<SpriteRenderer>();
             Rigidbody2D body = character.GetComponent<Rigidbody2D>();
-            Engine.Frame();
             Assert.True(anim.GetBool("Idling"));
 
-            controller.SetMoveScale(-1f);
+            Do("down Canvas/btn_left");
             Engine.Run(0.3f);
             Assert.True(anim.GetBool("Walking"));
             Assert.False(anim.GetBool("Idling"));
@@ -47,7 +27,7 @@ namespace Tests
             Assert.Equal(-1.5f, body.velocity.x, 3);
             Assert.True(character.transform.position.x < 0f);
 
-            controller.SetMoveScale(0f);
+            Do("up Canvas/btn_left");
             Engine.Run(0.2f);
             Assert.True(anim.GetBool("Idling"));
             Assert.False(anim.GetBool("Walking"));
@@ -57,22 +37,21 @@ namespace Tests
         }
 
         [Fact]
-        public void TargetIsSetByDefaultAndClearingItStopsTheCharacter()
+        public void WithoutTargetOrOnceClearedTheControllerMovesNothing()
         {
-            ControllablePlayerCharacter character = Character();
-            ControllableCharacterController idle = Controller(null);
-            ControllableCharacterController controller = Controller(character);
+            SamplesScene();
+            ControllablePlayerCharacter character = GameObject.Find("Character").GetComponent<ControllablePlayerCharacter>();
+            ControllableCharacterController idle = new GameObject("Idle").AddComponent<ControllableCharacterController>();
             Engine.Frame();
-
             idle.SetMoveScale(1f);
             idle.InvokeInteraction();
             Assert.Equal(0f, character.moveScale);
 
-            controller.SetMoveScale(1f);
+            Do("down Canvas/btn_right");
             Assert.Equal(1f, character.moveScale);
-            controller.ClearControlTarget();
+            Do("call Controller ControllableCharacterController.ClearControlTarget");
             Assert.Equal(0f, character.moveScale);
-            controller.SetMoveScale(1f);
+            Do("down Canvas/btn_right");
             Assert.Equal(0f, character.moveScale);
             Assert.Empty(Engine.Errors);
         }

@@ -20,41 +20,29 @@ namespace Tests
             errors = CaptureConsoleError();
         }
 
-        static DebugLogNode Node(DebugLogNode.LogType type, string log)
-        {
-            DebugLogNode node = Graphs.New("debug").AddNode<DebugLogNode>();
-            node.logType = type;
-            node.log = log;
-            return node;
-        }
-
         [Fact]
-        public void ComponentStartsItsGraphAtStart()
+        public void AgentLogsAtEachLevelWhenTheSceneStarts()
         {
-            // entry -> sequence -> its execution, a debug node
-            DialogueGraph graph = Graphs.New("agent");
-            SequenceExecutionNode sequence = Graphs.Sequence(graph);
-            Graphs.Execute(sequence, graph.AddNode<DebugLogNode>()).log = "노드 실행";
-            Graphs.Link(Graphs.Entry(graph), sequence);
-            DialogueAgentComponent component = new GameObject("Agent").AddComponent<DialogueAgentComponent>();
-            component.dialogueGraph = graph;
-            Assert.DoesNotContain("노드 실행", output.ToString());
+            Engine.LoadScene(Samples.Scene);
+            Assert.DoesNotContain("샘플 로그", output.ToString());
 
             Engine.Frame();
-            Assert.Contains("노드 실행", output.ToString());
-            Assert.Same(component.agent, graph.ownerAgent);
+            Assert.Contains("샘플 로그" + Environment.NewLine + "Warning: 샘플 경고" + Environment.NewLine, output.ToString());
+            Assert.Equal("Error: 샘플 오류" + Environment.NewLine, errors.ToString());
+            DialogueAgentComponent component = GameObject.Find("DialogueAgent").GetComponent<DialogueAgentComponent>();
+            Assert.Same(component.agent, component.dialogueGraph.ownerAgent);
             Assert.Empty(Engine.Errors);
         }
 
         [Fact]
-        public void DebugNodeLogsAtItsLevel()
+        public void LevelOutsideTheThreeLogsNothing()
         {
-            Node(DebugLogNode.LogType.Log, "plain").Execute();
-            Node(DebugLogNode.LogType.LogWarning, "careful").Execute();
-            Node(DebugLogNode.LogType.LogError, "broken").Execute();
-            Node((DebugLogNode.LogType)3, "nowhere").Execute();
-            Assert.Equal("plain" + Environment.NewLine + "Warning: careful" + Environment.NewLine, output.ToString());
-            Assert.Equal("Error: broken" + Environment.NewLine, errors.ToString());
+            DebugLogNode node = Graphs.New("debug").AddNode<DebugLogNode>();
+            node.logType = (DebugLogNode.LogType)3;
+            node.log = "nowhere";
+            node.Execute();
+            Assert.Empty(output.ToString());
+            Assert.Empty(errors.ToString());
         }
     }
 }

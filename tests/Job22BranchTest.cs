@@ -5,7 +5,7 @@ using XNode;
 
 namespace Tests
 {
-    /// <summary>Job 22: branching dialogue of namespace Dialogue (Restart, AnswerQuestion, Branch.Trigger).</summary>
+    /// <summary>Job 22: branching dialogue of namespace Dialogue (Restart, AnswerQuestion, Branch.Trigger; samples scene).</summary>
     public class Job22BranchTest : GameTest
     {
         /// <summary>A condition's target, as a scene object with a check method set in the inspector.</summary>
@@ -59,23 +59,22 @@ namespace Tests
         }
 
         [Fact]
-        public void StartChatAnswersAndBranch()
+        public void StartChatAnswersAndBranchBySampleCondition()
         {
-            Gate gate = new GameObject("gate").AddComponent<Gate>();
-            Chat reply = Chat(0);
-            Chat start = Chat(2);
-            Chat pass = Chat(0), fail = Chat(0);
-            Link(start, "answers 0", reply);
-            Link(start, "answers 1", Branch(pass, fail, Check(gate)));
+            SamplesScene();
+            DialogueGraph talk = Resources.Load<DialogueGraph>("SampleTalk");
+            Do("call SampleTalk DialogueGraph.Restart");
+            Assert.Equal("start", talk.current.name);
+            Do("call SampleTalk DialogueGraph.AnswerQuestion 0");
+            Assert.Equal("reply", talk.current.name);
 
-            graph.Restart();
-            Assert.Same(start, graph.current);
-            Assert.Same(reply, graph.AnswerQuestion(0));
-
-            graph.Restart();
-            gate.open = true;
-            graph.AnswerQuestion(1);
-            Assert.Same(pass, graph.current);
+            Do("call SampleTalk DialogueGraph.Restart");
+            Do("call SampleTalk DialogueGraph.AnswerQuestion 1");
+            Assert.Equal("fail", talk.current.name);
+            Do("down Canvas/btn_right");
+            Do("call SampleTalk DialogueGraph.Restart");
+            Do("call SampleTalk DialogueGraph.AnswerQuestion 1");
+            Assert.Equal("pass", talk.current.name);
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Cinemachine;
 using Cinemachine.Examples;
 using UnityEngine;
@@ -7,74 +6,47 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 23: the Cinemachine examples ActivateCamOnPlay and GenericTrigger.</summary>
+    /// <summary>Job 23: the Cinemachine examples ActivateCamOnPlay and GenericTrigger (samples scene).</summary>
     public class Job23CameraTest : GameTest
     {
-        static CinemachineVirtualCamera Cam(string name)
+        static PlayableDirector Zone()
         {
-            return new GameObject(name).AddComponent<CinemachineVirtualCamera>();
-        }
-
-        static GenericTrigger Trigger()
-        {
-            GameObject go = new GameObject("Trigger");
-            PlayableDirector director = go.AddComponent<PlayableDirector>();
-            director.duration = 40;
-            return go.AddComponent<GenericTrigger>();
-        }
-
-        static Collider Body(string tag)
-        {
-            GameObject go = new GameObject(tag);
-            go.tag = tag;
-            return go.AddComponent<Collider>();
-        }
-
-        // What the 3D physics sends to the trigger's object (there is no 3D physics here).
-        static void Send(GenericTrigger trigger, string message, Collider other)
-        {
-            typeof(GenericTrigger).GetMethod(message, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(trigger, new object[] { other });
+            return GameObject.Find("TimelineZone").GetComponent<PlayableDirector>();
         }
 
         [Fact]
-        public void CameraGoesOnTopAndTriggerDrivesTheTimeline()
+        public void CameraGoesOnTopAndWalkingThroughTheZoneDrivesTheTimeline()
         {
-            CinemachineVirtualCamera first = Cam("CM first");
-            Cam("CM second");
-            new GameObject("Activate").AddComponent<ActivateCamOnPlay>().vcam = first;
-            GenericTrigger trigger = Trigger();
-            PlayableDirector director = trigger.GetComponent<PlayableDirector>();
-            Collider player = Body("Player");
-            Engine.Frame();
-            Assert.Same(first, CinemachineVirtualCameraBase.Live);
+            SamplesScene();
+            PlayableDirector director = Zone();
+            Assert.Same(GameObject.Find("CM vcam1").GetComponent<CinemachineVirtualCamera>(), CinemachineVirtualCameraBase.Live);
 
-            director.Play();
             Engine.Run(1f);
-            Send(trigger, "OnTriggerEnter", player);
-            Assert.Equal(0, director.time);
+            Do("down Canvas/btn_right");
+            Assert.True(Engine.RunUntil(() => director.time < 0.1, 3f));
             Assert.Equal(PlayState.Playing, director.state);
-
-            Send(trigger, "OnTriggerExit", player);
-            Assert.Equal(27, director.time);
+            Assert.True(Engine.RunUntil(() => director.time >= 27, 3f));
             Assert.Empty(Engine.Errors);
         }
 
         [Fact]
-        public void NothingToActOnIsLeftAlone()
+        public void UntaggedBodyAndMissingCameraChangeNothing()
         {
+            SamplesScene();
             new GameObject("Activate").AddComponent<ActivateCamOnPlay>();
-            GenericTrigger trigger = Trigger();
-            PlayableDirector director = trigger.GetComponent<PlayableDirector>();
-            Engine.Frame();
-            Assert.Empty(Engine.Errors);
-
-            director.Play();
+            PlayableDirector director = Zone();
             Engine.Run(1f);
+            director.Pause();
             double time = director.time;
-            Collider other = Body("Untagged");
-            Send(trigger, "OnTriggerEnter", other);
-            Send(trigger, "OnTriggerExit", other);
+            GameObject crate = new GameObject("Crate");
+            crate.AddComponent<BoxCollider>();
+            crate.transform.position = new Vector3(3f, 0f, 0f);
+            Engine.Frame();
+            crate.transform.position = new Vector3(-3f, 0f, 0f);
+            Engine.Frame();
             Assert.Equal(time, director.time);
+            Assert.Equal(PlayState.Paused, director.state);
+            Assert.Empty(Engine.Errors);
         }
     }
 }

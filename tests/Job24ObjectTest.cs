@@ -2,12 +2,11 @@ using System.Collections.Generic;
 using Example;
 using TAO.Dialogue;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 24: object states and dialogues, the room's door, the patrol, job texts, the plain panels.</summary>
+    /// <summary>Job 24: object states and dialogues, the room's door, the patrol, job texts, the plain panels (samples scene).</summary>
     public class Job24ObjectTest : GameTest
     {
         // Map parts, found under MapManager (maps other than the current one are inactive).
@@ -130,28 +129,15 @@ namespace Tests
         [Fact]
         public void PlainPanelFindsItsPartsAndSetsTheScript()
         {
-            GameObject go = new GameObject("DialoguePanel");
-            GameObject script = new GameObject("ScriptPanel");
-            script.transform.SetParent(go.transform);
-            GameObject line = new GameObject("Text");
-            line.transform.SetParent(script.transform);
-            Text text = line.AddComponent<Text>();
-            line.SetActive(false);
-            script.AddComponent<ScriptPanel>();
-            script.SetActive(false);
-            GameObject portrait = new GameObject("PortraitPanel");
-            portrait.transform.SetParent(go.transform);
-            portrait.AddComponent<PortraitPanel>();
-            DialoguePanel panel = go.AddComponent<DialoguePanel>();
+            SamplesScene();
+            DialoguePanel panel = DialoguePanel.instance;
+            Assert.Same(GameObject.Find("Canvas/DialoguePanel/ScriptPanel").GetComponent<ScriptPanel>(), panel.scriptPanel);
+            Assert.NotNull(panel.portraitPanel);
+            // found though hidden
+            Assert.False(panel.choicePanel.gameObject.activeSelf);
 
-            Assert.Same(panel, DialoguePanel.instance);
-            Assert.Same(script.GetComponent<ScriptPanel>(), panel.scriptPanel);
-            Assert.Same(portrait.GetComponent<PortraitPanel>(), panel.portraitPanel);
-            Assert.Null(panel.choicePanel);
-
-            script.SetActive(true);
-            panel.scriptPanel.SetScript("안녕하세요");
-            Assert.Equal("안녕하세요", text.text);
+            Do("call Canvas/DialoguePanel/ScriptPanel ScriptPanel.SetScript 안녕하세요");
+            Assert.Equal("안녕하세요", ShownText("Canvas/DialoguePanel/ScriptPanel/Text"));
         }
     }
 }
