@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job 24: object states and dialogues, the room's door, the patrol, job texts, the plain panels.</summary>
+    /// <summary>Job 24: object states and dialogues, the room's door, the patrol, job texts.</summary>
     public class Job24ObjectTest : GameTest
     {
         // Map parts, found under MapManager (maps other than the current one are inactive).
@@ -120,6 +120,5 @@ namespace Tests
             foreach (Transform text in texts)
                 Assert.False(text.gameObject.activeSelf);
         }
-
     }
 }
