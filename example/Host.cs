@@ -22,6 +22,7 @@ namespace Example
     ///   wait S                              run S seconds of frames
     ///   click PATH                          a tap: the object's IPointerClickHandlers (a Button's onClick)
     ///   down PATH / up PATH                 pointer press / release (IPointerDownHandler / IPointerUpHandler)
+    ///   drag FROM TO                        drags FROM onto TO: down, drag, TO's IDropHandlers, up
     ///   key NAME                            a key press (KeyCode name, e.g. Escape)
     ///   call PATH Component.Method [args]   a public method of a component on that object
     ///   show PATH                           every active Text under that object, "path: text"
@@ -59,6 +60,9 @@ namespace Example
                     case "up":
                         Pointer<IPointerUpHandler>(Arg(words, 1), (h, e) => h.OnPointerUp(e));
                         break;
+                    case "drag":
+                        Drag(Arg(words, 1), Arg(words, 2));
+                        break;
                     case "key":
                         KeyCode key;
                         if (!Enum.TryParse(Arg(words, 1), true, out key))
@@ -72,7 +76,7 @@ namespace Example
                         Show(Arg(words, 1));
                         return true;
                     default:
-                        Console.WriteLine("unknown command: " + verb + " (wait, click, down, up, key, call, show, quit)");
+                        Console.WriteLine("unknown command: " + verb + " (wait, click, down, up, drag, key, call, show, quit)");
                         return true;
                 }
             }
@@ -196,6 +200,33 @@ namespace Example
             data.button = PointerEventData.InputButton.Left;
             foreach (T handler in handlers)
                 send(handler, data);
+        }
+
+        /// <summary>
+        /// What the event system does for a drag: pointer down on the dragged object, a drag to the
+        /// target, a drop on the target's handlers with the dragged object as pointerDrag, pointer up
+        /// on the dragged object. Both are found first, as the press may move the dragged one.
+        /// </summary>
+        static void Drag(string from, string to)
+        {
+            GameObject dragged = Target(from);
+            GameObject target = Target(to);
+            PointerEventData data = new PointerEventData(UnityEngine.Object.FindObjectOfType<EventSystem>());
+            data.position = dragged.transform.position;
+            data.pointerDrag = dragged;
+            data.button = PointerEventData.InputButton.Left;
+            foreach (IPointerDownHandler handler in dragged.GetComponents<IPointerDownHandler>())
+                handler.OnPointerDown(data);
+            data.position = target.transform.position;
+            foreach (IDragHandler handler in dragged.GetComponents<IDragHandler>())
+                handler.OnDrag(data);
+            IDropHandler[] drops = target.GetComponents<IDropHandler>();
+            if (drops.Length == 0)
+                Console.WriteLine("nothing at " + to + " takes a drop");
+            foreach (IDropHandler handler in drops)
+                handler.OnDrop(data);
+            foreach (IPointerUpHandler handler in dragged.GetComponents<IPointerUpHandler>())
+                handler.OnPointerUp(data);
         }
 
         static void Call(string path, string target, string[] args)

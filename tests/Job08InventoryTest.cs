@@ -1,7 +1,6 @@
 using System.Reflection;
 using Example;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Tests
@@ -95,6 +94,10 @@ namespace Tests
             Assert.Equal(new[] { 4001, 5001 }, new[] { Inv.items[1].ID, Inv.items[3].ID });
             Assert.NotNull(Host.Find(Slots + "Slot(Clone)[1]/Water"));
             Assert.NotNull(Host.Find(Slots + "Slot(Clone)[3]/Bread"));
+            // dropped on no slot, it goes back to its own
+            Do("drag " + Slots + "Slot(Clone)[1]/Water Canvas/inventory/txt_money");
+            Assert.NotNull(Host.Find(Slots + "Slot(Clone)[1]/Water"));
+            Assert.Equal(4001, Inv.items[1].ID);
 
             Pick(3, "Bread");
             Do("click " + Tip + "btn_destroy");
@@ -112,14 +115,9 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        /// <summary>Press on the item, drop it on slot to (the drop the engine would send), release.</summary>
         static void Drag(int from, string name, int to)
         {
-            Do("down " + Slots + "Slot(Clone)[" + from + "]/" + name);
-            PointerEventData drop = new PointerEventData(Object.FindObjectOfType<EventSystem>());
-            drop.pointerDrag = GameObject.Find(Slots + name);
-            Inv.slots[to].GetComponent<Slot>().OnDrop(drop);
-            Do("up " + Slots + "Slot(Clone)[" + to + "]/" + name);
+            Do("drag " + Slots + "Slot(Clone)[" + from + "]/" + name + " " + Slots + "Slot(Clone)[" + to + "]");
         }
     }
 }

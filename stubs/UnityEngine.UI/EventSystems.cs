@@ -40,12 +40,14 @@ namespace UnityEngine.EventSystems
         void OnPointerUp(PointerEventData eventData);
     }
 
-    // The game's OnDrag and OnDrop are called on its own classes (there is no dragging here).
+    // The host's drag sends OnDrag to the dragged object and OnDrop to the object it ends on.
     public interface IDragHandler
     {
+        void OnDrag(PointerEventData eventData);
     }
 
     public interface IDropHandler
     {
+        void OnDrop(PointerEventData eventData);
     }
 }
