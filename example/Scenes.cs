@@ -541,13 +541,13 @@ namespace Example
                 Picture("Image", badge.transform);
             }
 
-            // movement and interaction buttons, wired as the editor does
+            // movement and interaction buttons, wired as the editor does (SetWay with an int argument)
             ButtonExtension left = Picture("btn_left", inGame).gameObject.AddComponent<ButtonExtension>();
-            left.onButtonDown.AddListener(() => PlayerMovement.Instance.pWay = playerDirection.left);
-            left.onButtonUp.AddListener(() => PlayerMovement.Instance.pWay = playerDirection.idle);
+            left.onButtonDown.AddListener(() => PlayerMovement.Instance.SetWay((int)playerDirection.left));
+            left.onButtonUp.AddListener(() => PlayerMovement.Instance.SetWay((int)playerDirection.idle));
             ButtonExtension right = Picture("btn_right", inGame).gameObject.AddComponent<ButtonExtension>();
-            right.onButtonDown.AddListener(() => PlayerMovement.Instance.pWay = playerDirection.right);
-            right.onButtonUp.AddListener(() => PlayerMovement.Instance.pWay = playerDirection.idle);
+            right.onButtonDown.AddListener(() => PlayerMovement.Instance.SetWay((int)playerDirection.right));
+            right.onButtonUp.AddListener(() => PlayerMovement.Instance.SetWay((int)playerDirection.idle));
             Press("btn_interaction", inGame, "상호작용", () => IngameDialogue.Instance.PlayerInput());
             Press("btn_state", inGame, "상태", () => ui.StateViewOnOff(true));
         }

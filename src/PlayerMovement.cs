@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Walks the Player object by pWay and answers whether the player is free to act. The left and
-/// right buttons (ButtonExtension) set pWay on press and set it back to idle on release.
+/// right buttons (ButtonExtension) set pWay through SetWay on press and set it back to idle on release.
 /// </summary>
 public class PlayerMovement : MonoBehaviour
 {
@@ -59,6 +59,15 @@ public class PlayerMovement : MonoBehaviour
                 Move(1);
                 break;
         }
+    }
+
+    /// <summary>
+    /// The movement buttons' call, with the int an inspector event passes: a playerDirection value
+    /// (0 idle, 1 left, 2 right).
+    /// </summary>
+    public void SetWay(int way)
+    {
+        pWay = (playerDirection)way;
     }
 
     /// <summary>
