@@ -240,6 +240,8 @@ namespace Example
             patrol.limitLeftX = -5f;
             patrol.limitRightX = 5f;
             Hours(Sprite2D("nightStall", street.transform, 12f), 18, 2, none);
+            // an item on the floor by the stall: interact uses it at once
+            Thing(street, "floorItem", 12f, "interactionItem");
             Hours(Sprite2D("fruitStand", street.transform, -1f), 8, 18, sunday);
             GameObject lights = Make("streetLights", street.transform);
             for (int i = 0; i < 3; i++)

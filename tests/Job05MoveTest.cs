@@ -96,12 +96,10 @@ namespace Tests
             Assert.False(Prompt("interactionDoor"));
             Assert.Null(IngameDialogue.Instance.collObj);
 
-            // an item on the floor is used at once: every need drops by 100, temp stays
-            GameObject item = new GameObject("item");
-            item.tag = "interactionItem";
-            item.transform.SetParent(GameObject.Find("MapManager/Map_01").transform);
-            item.transform.position = Player.transform.position;
-            item.AddComponent<BoxCollider2D>().isTrigger = true;
+            // the item on the street's floor is used at once: every need drops by 100, temp stays
+            Do("call TimelineCaller TimelineCaller.MapChange 0");
+            Engine.Run(4f);
+            Player.transform.position = new Vector3(12f, Player.transform.position.y, 0f);
             Engine.Run(0.2f);
             Assert.True(Prompt("interactionDefault"));
             DataManager.Instance.pData.stats["hunger"].SetValue(150);
@@ -109,11 +107,8 @@ namespace Tests
             Assert.Equal(50f, DataManager.Instance.pData.stats["hunger"].value);
             Assert.Equal(36f, DataManager.Instance.pData.stats["temp"].value);
             Assert.False(PlayerManager.Instance.isDia);
-            Object.Destroy(item);
 
             // an NPC talks through NPcManager: the landlord on the street
-            Do("call TimelineCaller TimelineCaller.MapChange 0");
-            Engine.Run(4f);
             Player.transform.position = new Vector3(1f, Player.transform.position.y, 0f);
             Engine.Run(0.2f);
             Assert.Equal("npc_5", IngameDialogue.Instance.collObj.name);
