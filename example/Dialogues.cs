@@ -293,8 +293,11 @@ namespace Example
             Link(after, Exit(SofaNap));
             BoxRent = Say("box_rent", string.Empty, "(집세 고지서가 붙어 있다. 다음 집세는 500$.)");
             BoxLocked = Say("box_locked", string.Empty, "(자물쇠가 바뀌었다. 집세를 내기 전엔 못 쓴다.)");
+            // once the opened state is set, the opened door shows (its OpenDoor plays the open animation)
             DoorFirst = Say("door_first", string.Empty, "(문을 열었다. 낯선 도시가 보인다.)",
-                Method(m => m.ObjectStateChange()), Method(m => m.SetMap01()), Timeline(t => t.MapChange(0)));
+                Method(m => m.ObjectStateChange()), Method(m => m.SetMap01()),
+                () => GameObject.Find("MapManager/Map_01/door").transform.Find("doorOpened").gameObject.SetActive(true),
+                Timeline(t => t.MapChange(0)));
             DoorOut = Do("door_out", Timeline(t => t.MapChange(0)));
             DoorTo = new DialogueGraph[12];
             for (int map = 1; map < 12; map++)

@@ -39,8 +39,20 @@ namespace Tests
             Assert.Same(Dialogues.DoorOut, door.GetDialogGraph());
             Assert.Equal(1, sofa.currentDialogIndex);
             Assert.Equal(1, (int)DataManager.Instance.mapSet01);
-            Assert.True(anim.GetBool("closeDoor"));
+            Assert.True(anim.GetBool("openDoor"));
+            Assert.False(anim.GetBool("closeDoor"));
             Assert.False(door.gameObject.activeInHierarchy);
+
+            // in a continued game, back in the room, the opened door shows closed as MapSetting01 sets it
+            DataManager.Instance.SaveData(false);
+            Game();
+            anim = Talk("Map_01/door").GetComponentInChildren<Animator>();
+            Do("call TimelineCaller TimelineCaller.MapChange 0");
+            Engine.Run(4f);
+            Do("call TimelineCaller TimelineCaller.MapChange 1");
+            Engine.Run(4f);
+            Assert.True(anim.GetBool("closeDoor"));
+            Assert.False(anim.GetBool("openDoor"));
             Assert.Empty(Engine.Errors);
         }
 
@@ -67,20 +79,6 @@ namespace Tests
                     seen.Add(talk.GetDialogGraph());
                 Assert.Equal(new HashSet<DialogueGraph>(talk.dialogueDefault), seen);
             }
-        }
-
-        [Fact]
-        public void DoorAnimations()
-        {
-            Game();
-            Animator anim = Talk("Map_01/door").GetComponentInChildren<Animator>();
-            Do("call MethodCaller MethodCaller.SetMap01");
-            Assert.True(anim.GetBool("closeDoor"));
-            // the opened door's sprite shows, as the scene's activation would
-            Part("Map_01/door/doorOpened").SetActive(true);
-            Assert.True(anim.GetBool("openDoor"));
-            Assert.False(anim.GetBool("closeDoor"));
-            Assert.Empty(Engine.Errors);
         }
 
         [Fact]
