@@ -39,6 +39,7 @@ namespace Tests
             Assert.Equal(1, Seen("[Ads] rewarded video shown"));
             Assert.Contains("HandleRewardBasedVideoRewarded event received", output.ToString());
 
+            Do("call AccountManger AccountManger.StoreAnswersPaid true");
             Do("click " + NoAds);
             Assert.NotNull(Host.Find(NoAds));
             Assert.False(AdsManager.Instance.isNoAds);

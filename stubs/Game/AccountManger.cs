@@ -44,9 +44,10 @@ public class AccountManger : MonoBehaviour
     }
 
     /// <summary>
-    /// Only tests call this: sets what the store answers to the next purchases.
+    /// Only tests call this (internal: Game.csproj shows it to the Tests assembly alone, so no
+    /// editor event or host call reaches it): sets what the store answers to the next purchases.
     /// </summary>
-    public void StoreAnswersPaid(bool paid)
+    internal void StoreAnswersPaid(bool paid)
     {
         storePaid = paid;
     }
