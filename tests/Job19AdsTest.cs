@@ -41,6 +41,7 @@ namespace Tests
             Assert.Equal(1, Seen("[Ads] rewarded video shown"));
             Assert.Equal(1, Seen("HandleRewardBasedVideoRewarded event received"));
 
+            Do("call AccountManger AccountManger.StoreAnswersPaid true");
             Do("click " + NoAds);
             Assert.NotNull(Host.Find(NoAds));
             Assert.False(AdsManager.Instance.isNoAds);
