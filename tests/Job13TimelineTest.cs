@@ -58,7 +58,6 @@ namespace Tests
             Assert.False(Timelines.isTimeline);
             Assert.False(Director(0).gameObject.activeSelf);
             Assert.True(PlayerMovement.Instance.CanInteraction());
-            Assert.Equal("door_out", MapManager.Instance.mapList[1].transform.Find("door").GetComponent<TAO.Dialogue.ObjectDialog>().GetDialogGraph().name);
             Assert.Empty(Engine.Errors);
         }
 

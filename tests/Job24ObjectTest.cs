@@ -46,6 +46,7 @@ namespace Tests
             // in a continued game, back in the room, the opened door shows closed as MapSetting01 sets it
             DataManager.Instance.SaveData(false);
             Game();
+            Assert.Same(Dialogues.DoorOut, Talk("Map_01/door").GetDialogGraph());
             anim = Talk("Map_01/door").GetComponentInChildren<Animator>();
             Do("call TimelineCaller TimelineCaller.MapChange 0");
             Engine.Run(4f);
