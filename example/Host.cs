@@ -195,12 +195,19 @@ namespace Example
                 Console.WriteLine("nothing at " + path + " takes that pointer event");
                 return;
             }
+            PointerEventData data = PressOn(go);
+            foreach (T handler in handlers)
+                send(handler, data);
+        }
+
+        /// <summary>A left-button pointer event at that object, which it drags.</summary>
+        static PointerEventData PressOn(GameObject go)
+        {
             PointerEventData data = new PointerEventData(UnityEngine.Object.FindObjectOfType<EventSystem>());
             data.position = go.transform.position;
             data.pointerDrag = go;
             data.button = PointerEventData.InputButton.Left;
-            foreach (T handler in handlers)
-                send(handler, data);
+            return data;
         }
 
         /// <summary>
@@ -212,10 +219,7 @@ namespace Example
         {
             GameObject dragged = Target(from);
             GameObject target = Target(to);
-            PointerEventData data = new PointerEventData(UnityEngine.Object.FindObjectOfType<EventSystem>());
-            data.position = dragged.transform.position;
-            data.pointerDrag = dragged;
-            data.button = PointerEventData.InputButton.Left;
+            PointerEventData data = PressOn(dragged);
             foreach (IPointerDownHandler handler in dragged.GetComponents<IPointerDownHandler>())
                 handler.OnPointerDown(data);
             data.position = target.transform.position;
