@@ -33,6 +33,8 @@ public class ObjectState_door : ObjectState
 
     public void ShowOpenAnim()
     {
+        // Awake may not have run yet when an OnEnable calls this, so the animator is found here.
+        if(anim == null) { anim = transform.GetComponentInChildren<Animator>(); }
         // Clears a pending close so it cannot fire right after opening.
         anim.ResetTrigger("closeDoor");
         anim.SetTrigger("openDoor");
@@ -41,7 +43,7 @@ public class ObjectState_door : ObjectState
     public void ShowCloseAnim()
     {
         // Awake may not have run yet when called from MapSetting01.OnEnable.
-        if(anim == null) { return; }
+        if(anim == null) { anim = transform.GetComponentInChildren<Animator>(); }
         anim.SetTrigger("closeDoor");
     }
 }

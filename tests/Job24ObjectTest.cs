@@ -43,11 +43,13 @@ namespace Tests
             Assert.False(anim.GetBool("closeDoor"));
             Assert.False(door.gameObject.activeInHierarchy);
 
-            // in a continued game, back in the room, the opened door shows closed as MapSetting01 sets it
+            // in a continued game the opened door shows closed as MapSetting01 sets it, from the first show of the room
             DataManager.Instance.SaveData(false);
             Game();
             Assert.Same(Dialogues.DoorOut, Talk("Map_01/door").GetDialogGraph());
             anim = Talk("Map_01/door").GetComponentInChildren<Animator>();
+            Assert.True(anim.GetBool("closeDoor"));
+            anim.ResetTrigger("closeDoor");
             Do("call TimelineCaller TimelineCaller.MapChange 0");
             Engine.Run(4f);
             Do("call TimelineCaller TimelineCaller.MapChange 1");
