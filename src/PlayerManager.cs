@@ -266,8 +266,9 @@ public class PlayerManager : MonoBehaviour
                         , (int)DataManager.Instance.pData.stats[data].maxValue, (int)DataManager.Instance.pData.stats[data].value, (int)DataManager.Instance.pData.stats[data].minValue);
 
                     // The player state is set only by the stat with the highest danger; the others
-                    // refresh only their own display and rates.
-                    if (data.Equals(DangerState())) {
+                    // refresh only their own display and rates. With every danger at 0 there is no
+                    // such stat, and the state goes back to Normal.
+                    if (data.Equals(DangerState() ?? data)) {
                         if ((int)GameSystem.Instance.PlayerStateData[i]["DANGER"] > 0) {
                             DataManager.Instance.pData.playerState = (PlayerState)System.Enum.Parse(typeof(PlayerState), GameSystem.Instance.PlayerStateData[i]["STATE"].ToString());
                             saveDeadState = data;

@@ -75,6 +75,11 @@ namespace Tests
             player.AllsetData();
             Assert.Equal(8, data.STR);
             Assert.Equal(1.3f, data.SPD, 4);
+            // with no danger left the state is Normal again
+            Stat("hunger").SetValue(50);
+            Stat("temp").SetValue(36);
+            player.AllsetData();
+            Assert.Equal(PlayerState.Normal, data.playerState);
         }
 
         [Fact]
