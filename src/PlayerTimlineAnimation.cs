@@ -13,8 +13,8 @@ public class PlayerTimlineAnimation : MonoBehaviour
 
     public float moveTime; // 움직이는 시간
     public float moveToX; // 목표위치 x값
-    Vector2 targetPos;
-    Vector2 StartPos;
+    Vector3 targetPos;
+    Vector3 StartPos;
 
     public Coroutine moveCorutine;
     public bool isLeft;
@@ -125,9 +125,9 @@ public class PlayerTimlineAnimation : MonoBehaviour
 
         Vector3 move = new Vector3(n,0,-1);
 
-        // Stops within 0.5 units of the target; at high SPD one frame can step past that band in
-        // either direction.
-        while (Mathf.Abs(targetPos.x - PlayerManager.Instance.Player.transform.position.x) > 0.5f)
+        // Stops within 0.5 units of the target, or past it when one frame at high SPD steps over
+        // that band.
+        while ((targetPos.x - PlayerManager.Instance.Player.transform.position.x) * n > 0.5f)
         {
 
             PlayerMovement.Instance.pWay = dir;

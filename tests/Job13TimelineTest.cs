@@ -32,6 +32,7 @@ namespace Tests
             Assert.InRange(PlayerX, 2.3f, 2.9f);
             Engine.Run(0.3f);
             Assert.Equal(3f, PlayerX, 3);
+            Assert.Equal(-1f, PlayerManager.Instance.Player.transform.position.z);
 
             Assert.True(Engine.RunUntil(() => ChatLine != null, 1));
             Assert.Equal("(...여긴 어디지? 우주선이 추락했다.)", ChatLine);
@@ -130,6 +131,13 @@ namespace Tests
             Assert.Equal(playerDirection.idle, PlayerMovement.Instance.pWay);
             PlayOut();
             Assert.True(PlayerMovement.Instance.CanInteraction());
+
+            // a step of 2 jumps over the stop band at x 0: the run stops past it
+            DataManager.Instance.pData.SPD = 40;
+            PlayerManager.Instance.Player.transform.position = new Vector3(3f, -0.77f, -1f);
+            Do("call TimelineCaller TimelineCaller.Calltimeline 1");
+            Assert.True(Engine.RunUntil(() => Director(1).state == PlayState.Playing, 1));
+            Assert.Equal(-1f, PlayerX, 3);
             Assert.Empty(Engine.Errors);
         }
     }
