@@ -120,8 +120,8 @@ public class SuddenEvent_Get : MonoBehaviour
                     {
                         string[] value2= null;
                         ChoicePlayerState choicePS = new ChoicePlayerState();
-                        // A part with neither '>' nor '<' leaves value2 null and the next line
-                        // throws, unlike the single-condition branch, which skips it.
+                        // A part with neither '>' nor '<' is skipped, as in the single-condition
+                        // branch.
                         if (value[j].IndexOf('>') > -1)
                         {
                             value2 = value[j].Split('>');
@@ -132,9 +132,12 @@ public class SuddenEvent_Get : MonoBehaviour
                             value2 = value[j].Split('<');
                             choicePS.isExceed = false;
                         }
-                        choicePS.playerState[0] = value2[0].Trim();
-                        choicePS.playerState[1] = value2[1].Trim();
-                        sudden.playerState.Add(choicePS);
+                        if (value2 != null)
+                        {
+                            choicePS.playerState[0] = value2[0].Trim();
+                            choicePS.playerState[1] = value2[1].Trim();
+                            sudden.playerState.Add(choicePS);
+                        }
                     }
                 }else
                 {
@@ -159,9 +162,9 @@ public class SuddenEvent_Get : MonoBehaviour
                 }
             }
 
-            // startTime must parse or int.Parse throws; an empty or bad endTime becomes 0, which
+            // An empty startTime means no hour window; an empty or bad endTime becomes 0, which
             // makes the hour window fail unless the start is 0 too.
-            if (y.list[i].startTime != null)
+            if (y.list[i].startTime != null && !y.list[i].startTime.Equals(string.Empty))
             {
                 sudden.times.Add(int.Parse(y.list[i].startTime));
                 int value=0;
@@ -332,22 +335,23 @@ public class SuddenEvent_Get : MonoBehaviour
     bool isNeedResult(AcceptSuddenEvent sudden)
     {
         bool value = false;
-        // With no stored results at all, any requirement counts as met.
+        // A requirement is met only by a stored result, so with none stored it is not met.
         if (sudden.needResult != null && DataManager.Instance.suddenResultList != null 
-            && sudden.needResult.Count>0&& DataManager.Instance.suddenResultList.Count>0)
+            && sudden.needResult.Count>0)
         {
             bool value2 = false;
             for (int i = 0; i < sudden.needResult.Count; i++)
             {
                 value2 = false;
-                // An entry with no comma has no [1] and indexing it throws.
+                // An entry with no comma has no count, and any stored count meets it.
                 string id = sudden.needResult[i][0].Trim();
                 int count = 0;
-                int.TryParse(sudden.needResult[i][1], out count);
+                if (sudden.needResult[i].Length > 1)
+                    int.TryParse(sudden.needResult[i][1], out count);
                 for (int j = 0; j < DataManager.Instance.suddenResultList.Count; j++)
                 {
                     if (id.Equals(DataManager.Instance.suddenResultList[j].id.ToString())
-                        && count >= DataManager.Instance.suddenResultList[j].count)
+                        && DataManager.Instance.suddenResultList[j].count >= count)
                     {
                         value2 = true;
                         break;
@@ -377,7 +381,7 @@ public class SuddenEvent_Get : MonoBehaviour
         bool value = false;
         if (sudden.playerState!=null&& sudden.playerState.Count>0)
         {
-            // Each condition overwrites value, so only the last one decides the result.
+            // Every condition must hold: the first that fails decides the result.
             for(int i=0; i < sudden.playerState.Count; i ++)
             {
                 string key = sudden.playerState[i].playerState[0].Trim();
@@ -411,6 +415,10 @@ public class SuddenEvent_Get : MonoBehaviour
                     // Keys absent from stats fall back to the fixed fields below; an unknown key
                     // gives false.
                     value =StatSucces(key, v, sudden.playerState[i].isExceed);
+                }
+                if (!value)
+                {
+                    break;
                 }
             }
         }

@@ -65,11 +65,14 @@ namespace Tests
             MapManager.Instance.currentMapNum = 0;
             data.weekDay = Week.SAT;
             data.Time = 19 * 60;
-            Assert.Equal(new[] { 0, 1, 2, 4 }, Pool());
+            Assert.Equal(new[] { 0, 1, 2 }, Pool());
             data.Time = 18 * 60 - 1;
-            Assert.Equal(new[] { 0, 2, 4 }, Pool());
+            Assert.Equal(new[] { 0, 2 }, Pool());
+            // 4 needs result 0 stored at least once
             DataManager.Instance.suddenResultList.Add(new SuddenResultclass { id = 1, count = 1 });
             Assert.Equal(new[] { 0, 2 }, Pool());
+            DataManager.Instance.suddenResultList.Add(new SuddenResultclass { id = 0, count = 2 });
+            Assert.Equal(new[] { 0, 2, 4 }, Pool());
 
             // none while the player is held by a talk
             Do("call NPcManager NPcManager.DialogueStart 5 false");
@@ -77,6 +80,28 @@ namespace Tests
             Engine.Run(1.1f);
             Assert.False(GameSystem.Instance.isSuddenEvent);
             Assert.False(UImanager.Instance.suddenEvent.enabled);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void RowsWithEmptyOrPartFieldsLoadAndEveryStateConditionMustHold()
+        {
+            Engine.LoadScene(Scenes.Game);
+            List<ChoiceClass> rows = SuddenEvent.Instance.data.list;
+            rows[1].startTime = string.Empty;
+            rows[3].playerState = "fatigue>50|hunger<150";
+            rows[4].needResult = "0";
+            Engine.Frame();
+            ClickThroughTalk();
+            List<int> Pool() { SuddenEvent_Get.Instance.getUsedSuddenEvent(); return SuddenEvent_Get.Instance.usedSuddenEvent; }
+
+            // map 1, MON 10:00, fatigue 0: 1 has no hour window, 3 fails its first condition
+            Assert.Equal(new[] { 1, 2 }, Pool());
+            DataManager.Instance.pData.stats["fatigue"].SetValue(60);
+            Assert.Equal(new[] { 1, 2, 3 }, Pool());
+            MapManager.Instance.currentMapNum = 0;
+            DataManager.Instance.suddenResultList.Add(new SuddenResultclass { id = 0, count = 1 });
+            Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Pool());
             Assert.Empty(Engine.Errors);
         }
 
