@@ -74,9 +74,12 @@ public class InventoryTooltip : MonoBehaviour
 
         if (Shop.Instance.isActived)
         {
-            // The sell button's visibility changes only while the shop is open. Otherwise it keeps
-            // its last state.
+            // Items sell only while the shop is open.
             btn_sell.gameObject.SetActive(item.isSell);
+        }
+        else
+        {
+            btn_sell.gameObject.SetActive(false);
         }
 
 

@@ -115,6 +115,12 @@ namespace Tests
             Assert.Equal(302, (int)DataManager.Instance.money);
             Assert.Equal("302 $", Inv.txt_money.text);
             Assert.Equal(-1, Inv.items[1].ID);
+            // out of the shop nothing sells
+            Do("key Escape");
+            Do("click Canvas/inGame/btn_inven");
+            Add(4001);
+            Pick(0, "Water");
+            Assert.Null(GameObject.Find(Tip + "btn_sell"));
             Assert.Empty(Engine.Errors);
         }
 
