@@ -142,8 +142,7 @@ public class WeatherManager : MonoBehaviour
             Cloud.SetActive(true);
             LayerChange(22); //맨 앞으로
 
-            // Only clouds, rain and snow are restarted here. Blizzard is not listed, so a blizzard
-            // gets no particle restart in this method.
+            // Clouds, rain and snow are restarted here; blizzard reuses the snow particles.
             if (GameSystem.Instance.gameData.weather == Weather.Cloudy)
                 cloudeParticle.Play();
             else if (GameSystem.Instance.gameData.weather == Weather.Rainy)
@@ -151,7 +150,7 @@ public class WeatherManager : MonoBehaviour
                 for (int i = 0; i < rainParticle.Length; i++)
                     rainParticle[i].Play();
             }
-            else if (GameSystem.Instance.gameData.weather == Weather.Snowy)
+            else if (GameSystem.Instance.gameData.weather == Weather.Snowy || GameSystem.Instance.gameData.weather == Weather.Blizzard)
             {
                 for (int i = 0; i < snowParticle.Length; i++)
                     snowParticle[i].Play();
