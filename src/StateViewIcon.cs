@@ -20,10 +20,9 @@ using UnityEngine.UI;
 
         public Sprite[] IconSprite = new Sprite[3];
         /// <summary>
-        /// Color takes 0..1 floats, so these components are far above 1 and are not clamped by the
-        /// constructor.
+        /// Color takes 0..1 floats, so the 0..255 components are divided by 255.
         /// </summary>
-        Color FluorescentPink = new Color(255, 0, 141, 255);
+        Color FluorescentPink = new Color(1f, 0f, 141f / 255f, 1f);
         Color Orange = new Color(1f, 0.64f, 0);
 
         public List<DangerValue> minMaxValue = new List<DangerValue>();
@@ -80,6 +79,7 @@ using UnityEngine.UI;
         public void FillColorChange()
         {
             int danger = 0;
+            int min = 0;
             int num= 0;
             for(int i=0; i < minMaxValue.Count; i++)
             {
@@ -88,6 +88,7 @@ using UnityEngine.UI;
                 if (statSlider.value >= minMaxValue[i].value[0] && statSlider.value <= minMaxValue[i].value[1])
                 {
                     danger = minMaxValue[i].Danger;
+                    min = minMaxValue[i].value[0];
                     num = minMaxValue[i].value[1];
                     break;
                 }
@@ -97,18 +98,18 @@ using UnityEngine.UI;
             switch (danger)
             {
                 case 0:
-                    // The ratio is the value over the band's MAX, not its position inside the
-                    // band; e.g. value 30 in band 20..40 gives 0.75, not 0.5.
-                    sliderImg.color = Color.Lerp(Color.green, Color.gray, (float)statSlider.value / (float)num);
+                    // The ratio is the value's position inside the band; e.g. value 30 in band
+                    // 20..40 gives 0.5.
+                    sliderImg.color = Color.Lerp(Color.green, Color.gray, ((float)statSlider.value - min) / (float)(num - min));
                     break;
                 case 1:
-                    sliderImg.color = Color.Lerp(Color.gray, Orange, (float)statSlider.value / (float)num);
+                    sliderImg.color = Color.Lerp(Color.gray, Orange, ((float)statSlider.value - min) / (float)(num - min));
                     break;
                 case 2:
-                    sliderImg.color = Color.Lerp(Orange, Color.red, (float)statSlider.value / (float)num);
+                    sliderImg.color = Color.Lerp(Orange, Color.red, ((float)statSlider.value - min) / (float)(num - min));
                     break;
                 case 3:
-                    sliderImg.color = Color.Lerp(Color.red, FluorescentPink, (float)statSlider.value / (float)num);
+                    sliderImg.color = Color.Lerp(Color.red, FluorescentPink, ((float)statSlider.value - min) / (float)(num - min));
                     break;
             }
         }

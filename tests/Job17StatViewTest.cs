@@ -50,11 +50,11 @@ namespace Tests
             StateViewIcon view = GameObject.Find("Canvas/StateView/img_back/Panel/hunger").GetComponent<StateViewIcon>();
             GameObject badge = UImanager.Instance.transform.Find("inGame/MainState/hunger").gameObject;
             Color orange = new Color(1f, 0.64f, 0f);
-            var bands = new (int hunger, int danger, Color from, Color to, int max)[] {
-                (150, 2, orange, Color.red, 170),
-                (100, 1, Color.gray, orange, 130),
-                (10, 0, Color.green, Color.gray, 30),
-                (0, 0, Color.green, Color.gray, 30) };
+            var bands = new (int hunger, int danger, Color from, Color to, int min, int max)[] {
+                (150, 2, orange, Color.red, 130, 170),
+                (100, 1, Color.gray, orange, 80, 130),
+                (10, 0, Color.green, Color.gray, 0, 30),
+                (0, 0, Color.green, Color.gray, 0, 30) };
             foreach (var band in bands)
             {
                 DataManager.Instance.pData.stats["hunger"].SetValue(band.hunger);
@@ -63,7 +63,7 @@ namespace Tests
                 Assert.Equal("hunger_" + band.danger, view.ImgIcon.sprite.name);
                 Assert.Equal("box_" + band.danger, view.ImgBox.sprite.name);
                 Assert.Equal(band.danger > 1, badge.activeSelf);
-                Color expected = Color.Lerp(band.from, band.to, band.hunger / (float)band.max);
+                Color expected = Color.Lerp(band.from, band.to, (band.hunger - band.min) / (float)(band.max - band.min));
                 Assert.True(expected == view.sliderImg.color, band.hunger + ": " + view.sliderImg.color);
             }
             Assert.Equal("box_2", badge.GetComponent<UnityEngine.UI.Image>().sprite.name);
