@@ -60,12 +60,13 @@ public class Alba : MonoBehaviour
     }
     void startAlba()
     {
-        // Copies the keys so GetKey can blank out picked entries without touching changeValue.
-        keyList = new List<string>(changeValue.Keys);
         // Runs every frame while albaStart is set, so the active check keeps the panel from being
         // re-enabled repeatedly.
         if (!albaimage[currentAlba + 1].gameObject.activeSelf)
         {
+            // Copies the keys once so GetKey can blank out picked entries without touching
+            // changeValue.
+            keyList = new List<string>(changeValue.Keys);
             albaimage[0].gameObject.SetActive(true);
             albaimage[currentAlba + 1].gameObject.SetActive(true);
             gameObject.GetComponent<Canvas>().enabled = true;
@@ -120,9 +121,8 @@ public class Alba : MonoBehaviour
         }
         // Throws if "hour" was never added; AlbaEnd always adds it.
         string Txt = "소모 시간 : " + changeValue["hour"];
-        // albaChance 2 (success with level up) matches neither branch, so no reward window is
-        // shown for it.
-        if (albaChance == 0)
+        // albaChance 2 is a success with level up.
+        if (albaChance == 0 || albaChance == 2)
         {
             UImanager.Instance.ShowReward("아르바이트 성공", Txt, "보상 : \n" + message);
         }
