@@ -13,6 +13,7 @@ public class EndingSetText : MonoBehaviour
     [HideInInspector] public bool isAwake = false;
 
     int count = 0;
+    Coroutine sentence;
 
     void setDay()
     {
@@ -34,7 +35,7 @@ public class EndingSetText : MonoBehaviour
         setDay();
         // When isAwake is set, the text is not typed out.
         if (!isAwake)
-            StartCoroutine(Sentence());
+            sentence = StartCoroutine(Sentence());
     }
     public void Restart()
     {
@@ -59,7 +60,7 @@ public class EndingSetText : MonoBehaviour
 
         if (count == 1)
         {
-            StopCoroutine(Sentence());
+            if (sentence != null) StopCoroutine(sentence);
             txtDead.text = endingText;
             UImanager.Instance.txt_ending.SetActive(true);
         }

@@ -286,7 +286,7 @@ public class MethodCaller: MonoBehaviour
     }
     public void Friend(int num)
     {
-        DataManager.Instance.pData.UsedStatItem("fri", 5);
+        DataManager.Instance.pData.UsedStatItem("fri", num);
     }
     public void ShowQuestClearMsg(int _index)
     {

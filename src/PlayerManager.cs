@@ -396,14 +396,14 @@ public class PlayerManager : MonoBehaviour
     }
      /// <summary>
      /// Waits 300 in-game minutes, wrapping at 1440 per day (time 1300 on day 4 gives 160 on day
-     /// 5), then rechecks whether the need is still fatal.
+     /// 5), or until a later day, then rechecks whether the need is still fatal.
      /// </summary>
      IEnumerator realDead() {
         int time = (int)GameSystem.Instance.gameData.Time + 300;
         int day = GameSystem.Instance.gameData.Day + (time / 1440);
         time %= 1440;
 
-        yield return new WaitUntil(() => time <= GameSystem.Instance.gameData.Time && !(day > GameSystem.Instance.gameData.Day));
+        yield return new WaitUntil(() => day < GameSystem.Instance.gameData.Day || (time <= GameSystem.Instance.gameData.Time && !(day > GameSystem.Instance.gameData.Day)));
 
         List<string> keyList = new List<string>(DataManager.Instance.pData.stats.Keys);
 

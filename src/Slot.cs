@@ -19,6 +19,8 @@ public class Slot : MonoBehaviour, IDropHandler
     public void OnDrop(PointerEventData eventData)
     {
         InventoryItem dragItem = eventData.pointerDrag.GetComponent<InventoryItem>();
+        // Only inventory items drop here; a dragged shop entry has no InventoryItem.
+        if (dragItem == null) { return; }
 
         // Empty target: the item moves, and its old slot gets a fresh empty placeholder.
         if (inv.items[index].ID == -1)

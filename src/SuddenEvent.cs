@@ -275,6 +275,7 @@ public class SuddenEvent : MonoBehaviour
         {
             Destroy(btnList[i]);
         }
+        btnList.Clear();
         UImanager.Instance.btnSuddenExit.gameObject.SetActive(true);
     }
 
