@@ -10,7 +10,7 @@ namespace TAO
         // [내부 이벤트] 통제 대상을 설정합니다.
         public void SetOwner( Controller owner )
         {
-            // Forwards to a hook that is empty here.
+            // Forwards to a virtual hook that is empty here.
             OnSetControllerOwner( owner );
         }
 
@@ -21,12 +21,12 @@ namespace TAO
         }
 
         // [내부 이벤트] 통제 대상을 설정 받았을 때 호출됩니다.
-        protected void OnSetControllerOwner( Controller owner )
+        protected virtual void OnSetControllerOwner( Controller owner )
         {
         }
 
         // [내부 이벤트] 통제 대상을 해제 당했을 때 호출됩니다.
-        protected void OnClearControllerOwner()
+        protected virtual void OnClearControllerOwner()
         {
         }
     }

@@ -317,7 +317,7 @@ namespace TAO.Dialogue
         /// </summary>
         public AlbaClass GetAlbaData()
         {
-            AlbaClass data = new AlbaClass();
+            AlbaClass data = null;
             for (int i = 0; i < AlbaDataBase.Instance.albaData.Count; i++)
             {
                 if (albaState.albaName.Equals(AlbaDataBase.Instance.albaData[i].albaName))

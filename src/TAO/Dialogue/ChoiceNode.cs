@@ -13,7 +13,7 @@ namespace TAO.Dialogue
         [Input] public Connection input;
         public bool isRight;
         public string charName;
-        public Color txt_color;
+        public Color txt_color = Color.white;
         [TextArea]
         public string[] text = new string[3];
         public List<Choice> choices = new List<Choice>();
@@ -52,12 +52,14 @@ namespace TAO.Dialogue
                     var intf = SingletonMonoBehaviour<DialoguePanel>.instance.GetDialogueInterface<ChatInterface>();
                     intf.gameObject.SetActive(true);
                     intf.SetChat(text[GameSystem.Instance.isLanguage()], string.Empty, false);
+                    intf.SetColor(txt_color);
                 }
                 else
                 {
                     var intf = SingletonMonoBehaviour<DialoguePanel>.instance.GetDialogueInterface<ChatInterface>();
                     intf.gameObject.SetActive(true);
                     intf.SetChat(text[GameSystem.Instance.isLanguage()], charName, isRight);
+                    intf.SetColor(txt_color);
                 }
 
 

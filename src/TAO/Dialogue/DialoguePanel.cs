@@ -39,7 +39,9 @@ namespace TAO.Dialogue
         private void InstantiateInterfaces()
         {
             // Each copy is keyed by its concrete type. Two prefabs of the same type would make Add
-            // throw.
+            // throw. The copies of an earlier set go first.
+            foreach (DialogueInterface old in instantiatedDict.Values)
+                Destroy(old.gameObject);
             instantiatedDict.Clear();
             List<DialogueInterface> list = interfaceSet.GetAllDialogueNodeInterfaces();
             foreach (DialogueInterface di in list)

@@ -174,8 +174,9 @@ namespace TAO.Dialogue
                     SetActiveInteraction(false);
                 }
                 // A target that was deactivated never fires a trigger exit, so it is dropped here
-                // instead.
+                // instead, with its prompt.
                 if (!collObj.activeSelf) {
+                    SetActiveInteraction(false);
                     collObj = null;
                     isColl = false;
                 }
