@@ -21,6 +21,9 @@ namespace Tests
 
         static void Exit() { Do("click Canvas/SuddenEvent/ResultImg/Btn_Exit"); }
 
+        /// <summary>The encounters whose conditions hold now.</summary>
+        static List<int> Pool() { SuddenEvent_Get.Instance.getUsedSuddenEvent(); return SuddenEvent_Get.Instance.usedSuddenEvent; }
+
         [Fact]
         public void SuddenStartShowsAHoldingEncounterAndAnAnswerAppliesItsResult()
         {
@@ -56,7 +59,6 @@ namespace Tests
         {
             GameWithPlayerFree();
             GameDataClass data = GameSystem.Instance.gameData;
-            List<int> Pool() { SuddenEvent_Get.Instance.getUsedSuddenEvent(); return SuddenEvent_Get.Instance.usedSuddenEvent; }
 
             // map 1, MON 10:00
             Assert.Equal(new[] { 2, 3 }, Pool());
@@ -93,7 +95,6 @@ namespace Tests
             rows[4].needResult = "0";
             Engine.Frame();
             ClickThroughTalk();
-            List<int> Pool() { SuddenEvent_Get.Instance.getUsedSuddenEvent(); return SuddenEvent_Get.Instance.usedSuddenEvent; }
 
             // map 1, MON 10:00, fatigue 0: 1 has no hour window, 3 fails its first condition
             Assert.Equal(new[] { 1, 2 }, Pool());
