@@ -81,26 +81,26 @@ namespace TAO.Dialogue
         private float PlusEndChance()
         {
             float addChance = 0;
-            // Indexed by AlbaName value. Case 5 and any other value add nothing.
-            switch ((int)albaState.albaName)
+            // ChurchAlba and any other job add nothing.
+            switch (albaState.albaName)
             {
-                case 0:
+                case AlbaName.MoneybegAlba:
                     addChance += (DataManager.Instance.pData.LUK) * 0.1f;
                     break;
-                case 1:
+                case AlbaName.AcademyAlba:
                     addChance += (DataManager.Instance.pData.STR) * 0.1f;
                     break;
-                case 2:
+                case AlbaName.HopeAlba:
                     addChance += (DataManager.Instance.pData.LUK) * 0.1f;
                     addChance += (DataManager.Instance.pData.FRI) * 0.1f;
                     break;
-                case 3:
+                case AlbaName.GambleAlba:
                     addChance += (DataManager.Instance.pData.STR) * 0.1f;
                     break;
-                case 4:
+                case AlbaName.GroceryAlba:
                     addChance += (DataManager.Instance.pData.STR) * 0.1f;
                     break;
-                case 5:
+                case AlbaName.ChurchAlba:
                     break;
             }
             return addChance;
@@ -149,7 +149,7 @@ namespace TAO.Dialogue
         /// </summary>
         public int AlbaStart()
         {
-            int n = 0;
+            int result = 0;
             if (albaState.isActive)
             {
                 Albatext = albaData.text[albaState.currentLevel].Split('/');
@@ -165,7 +165,7 @@ namespace TAO.Dialogue
                 if (isTodaynot == true)
                 {
                     Debug.Log("오늘 거절당함");
-                    return n = 1;
+                    return 1;
                 }
                 // The attempt is counted before the acceptance roll, so a refusal still uses up a
                 // daily slot.
@@ -179,54 +179,54 @@ namespace TAO.Dialogue
                 }
                 else
                 {
-                    return n = 2;
+                    return 2;
                 }
 
                 switch (AcceptChance())
                 {
                     case 0:
                         GameSystem.Instance.isAlba = true;
-                        n = 0;
+                        result = 0;
                         // 알바 수행
                         break;
                     case 1:
-                        n = 1;
+                        result = 1;
                         // 오늘은 거절 당함
                         break;
                     default:
-                        n = 1;
+                        result = 1;
                         //거절
                         break;
                 }
             }
             else
             {
-                n = 5;
+                result = 5;
             }
             // Any refusal blocks this job for the rest of the day.
-            if (n == 1)
+            if (result == 1)
             {
                 isTodaynot = true;
             }
-            return n;
+            return result;
         }
         /// <summary>
         /// 알바 끝났을 시
         /// </summary>
         public int AlbaEnd()
         {
-            // Draws the result first; column i of each [,] table then picks the success or failure
+            // Draws the result first; that column of each [,] table then picks the success or failure
             // value.
-            int i = EndChance();
+            int result = EndChance();
             changeValue = new Dictionary<string, int>();
-            DataManager.Instance.MoneyAdd(albaData.getMoney[albaState.currentLevel, i]);
-            changeValue.Add("Money", albaData.getMoney[albaState.currentLevel, i]);
+            DataManager.Instance.MoneyAdd(albaData.getMoney[albaState.currentLevel, result]);
+            changeValue.Add("Money", albaData.getMoney[albaState.currentLevel, result]);
             DataManager.Instance.pData.stats["hunger"].ValueChange(albaData.consumeHungry[albaState.currentLevel]);
             changeValue.Add("hunger", albaData.consumeHungry[albaState.currentLevel]);
             DataManager.Instance.pData.stats["thirsty"].ValueChange(albaData.consumeThirsty[albaState.currentLevel]);
             changeValue.Add("thirsty", albaData.consumeThirsty[albaState.currentLevel]);
-            DataManager.Instance.pData.stats["stress"].ValueChange(albaData.consumeStress[albaState.currentLevel, i]);
-            changeValue.Add("stress",albaData.consumeStress[albaState.currentLevel, i]);
+            DataManager.Instance.pData.stats["stress"].ValueChange(albaData.consumeStress[albaState.currentLevel, result]);
+            changeValue.Add("stress",albaData.consumeStress[albaState.currentLevel, result]);
             DataManager.Instance.pData.stats["fatigue"].ValueChange(albaData.consumeFatigue[albaState.currentLevel]);
             changeValue.Add("fatigue", albaData.consumeFatigue[albaState.currentLevel]);
             DataManager.Instance.pData.UsedStatItem("str", albaData.getPower[albaState.currentLevel]);
@@ -237,7 +237,7 @@ namespace TAO.Dialogue
             // minutes.
             changeValue.Add("hour",albaData.consumeTime[albaState.currentLevel]);
             // 성공시 0, 실패시 1, 호감도 증가
-            if (i == 0)
+            if (result == 0)
             {
                 NPcManager.Instance.ADDlike(albaData.npcID, albaData.npcFatigue[albaState.currentLevel, 0]);
             }
@@ -249,14 +249,14 @@ namespace TAO.Dialogue
             DataManager.Instance.totalAlbaCount += 1;
             albaState.levelCount += 1;
             // 레벨 업 가능여부
-            if (i == 0) // 성공시 레벨업
+            if (result == 0) // 성공시 레벨업
             {
                 if (isLeveUP())
                 {
-                    i = 2;
+                    result = 2;
                 }
             }
-            return i;
+            return result;
         }
 
         public bool isLeveUP()

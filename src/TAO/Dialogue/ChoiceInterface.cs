@@ -25,8 +25,8 @@ namespace TAO.Dialogue
         {
             // The prefab must carry an ActionBindButton. Buttons appear in the order they are
             // added.
-            GameObject obj = Instantiate(interfaceButtonPrefab, layoutTransform);
-            ActionBindButton bindButton = obj.GetComponent<ActionBindButton>();
+            GameObject buttonObject = Instantiate(interfaceButtonPrefab, layoutTransform);
+            ActionBindButton bindButton = buttonObject.GetComponent<ActionBindButton>();
             bindButton.text = buttonString;
             bindButton.onClickAction = buttonAction;
             interfaceButtonList.Add(bindButton);

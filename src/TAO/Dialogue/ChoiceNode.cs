@@ -70,8 +70,8 @@ namespace TAO.Dialogue
                 var intf = SingletonMonoBehaviour<DialoguePanel>.instance.GetDialogueInterface<PortraitInterface>();
                 intf.gameObject.SetActive(false);
             }
-            var choiceInferface = SingletonMonoBehaviour<DialoguePanel>.instance.GetDialogueInterface<ChoiceInterface>();
-            choiceInferface.gameObject.SetActive(true);
+            var choiceInterface = SingletonMonoBehaviour<DialoguePanel>.instance.GetDialogueInterface<ChoiceInterface>();
+            choiceInterface.gameObject.SetActive(true);
 
             for (int i = 0; i < choices.Count; i++)
             {
@@ -79,7 +79,7 @@ namespace TAO.Dialogue
                 // give every button choices.Count.
                 int choiceIndex = i;
                 System.Action permit = () => { Permit(choiceIndex); };
-                choiceInferface.AddButton(choices[i].text[GameSystem.Instance.isLanguage()], permit);
+                choiceInterface.AddButton(choices[i].text[GameSystem.Instance.isLanguage()], permit);
             }
         }
         public override void OnExitNode()

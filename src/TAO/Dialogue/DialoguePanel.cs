@@ -46,11 +46,11 @@ namespace TAO.Dialogue
             List<DialogueInterface> list = interfaceSet.GetAllDialogueNodeInterfaces();
             foreach (DialogueInterface di in list)
             {
-                GameObject obj = Instantiate(di.gameObject, transform);
-                DialogueInterface instanceDI = obj.GetComponent<DialogueInterface>();
+                GameObject copy = Instantiate(di.gameObject, transform);
+                DialogueInterface instanceDI = copy.GetComponent<DialogueInterface>();
                 instantiatedDict.Add(instanceDI.GetType(), instanceDI);
                 // Copies start inactive. Nodes activate the ones they use.
-                obj.SetActive(false);
+                copy.SetActive(false);
             }
         }
 

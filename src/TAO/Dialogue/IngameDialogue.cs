@@ -79,8 +79,8 @@ namespace TAO.Dialogue
                             NpcIDdata npcID = collObj.GetComponent<NpcIDdata>();
                             NPcManager.Instance.DialogueStart(npcID.id, npcID.isRandom);
                         } else {
-                            ObjectDialog obj = collObj.GetComponent<ObjectDialog>();
-                            ShowDialogue(obj.GetDialogGraph());
+                            ObjectDialog objectDialog = collObj.GetComponent<ObjectDialog>();
+                            ShowDialogue(objectDialog.GetDialogGraph());
                         }
                     }
                 }
@@ -94,8 +94,8 @@ namespace TAO.Dialogue
                 }
 
                 if (!isDialogue.activeSelf) {
-                    ObjectDialog obj = collObj.GetComponent<ObjectDialog>();
-                    ShowDialogue(obj.GetDialogGraph());
+                    ObjectDialog objectDialog = collObj.GetComponent<ObjectDialog>();
+                    ShowDialogue(objectDialog.GetDialogGraph());
                     UImanager.Instance.HideTuto();
                 }
             }

@@ -15,10 +15,10 @@ namespace TAO.Dialogue
 
         private void Awake()
         {
-            Image[] image = gameObject.transform.Find("Images").GetComponentsInChildren<Image>();
+            Image[] images = gameObject.transform.Find("Images").GetComponentsInChildren<Image>();
             // Index 1 is the second Image found, which counts Images itself if it has one. Fewer
             // than two throws.
-            portraitImageComp = image[1];
+            portraitImageComp = images[1];
         }
 
         public void SetPortraitImage(Sprite portrait)

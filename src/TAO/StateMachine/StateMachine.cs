@@ -100,10 +100,10 @@ namespace TAO.StateMachine
         /// </summary>
         public void AddState<T>() where T : State, new()
         {
-            State temp = new T();
-            childStateDict.Add(typeof(T), temp);
+            State state = new T();
+            childStateDict.Add(typeof(T), state);
 
-            temp.owner = this;
+            state.owner = this;
         }
 
         /// <summary>
@@ -111,14 +111,14 @@ namespace TAO.StateMachine
         /// </summary>
         public void ChangeState<T>() where T : State
         {
-            State temp = null;
+            State state = null;
 
             System.Type type = typeof(T);
 
-            if (childStateDict.TryGetValue(type, out temp))
+            if (childStateDict.TryGetValue(type, out state))
             {
-                if (temp != currentState)
-                    stateToChange = temp;
+                if (state != currentState)
+                    stateToChange = state;
             }
         }
 

@@ -27,20 +27,20 @@ namespace TAO.Dialogue.Portrait
 
             // Expects at least two PortraitElement children. The first found is Left and the
             // second is Right.
-            var ports = intf.transform.GetComponentsInChildren<PortraitElement>();
+            var elements = intf.transform.GetComponentsInChildren<PortraitElement>();
             if (target == TargetPortrait.Left)
             {
                 // Showing one side hides the other side's Images child, so only one portrait is
                 // visible.
-                ports[0].transform.Find("Images").gameObject.SetActive(true);
-                ports[0].SetPortraitImage(portraitSprite);
-                ports[1].transform.Find("Images").gameObject.SetActive(false);
+                elements[0].transform.Find("Images").gameObject.SetActive(true);
+                elements[0].SetPortraitImage(portraitSprite);
+                elements[1].transform.Find("Images").gameObject.SetActive(false);
             }
             else
             {
-                ports[1].transform.Find("Images").gameObject.SetActive(true);
-                ports[1].SetPortraitImage(portraitSprite);
-                ports[0].transform.Find("Images").gameObject.SetActive(false);
+                elements[1].transform.Find("Images").gameObject.SetActive(true);
+                elements[1].SetPortraitImage(portraitSprite);
+                elements[0].transform.Find("Images").gameObject.SetActive(false);
             }
         }
     }
