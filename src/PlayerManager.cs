@@ -71,8 +71,8 @@ public class PlayerStat //캐릭터의 스탯
 
     }
 
-    public void usedItem(int va) { //(temp와 hurt 제외)아이템 사용시 혹은 수면을 취함과 같이 한번에 스탯이 회복 또는 떨어질때
-        value += va;
+    public void usedItem(int amount) { //(temp와 hurt 제외)아이템 사용시 혹은 수면을 취함과 같이 한번에 스탯이 회복 또는 떨어질때
+        value += amount;
         // Resetting count drops the build-up, so the per-tick change falls back to changeValue.
         count = 0;
         if (value < minValue)
@@ -152,10 +152,10 @@ public class PlayerData //캐릭터 별 종합 스탯 해당 스탯은 캐릭터
     }
 
     public void AllsetStat() { //각스탯에 stat state 적용
-        List<string> sList = new List<string>(stats.Keys);
+        List<string> keys = new List<string>(stats.Keys);
 
         for (int i = 0; i < stats.Count; i++) {
-            stats[$"{sList[i]}"].setState();
+            stats[keys[i]].setState();
         }
     }
 
@@ -223,7 +223,7 @@ public class PlayerManager : MonoBehaviour
 
     [Header("테스트용 각 스텟들")]
     public List<float> tttt = new List<float>();
-    private List<string> sList = new List<string>(); //상태이름 저장용
+    private List<string> stateNames = new List<string>(); //상태이름 저장용
     public List<string> stateList = new List<string>();
 
     string DeadKey = string.Empty;
@@ -240,7 +240,7 @@ public class PlayerManager : MonoBehaviour
 
         List<string> keys = new List<string>(DataManager.Instance.pData.stats.Keys);
         for (int i = 0; i < keys.Count; i++) {
-            tttt.Add(DataManager.Instance.pData.stats[$"{keys[i]}"].value);
+            tttt.Add(DataManager.Instance.pData.stats[keys[i]].value);
         }
 
         Dead = DeadState.none;
@@ -287,10 +287,10 @@ public class PlayerManager : MonoBehaviour
                     DataManager.Instance.pData.stats[data].changeValue = result;
 
                     // State names are de-duplicated through a HashSet, which gives no order
-                    // guarantee for sList.
-                    sList.Add(GameSystem.Instance.PlayerStateData[i]["STATE"].ToString());
-                    var hashSet = new HashSet<string>(sList);
-                    sList = new List<string>(hashSet);
+                    // guarantee for stateNames.
+                    stateNames.Add(GameSystem.Instance.PlayerStateData[i]["STATE"].ToString());
+                    var hashSet = new HashSet<string>(stateNames);
+                    stateNames = new List<string>(hashSet);
                 }
             }
         }
@@ -302,17 +302,17 @@ public class PlayerManager : MonoBehaviour
     /// Awake.
     /// </summary>
     public string DangerState() {
-        List<string> sList = new List<string>(DataManager.Instance.pData.stats.Keys);
+        List<string> keys = new List<string>(DataManager.Instance.pData.stats.Keys);
         float maxDanger = 0;
         string key = null;
 
         for (int j = 0; j < DataManager.Instance.pData.stats.Count; j++) {
-            tttt[j] = DataManager.Instance.pData.stats[$"{sList[j]}"].value;
+            tttt[j] = DataManager.Instance.pData.stats[keys[j]].value;
 
-            var ss = DataManager.Instance.pData.stats[$"{sList[j]}"].Danager;
-            if (ss > maxDanger) {
-                maxDanger = ss;
-                key = sList[j];
+            var danger = DataManager.Instance.pData.stats[keys[j]].Danager;
+            if (danger > maxDanger) {
+                maxDanger = danger;
+                key = keys[j];
             }
         }
 
@@ -332,7 +332,7 @@ public class PlayerManager : MonoBehaviour
                 Dead = DeadState.frozen;
                 return true;
             }
-            else if (DataManager.Instance.pData.stats[$"{key}"].DeadState())
+            else if (DataManager.Instance.pData.stats[key].DeadState())
             {
                 Dead = DeadState.heatstroke;
                 GameSystem.Instance.isDead = true;
@@ -341,12 +341,12 @@ public class PlayerManager : MonoBehaviour
         }
         else if (key.Equals("hurt"))
         {
-            float[] rate1 = { 0.3f, 0.7f };
+            float[] deathOdds = { 0.3f, 0.7f };
             // A maxed hurt stat is fatal on a 30% roll only; otherwise the player survives this
             // check.
-            if (DataManager.Instance.pData.stats[$"{key}"].DeadState())
+            if (DataManager.Instance.pData.stats[key].DeadState())
             {
-                switch (GameSystem.Instance.Choose(rate1))
+                switch (GameSystem.Instance.Choose(deathOdds))
                 {
                     case 0:
                         GameSystem.Instance.isDead = true;
@@ -359,8 +359,8 @@ public class PlayerManager : MonoBehaviour
         }
         else
         {
-            if (DataManager.Instance.pData.stats[$"{key}"].DeadState()) {
-                DeadKey = $"{key}";
+            if (DataManager.Instance.pData.stats[key].DeadState()) {
+                DeadKey = key;
                 return true;
             } else {
                 // Once the need drops below max, its ending dialogue is re-armed so it can show
@@ -427,12 +427,12 @@ public class PlayerManager : MonoBehaviour
     /// </summary>
     public void AllsetData()//전체 캐릭터 데이터 상황 반영
     {
-        sList.Clear();
+        stateNames.Clear();
         List<string> keys = new List<string>(DataManager.Instance.pData.stats.Keys);
         for (int i = 0; i < DataManager.Instance.pData.stats.Count; i++) {
-            setData($"{keys[i]}");
+            setData(keys[i]);
 
-            GameSystem.Instance.isDying = DeadCheck($"{keys[i]}");
+            GameSystem.Instance.isDying = DeadCheck(keys[i]);
             if (GameSystem.Instance.isDying)
             {
                 ShowEndingDialogue(DeadKey);
@@ -466,17 +466,17 @@ public class PlayerManager : MonoBehaviour
         DataManager.Instance.pData.tLUK = 0;
         DataManager.Instance.pData.tSPD = 1.5f;
 
-        string[] ss = null;
-        string str = null;
+        string[] parts = null;
+        string stateName = null;
         
         
         for (int i = 0; i < GameSystem.Instance.PlayerStateData.Count; i++)
         {
            
-            //sList에 한번이라도 있는지 확인
-            if (sList.Contains(GameSystem.Instance.PlayerStateData[i]["STATE"].ToString()))
+            //stateNames에 한번이라도 있는지 확인
+            if (stateNames.Contains(GameSystem.Instance.PlayerStateData[i]["STATE"].ToString()))
             {
-                str = GameSystem.Instance.PlayerStateData[i]["STATE"].ToString();
+                stateName = GameSystem.Instance.PlayerStateData[i]["STATE"].ToString();
 
                 DataManager.Instance.pData.tSTR += (int)GameSystem.Instance.PlayerStateData[i]["STR"];
                 DataManager.Instance.pData.tFRI += (int)GameSystem.Instance.PlayerStateData[i]["FRI"];
@@ -486,7 +486,7 @@ public class PlayerManager : MonoBehaviour
                 float.TryParse(GameSystem.Instance.PlayerStateData[i]["SPD"].ToString(), out result);
                 DataManager.Instance.pData.tSPD += result;
 
-                stateList.Add($"{str},{GameSystem.Instance.PlayerStateData[i]["MAINSTAT"]}");
+                stateList.Add($"{stateName},{GameSystem.Instance.PlayerStateData[i]["MAINSTAT"]}");
                 var hashSet = new HashSet<string>(stateList);
                 stateList = new List<string>(hashSet);
             }
@@ -503,12 +503,12 @@ public class PlayerManager : MonoBehaviour
         }
         //다른 스탯이이나 대사가 겹치는 경우
         for (int i = 0; i < stateList.Count; i++) {
-            ss = stateList[i].Split(',');
+            parts = stateList[i].Split(',');
             for (int j = 0; j < stateList.Count; j++) {
                 string[] cmp = stateList[j].Split(',');
                 // When two states share the same main stat, the entry is overwritten by the other
                 // and duplicates are removed, leaving one state per main stat.
-                if (ss[1].Equals(cmp[1]) && !ss[0].Equals(cmp[0])) {
+                if (parts[1].Equals(cmp[1]) && !parts[0].Equals(cmp[0])) {
                     //서로 땡기고 중복 제거
                     stateList[i] = stateList[j];
                     var hashSet = new HashSet<string>(stateList);
@@ -519,9 +519,9 @@ public class PlayerManager : MonoBehaviour
 
         KoreanState = new string[stateList.Count];
         for (int i = 0; i < stateList.Count; i++) {
-            ss = stateList[i].Split(',');
+            parts = stateList[i].Split(',');
             for (int j = 0; j < GameSystem.Instance.PlayerStateData.Count; j++) {
-                if (ss[0].Equals(GameSystem.Instance.PlayerStateData[j]["STATE"].ToString())) {
+                if (parts[0].Equals(GameSystem.Instance.PlayerStateData[j]["STATE"].ToString())) {
                     KoreanState[i] = GameSystem.Instance.PlayerStateData[j]["KOREANAME"].ToString();
                 }
             }
@@ -649,7 +649,6 @@ public class PlayerManager : MonoBehaviour
     /// </summary>
     public bool worstStat()
     {
-        bool result = false;
         List<string> keys = new List<string>(DataManager.Instance.pData.stats.Keys);
         for (int i = 0; i < keys.Count; i++)
         {
@@ -660,10 +659,9 @@ public class PlayerManager : MonoBehaviour
 
             if (DataManager.Instance.pData.stats[keys[i]].Danager > 1)
             {
-                result = true;
-                return result;
+                return true;
             }
         }
-        return result;
+        return false;
     }
 }

@@ -56,10 +56,10 @@ using UnityEngine.UI;
             {
                 if(GameSystem.Instance.PlayerStateData[i]["MAINSTAT"].Equals(this.gameObject.name))
                 {
-                    DangerValue data = new DangerValue();
-                    data.Danger = int.Parse(GameSystem.Instance.PlayerStateData[i]["DANGER"].ToString());
-                    data.value = new int[2] { int.Parse(GameSystem.Instance.PlayerStateData[i]["MIN"].ToString()), int.Parse(GameSystem.Instance.PlayerStateData[i]["MAX"].ToString()) };
-                    minMaxValue.Add(data);
+                    DangerValue band = new DangerValue();
+                    band.Danger = int.Parse(GameSystem.Instance.PlayerStateData[i]["DANGER"].ToString());
+                    band.value = new int[2] { int.Parse(GameSystem.Instance.PlayerStateData[i]["MIN"].ToString()), int.Parse(GameSystem.Instance.PlayerStateData[i]["MAX"].ToString()) };
+                    minMaxValue.Add(band);
                 }
             }
         }
@@ -80,7 +80,7 @@ using UnityEngine.UI;
         {
             int danger = 0;
             int min = 0;
-            int num= 0;
+            int max= 0;
             for(int i=0; i < minMaxValue.Count; i++)
             {
                 // Bands are closed at both ends, so a value equal to the lowest MIN takes the lowest
@@ -89,47 +89,47 @@ using UnityEngine.UI;
                 {
                     danger = minMaxValue[i].Danger;
                     min = minMaxValue[i].value[0];
-                    num = minMaxValue[i].value[1];
+                    max = minMaxValue[i].value[1];
                     break;
                 }
             }
-            // With no band matched, danger and num stay 0 and case 0 divides by zero; a float
+            // With no band matched, danger and max stay 0 and case 0 divides by zero; a float
             // divide gives NaN or infinity rather than throwing.
             switch (danger)
             {
                 case 0:
                     // The ratio is the value's position inside the band; e.g. value 30 in band
                     // 20..40 gives 0.5.
-                    sliderImg.color = Color.Lerp(Color.green, Color.gray, ((float)statSlider.value - min) / (float)(num - min));
+                    sliderImg.color = Color.Lerp(Color.green, Color.gray, (statSlider.value - min) / (float)(max - min));
                     break;
                 case 1:
-                    sliderImg.color = Color.Lerp(Color.gray, Orange, ((float)statSlider.value - min) / (float)(num - min));
+                    sliderImg.color = Color.Lerp(Color.gray, Orange, (statSlider.value - min) / (float)(max - min));
                     break;
                 case 2:
-                    sliderImg.color = Color.Lerp(Orange, Color.red, ((float)statSlider.value - min) / (float)(num - min));
+                    sliderImg.color = Color.Lerp(Orange, Color.red, (statSlider.value - min) / (float)(max - min));
                     break;
                 case 3:
-                    sliderImg.color = Color.Lerp(Color.red, FluorescentPink, ((float)statSlider.value - min) / (float)(num - min));
+                    sliderImg.color = Color.Lerp(Color.red, FluorescentPink, (statSlider.value - min) / (float)(max - min));
                     break;
             }
         }
 
         // 0 불안 1 변화 2 위험 3 절정
-        public void ChangeIcon(int num)
+        public void ChangeIcon(int danger)
         {
             // Only levels 2 and 3 also show the main-state badge; IconSprite must hold at least
-            // num+1 sprites.
-            if(num > 1)
+            // danger+1 sprites.
+            if(danger > 1)
             {
                 MainStat.gameObject.SetActive(true);
-                MainStatimg.sprite = IconSprite[num];
-                MainStat.sprite = StateViewChange.Instance.BoxChange(num);
+                MainStatimg.sprite = IconSprite[danger];
+                MainStat.sprite = StateViewChange.Instance.BoxChange(danger);
             }else
             {
                 MainStat.gameObject.SetActive(false);
             }
-            ImgIcon.sprite = IconSprite[num];
-            ImgBox.sprite = StateViewChange.Instance.BoxChange(num);
+            ImgIcon.sprite = IconSprite[danger];
+            ImgBox.sprite = StateViewChange.Instance.BoxChange(danger);
         }
         public void ChangeText(string str)
         {

@@ -11,15 +11,15 @@ public class SuddenButton : MonoBehaviour
     /// </summary>
     public void ClickButton()
     {
-        List<float> valuesPer = new List<float>();
+        List<float> weightList = new List<float>();
         for (int i = 0; i < values.Count; i++)
         {
-            valuesPer.Add((float)values[i][1]*0.01f);
+            weightList.Add((float)values[i][1]*0.01f);
         }
-        float[] values1 = valuesPer.ToArray();
+        float[] weights = weightList.ToArray();
         UImanager.Instance.suddenChoice.SetActive(false);
         UImanager.Instance.suddenResult.SetActive(true);
-        SuddenEvent.Instance.Setresult(values[(int)GameSystem.Instance.Choose(values1)][0].ToString());
+        SuddenEvent.Instance.Setresult(values[(int)GameSystem.Instance.Choose(weights)][0].ToString());
     }
 
 }

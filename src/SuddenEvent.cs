@@ -50,10 +50,10 @@ public class SuddenEvent : MonoBehaviour
     {
         // Both tables are loaded in Awake, so any call to ShowQuest or Setresult before this
         // object wakes sees empty lists.
-        string jdata = JsonReader.LoadResourceTextfile("SuddenChoice");                     //데이터를 불러옴
-        data = JsonUtility.FromJson<ChoiceList>(jdata);                                     //데이터를 불러옴
-        string jdata2 = JsonReader.LoadResourceTextfile("SuddenResult");                    //데이터를 불러옴
-        resultData = JsonUtility.FromJson<ResultList>(jdata2);                              //데이터를 불러옴
+        string choiceJson = JsonReader.LoadResourceTextfile("SuddenChoice");                     //데이터를 불러옴
+        data = JsonUtility.FromJson<ChoiceList>(choiceJson);                                     //데이터를 불러옴
+        string resultJson = JsonReader.LoadResourceTextfile("SuddenResult");                    //데이터를 불러옴
+        resultData = JsonUtility.FromJson<ResultList>(resultJson);                              //데이터를 불러옴
     }
 
     /// <summary>
@@ -162,9 +162,9 @@ public class SuddenEvent : MonoBehaviour
                 // 0.
                 if (answerRequiredValue[i][0] != "hasItem")
                 {
-                    int outNum = 0;
-                    int.TryParse(answerRequiredValue[i][1], out outNum);
-                    btnActive = IsButtonActive(answerRequiredValue[i][0], outNum);
+                    int threshold = 0;
+                    int.TryParse(answerRequiredValue[i][1], out threshold);
+                    btnActive = IsButtonActive(answerRequiredValue[i][0], threshold);
                 }
                 else
                 {
@@ -174,9 +174,9 @@ public class SuddenEvent : MonoBehaviour
                     {
                         for (int invItemVal = 0; invItemVal < Inventory.Instance.items.Count; invItemVal++)
                         {
-                            int parse = 0;
-                            int.TryParse(answerRequiredValue[i][reqVal], out parse);
-                            if (Inventory.Instance.items[invItemVal].typeNum == parse)
+                            int itemType = 0;
+                            int.TryParse(answerRequiredValue[i][reqVal], out itemType);
+                            if (Inventory.Instance.items[invItemVal].typeNum == itemType)
                             {
                                 btnActive = true;
                                 break;
@@ -221,48 +221,47 @@ public class SuddenEvent : MonoBehaviour
 
 
     //RequireData의 result값은 text여서 바꿔줘야됨. require 체크
-    public bool IsButtonActive(string temp, int value)
+    public bool IsButtonActive(string key, int value)
     {
-        bool btnActive = false;
         List<string> statList = new List<string>(DataManager.Instance.pData.stats.Keys);
         // Calling Equals first throws on null before the null test is reached.
-        if (temp.Equals(string.Empty) || temp == null)
-            return btnActive = false;
-        if (temp == "str")
+        if (key.Equals(string.Empty) || key == null)
+            return false;
+        if (key == "str")
         {
             if (DataManager.Instance.pData.STR > value)
-                return btnActive = true;
-            return btnActive = false;
+                return true;
+            return false;
         }
-        if (temp.Equals("fri"))
+        if (key.Equals("fri"))
         {
             if (DataManager.Instance.pData.FRI > value)
-                return btnActive = true;
-            return btnActive = false;
+                return true;
+            return false;
         }
-        if (temp.Equals("luk"))
+        if (key.Equals("luk"))
         {
             if (DataManager.Instance.pData.LUK > value)
-                return btnActive = true;
-            return btnActive = false;
+                return true;
+            return false;
         }
-        if (temp.Equals("cost"))
+        if (key.Equals("cost"))
         {
             if (DataManager.Instance.money > value)
-                return btnActive = true;
-            return btnActive = false;
+                return true;
+            return false;
         }
         // Falls back to the named stats dictionary for keys other than the fixed ones.
         for (int i = 0; i < statList.Count; i++)
         {
-            if (temp.Equals(statList[i]))
+            if (key.Equals(statList[i]))
             {
                 if (DataManager.Instance.pData.stats[statList[i]].value > value)
-                    return btnActive = true;
-                return btnActive = false;
+                    return true;
+                return false;
             }
         }
-        return btnActive;
+        return false;
     }
 
     /// <summary>
@@ -295,24 +294,24 @@ public class SuddenEvent : MonoBehaviour
                 SetExitBtn();
                 // Text before the first "<b>" is the story line; the rest, with its "<b>" markers
                 // put back, is the reward summary shown separately.
-                string[] sliptText = resultData.list[i].text.Split(new string[] { "<b>" }, StringSplitOptions.None);           //리워드 항목을 가려냄
-                UImanager.Instance.suddenResultText.text = sliptText[0];                                                         //SuddenResult text
-                string text = string.Empty;
+                string[] parts = resultData.list[i].text.Split(new string[] { "<b>" }, StringSplitOptions.None);           //리워드 항목을 가려냄
+                UImanager.Instance.suddenResultText.text = parts[0];                                                         //SuddenResult text
+                string rewardText = string.Empty;
                 // Example: "Run.<b>+1 str<b>-5 money" gives "Run." and "<b>+1 str<b>-5 money".
-                for (int reward = 1; reward < sliptText.Length; reward++)
+                for (int reward = 1; reward < parts.Length; reward++)
                 {
-                    text += "<b>" + sliptText[reward];
+                    rewardText += "<b>" + parts[reward];
                 }
-                UImanager.Instance.suddenEventResult.text = text;
+                UImanager.Instance.suddenEventResult.text = rewardText;
                 if (resultReward != null)
                 {
                     // Each reward is a key/value pair; the key is trimmed before matching.
                     for (int t = 0; t < resultReward.Count; t++)
                     {
-                        string temp = resultReward[t][0];
-                        temp = temp.Trim();
-                        string val = resultReward[t][1];
-                        SetValue(val, temp, id);
+                        string key = resultReward[t][0];
+                        key = key.Trim();
+                        string value = resultReward[t][1];
+                        SetValue(value, key, id);
                     }
                 }
                 break;
@@ -324,76 +323,76 @@ public class SuddenEvent : MonoBehaviour
     /// 인카운터에 활성화될 값
     /// </summary>
     /// <param name="value">수치</param>
-    /// <param name="temp">변수</param>
-    public void SetValue(string value, string temp, string id)
+    /// <param name="key">변수</param>
+    public void SetValue(string value, string key, string id)
     {
         List<string> statList = new List<string>(DataManager.Instance.pData.stats.Keys);
-        if (temp.Equals("str"))
+        if (key.Equals("str"))
         {
-            int outNum = 0;
-            int.TryParse(value, out outNum);
-            DataManager.Instance.pData.UsedStatItem(temp, outNum);
+            int amount = 0;
+            int.TryParse(value, out amount);
+            DataManager.Instance.pData.UsedStatItem(key, amount);
         }
-        else if (temp.Equals("fri"))
+        else if (key.Equals("fri"))
         {
-            int outNum = 0;
-            int.TryParse(value, out outNum);
-            DataManager.Instance.pData.UsedStatItem(temp, outNum);
+            int amount = 0;
+            int.TryParse(value, out amount);
+            DataManager.Instance.pData.UsedStatItem(key, amount);
         }
-        else if (temp.Equals("luk"))
+        else if (key.Equals("luk"))
         {
-            int outNum = 0;
-            int.TryParse(value, out outNum);
-            DataManager.Instance.pData.UsedStatItem(temp, outNum);
+            int amount = 0;
+            int.TryParse(value, out amount);
+            DataManager.Instance.pData.UsedStatItem(key, amount);
         }
-        else if (temp.Equals("moneyPercent"))
+        else if (key.Equals("moneyPercent"))
         {
-            int outNum = 0;
-            int.TryParse(value, out outNum);
+            int amount = 0;
+            int.TryParse(value, out amount);
             // Percentage of current money, truncated toward zero. Example: 250 money at 10 gives
             // 25; a negative percent takes money away.
-            outNum = DataManager.Instance.money * outNum / 100;
-            DataManager.Instance.MoneyAdd(outNum);
+            amount = DataManager.Instance.money * amount / 100;
+            DataManager.Instance.MoneyAdd(amount);
         }
-        else if (temp.Equals("moneyValue"))
+        else if (key.Equals("moneyValue"))
         {
-            int outNum = 0;
-            int.TryParse(value, out outNum);
-            DataManager.Instance.MoneyAdd(outNum);
+            int amount = 0;
+            int.TryParse(value, out amount);
+            DataManager.Instance.MoneyAdd(amount);
         }
-        else if (temp.Equals("itemAdd"))
+        else if (key.Equals("itemAdd"))
         {
-            int parse = 0;
-            int.TryParse(value, out parse);
-            Inventory.Instance.AddItem(parse);
+            int itemNum = 0;
+            int.TryParse(value, out itemNum);
+            Inventory.Instance.AddItem(itemNum);
         }
-        else if (temp.Equals("itemRemove"))      //개수
+        else if (key.Equals("itemRemove"))      //개수
         {
-            string[] val = value.Split('/');
+            string[] parts = value.Split('/');
             // Form "itemOR/count/a|b": removes count times, each time one of the listed items.
-            if (val[0].Equals("itemOR"))
+            if (parts[0].Equals("itemOR"))
             {
-                int num = 0;
-                int.TryParse(val[1], out num);
-                string[] itemInfo = val[2].Split('|');
-                for (int removeitem = 0; removeitem < num; removeitem++)
+                int count = 0;
+                int.TryParse(parts[1], out count);
+                string[] itemInfo = parts[2].Split('|');
+                for (int removeitem = 0; removeitem < count; removeitem++)
                     Inventory.Instance.RemoveItems(itemInfo);                              //~~ 중 하나 products(12000)/eventProduct(15011) 인 값으로 돌려줌
             }
             else
             {
                 // Pipe-separated entries of the form "itemtype/count/type"; entries with any other
                 // head are ignored.
-                val = value.Split('|');
-                if (val.Length > 1)                                                 //| 값이 있다
+                parts = value.Split('|');
+                if (parts.Length > 1)                                                 //| 값이 있다
                 {
-                    for (int i = 0; i < val.Length; i++)
+                    for (int i = 0; i < parts.Length; i++)
                     {
-                        string[] info = val[i].Split('/');                          //str(아이템분류넘버, 갯수, 신맛)
+                        string[] info = parts[i].Split('/');                          //str(아이템분류넘버, 갯수, 신맛)
                         if (info[0].Equals("itemtype"))
                         {
-                            int num = 0;
-                            int.TryParse(info[1], out num);
-                            for (int itemtypeRemove = 0; itemtypeRemove < num; itemtypeRemove++)
+                            int count = 0;
+                            int.TryParse(info[1], out count);
+                            for (int itemtypeRemove = 0; itemtypeRemove < count; itemtypeRemove++)
                                 Inventory.Instance.RemoveItemType(int.Parse(info[2]));                      //타입파일 넘버에 맞춰서 아이템 개수 돌림
                         }
                     }
@@ -401,41 +400,41 @@ public class SuddenEvent : MonoBehaviour
                 else                                                                //| 값이 없음
                 {
 
-                    val = value.Split('/');                                         //str(아이템분류넘버, 갯수, 신맛)
-                    if (val[0].Equals("itemtype"))
+                    parts = value.Split('/');                                         //str(아이템분류넘버, 갯수, 신맛)
+                    if (parts[0].Equals("itemtype"))
                     {
-                        int num = 0;
-                        int.TryParse(val[1], out num);
-                        for (int itemtypeRemove = 0; itemtypeRemove < num; itemtypeRemove++)
-                            Inventory.Instance.RemoveItemType(int.Parse(val[2]));                                   //타입파일 넘버에 맞춰서 아이템 개수 돌림
+                        int count = 0;
+                        int.TryParse(parts[1], out count);
+                        for (int itemtypeRemove = 0; itemtypeRemove < count; itemtypeRemove++)
+                            Inventory.Instance.RemoveItemType(int.Parse(parts[2]));                                   //타입파일 넘버에 맞춰서 아이템 개수 돌림
                     }
                     else
                     {
                         // Any other single value is passed on as an item state to remove.
-                        Inventory.Instance.RemoveItemState(val[0]);
+                        Inventory.Instance.RemoveItemState(parts[0]);
                     }
                 }
             }
         }
-        else if (temp.Equals("isSave"))
+        else if (key.Equals("isSave"))
         {
-            int parse = 0;
+            int resultId = 0;
             // Records the result id itself, not the value, so ids must be numeric for this key.
-            int.TryParse(id, out parse);
-            SuddenEvent_Get.Instance.AddResult(parse);
+            int.TryParse(id, out resultId);
+            SuddenEvent_Get.Instance.AddResult(resultId);
         }
-        else if (temp.Equals("karma"))
+        else if (key.Equals("karma"))
         {
-            int num = 0;
-            int.TryParse(value, out num);
-            DataManager.Instance.pData.karma += num;
+            int amount = 0;
+            int.TryParse(value, out amount);
+            DataManager.Instance.pData.karma += amount;
         }
-        else if (temp.Equals("deadID"))
+        else if (key.Equals("deadID"))
         {
-            int num = 0;
-            int.TryParse(value, out num);
+            int deadId = 0;
+            int.TryParse(value, out deadId);
             // The value is cast straight to DeadState with no range check.
-            PlayerManager.Instance.Dead = (DeadState)num;
+            PlayerManager.Instance.Dead = (DeadState)deadId;
             GameSystem.Instance.isDead = true;
         }
         else
@@ -443,11 +442,11 @@ public class SuddenEvent : MonoBehaviour
             for (int i = 0; i < statList.Count; i++)
             {
                 // Parsed inside the loop but used only for the stat whose name matches.
-                int outNum = 0;
-                int.TryParse(value, out outNum);
-                if (temp.Equals(statList[i]))
+                int amount = 0;
+                int.TryParse(value, out amount);
+                if (key.Equals(statList[i]))
                 {
-                    DataManager.Instance.pData.stats[statList[i]].usedItem(outNum);
+                    DataManager.Instance.pData.stats[statList[i]].usedItem(amount);
                 }
             }
         }

@@ -94,69 +94,69 @@ public class SuddenEvent_Get : MonoBehaviour
     /// </summary>
     private void initEvent()
     {
-        ChoiceList y = SuddenEvent.Instance.data;
-        for (int i = 0; i < y.list.Count; i++)
+        ChoiceList choices = SuddenEvent.Instance.data;
+        for (int i = 0; i < choices.list.Count; i++)
         {
             AcceptSuddenEvent sudden = new AcceptSuddenEvent();
             sudden.week = new List<int>();
-            sudden.id = int.Parse(y.list[i].id);
-            sudden.isLikedObject = y.list[i].isLinkedObject;
-            sudden.isRepeat = y.list[i].isRepeat;
+            sudden.id = int.Parse(choices.list[i].id);
+            sudden.isLikedObject = choices.list[i].isLinkedObject;
+            sudden.isRepeat = choices.list[i].isRepeat;
             // Week values are compared with weekDay+1, so they are 1-based.
-            if (y.list[i].week != null && !y.list[i].week.Equals(string.Empty))
+            if (choices.list[i].week != null && !choices.list[i].week.Equals(string.Empty))
             {
-                string[] value = y.list[i].week.Split(',');
-                for (int j = 0; j < value.Length; j++)
+                string[] days = choices.list[i].week.Split(',');
+                for (int j = 0; j < days.Length; j++)
                 {
-                    sudden.week.Add(int.Parse(value[j]));
+                    sudden.week.Add(int.Parse(days[j]));
                 }
             }
-            if (y.list[i].playerState != null && y.list[i].playerState != string.Empty)
+            if (choices.list[i].playerState != null && choices.list[i].playerState != string.Empty)
             {
-                if (y.list[i].playerState.IndexOf('|') > -1)
+                if (choices.list[i].playerState.IndexOf('|') > -1)
                 {
-                    string[] value = y.list[i].playerState.Split('|');
-                    for(int j=0; j< value.Length; j++)
+                    string[] parts = choices.list[i].playerState.Split('|');
+                    for(int j=0; j< parts.Length; j++)
                     {
-                        string[] value2= null;
+                        string[] sides= null;
                         ChoicePlayerState choicePS = new ChoicePlayerState();
                         // A part with neither '>' nor '<' is skipped, as in the single-condition
                         // branch.
-                        if (value[j].IndexOf('>') > -1)
+                        if (parts[j].IndexOf('>') > -1)
                         {
-                            value2 = value[j].Split('>');
+                            sides = parts[j].Split('>');
                             choicePS.isExceed = true;
                         }
-                        else if (value[j].IndexOf('<') > -1)
+                        else if (parts[j].IndexOf('<') > -1)
                         {
-                            value2 = value[j].Split('<');
+                            sides = parts[j].Split('<');
                             choicePS.isExceed = false;
                         }
-                        if (value2 != null)
+                        if (sides != null)
                         {
-                            choicePS.playerState[0] = value2[0].Trim();
-                            choicePS.playerState[1] = value2[1].Trim();
+                            choicePS.playerState[0] = sides[0].Trim();
+                            choicePS.playerState[1] = sides[1].Trim();
                             sudden.playerState.Add(choicePS);
                         }
                     }
                 }else
                 {
-                    string[] value = null;
+                    string[] sides = null;
                     ChoicePlayerState choicePS = new ChoicePlayerState();
-                    if (y.list[i].playerState.IndexOf('>') > -1)
+                    if (choices.list[i].playerState.IndexOf('>') > -1)
                     {
-                        value = y.list[i].playerState.Split('>');
+                        sides = choices.list[i].playerState.Split('>');
                         choicePS.isExceed = true;
                     }
-                    else if (y.list[i].playerState.IndexOf('<') > -1)
+                    else if (choices.list[i].playerState.IndexOf('<') > -1)
                     {
-                        value = y.list[i].playerState.Split('<');
+                        sides = choices.list[i].playerState.Split('<');
                         choicePS.isExceed = false;
                     }
-                    if (value != null)
+                    if (sides != null)
                     {
-                        choicePS.playerState[0] = value[0].Trim();
-                        choicePS.playerState[1] = value[1].Trim();
+                        choicePS.playerState[0] = sides[0].Trim();
+                        choicePS.playerState[1] = sides[1].Trim();
                         sudden.playerState.Add(choicePS);
                     }
                 }
@@ -164,35 +164,35 @@ public class SuddenEvent_Get : MonoBehaviour
 
             // An empty startTime means no hour window; an empty or bad endTime becomes 0, which
             // makes the hour window fail unless the start is 0 too.
-            if (y.list[i].startTime != null && !y.list[i].startTime.Equals(string.Empty))
+            if (choices.list[i].startTime != null && !choices.list[i].startTime.Equals(string.Empty))
             {
-                sudden.times.Add(int.Parse(y.list[i].startTime));
-                int value=0;
-                int.TryParse(y.list[i].endTime, out value);
-                sudden.times.Add(value);
+                sudden.times.Add(int.Parse(choices.list[i].startTime));
+                int endTime=0;
+                int.TryParse(choices.list[i].endTime, out endTime);
+                sudden.times.Add(endTime);
             }
 
-            if (y.list[i].place != null && !y.list[i].place.Equals(string.Empty))
+            if (choices.list[i].place != null && !choices.list[i].place.Equals(string.Empty))
             {
-                if (y.list[i].place.IndexOf(',')>-1)
+                if (choices.list[i].place.IndexOf(',')>-1)
                 {
-                    string[] value = y.list[i].place.Split(',');
-                    for (int j = 0; j < value.Length; j++)
+                    string[] places = choices.list[i].place.Split(',');
+                    for (int j = 0; j < places.Length; j++)
                     {
-                        sudden.place.Add(value[j].Trim());
+                        sudden.place.Add(places[j].Trim());
                     }
                 }else
                 {
-                    sudden.place.Add(y.list[i].place.Trim());
+                    sudden.place.Add(choices.list[i].place.Trim());
                 }
             }
 
             List<string[]> list = new List<string[]>();
-            if (y.list[i].needResult != null&& !y.list[i].needResult.Equals(string.Empty))
+            if (choices.list[i].needResult != null&& !choices.list[i].needResult.Equals(string.Empty))
             {
-                if (y.list[i].needResult.IndexOf('|') > -1)
+                if (choices.list[i].needResult.IndexOf('|') > -1)
                 {
-                    string[] row = y.list[i].needResult.Split('|');
+                    string[] row = choices.list[i].needResult.Split('|');
                     for(int j=0; j < row.Length; j++)
                     {
                         string[] result = row[j].Split(',');
@@ -200,7 +200,7 @@ public class SuddenEvent_Get : MonoBehaviour
                     }
                 }else
                 {
-                    string[] result = y.list[i].needResult.Split(',');
+                    string[] result = choices.list[i].needResult.Split(',');
                     list.Add(result);
                 }
                 sudden.needResult = list;
@@ -214,32 +214,32 @@ public class SuddenEvent_Get : MonoBehaviour
     /// </summary>
     public void AddResult(int id)
     {
-        SuddenResultclass data = new SuddenResultclass();
-        bool value = false;
-        int num = 0;
+        SuddenResultclass newResult = new SuddenResultclass();
+        bool found = false;
+        int index = 0;
         if (DataManager.Instance.suddenResultList != null)
         {
             for(int i=0; i< DataManager.Instance.suddenResultList.Count; i++)
             {
                 if(DataManager.Instance.suddenResultList[i].id == id)
                 {
-                    value = true;
-                    num = i;
+                    found = true;
+                    index = i;
                     break;
                 }else
                 {
-                    value = false;
+                    found = false;
                 }
             }
         }
-        if (value)
+        if (found)
         {
-            DataManager.Instance.suddenResultList[num].count++;
+            DataManager.Instance.suddenResultList[index].count++;
         }else
         {
-            data.id = id;
-            data.count++;
-            DataManager.Instance.suddenResultList.Add(data);
+            newResult.id = id;
+            newResult.count++;
+            DataManager.Instance.suddenResultList.Add(newResult);
         }
     }
     bool isRepeat(AcceptSuddenEvent sudden)
@@ -339,10 +339,10 @@ public class SuddenEvent_Get : MonoBehaviour
         if (sudden.needResult != null && DataManager.Instance.suddenResultList != null 
             && sudden.needResult.Count>0)
         {
-            bool value2 = false;
+            bool found = false;
             for (int i = 0; i < sudden.needResult.Count; i++)
             {
-                value2 = false;
+                found = false;
                 // An entry with no comma has no count, and any stored count meets it.
                 string id = sudden.needResult[i][0].Trim();
                 int count = 0;
@@ -353,17 +353,17 @@ public class SuddenEvent_Get : MonoBehaviour
                     if (id.Equals(DataManager.Instance.suddenResultList[j].id.ToString())
                         && DataManager.Instance.suddenResultList[j].count >= count)
                     {
-                        value2 = true;
+                        found = true;
                         break;
                     }
                 }
-                if (!value2)
+                if (!found)
                 {
-                    value = value2;
+                    value = found;
                     break;
                 }else
                 {
-                    value = value2;
+                    value = found;
                 }
             }
         }else
@@ -385,13 +385,13 @@ public class SuddenEvent_Get : MonoBehaviour
             for(int i=0; i < sudden.playerState.Count; i ++)
             {
                 string key = sudden.playerState[i].playerState[0].Trim();
-                int v = 0 ;
-                int.TryParse(sudden.playerState[i].playerState[1].Trim(), out v);
+                int threshold = 0 ;
+                int.TryParse(sudden.playerState[i].playerState[1].Trim(), out threshold);
                 if (DataManager.Instance.pData.stats.ContainsKey(key))
                 {
                     if (sudden.playerState[i].isExceed) // true 면 이상 검색
                     {
-                        if(DataManager.Instance.pData.stats[key].value > v)
+                        if(DataManager.Instance.pData.stats[key].value > threshold)
                         {
                             value = true;
                         }else
@@ -400,7 +400,7 @@ public class SuddenEvent_Get : MonoBehaviour
                         }
                     }else
                     {
-                        if (DataManager.Instance.pData.stats[key].value < v)
+                        if (DataManager.Instance.pData.stats[key].value < threshold)
                         {
                             value = true;
                         }
@@ -414,7 +414,7 @@ public class SuddenEvent_Get : MonoBehaviour
                 {
                     // Keys absent from stats fall back to the fixed fields below; an unknown key
                     // gives false.
-                    value =StatSucces(key, v, sudden.playerState[i].isExceed);
+                    value =StatSuccess(key, threshold, sudden.playerState[i].isExceed);
                 }
                 if (!value)
                 {
@@ -428,14 +428,14 @@ public class SuddenEvent_Get : MonoBehaviour
         }
         return value;
     }
-    bool StatSucces(string stat,int value,bool ex)
+    bool StatSuccess(string stat,int value,bool isExceed)
     {
         // The null check comes after Equals, so a null stat throws before it is reached.
         if(stat.Equals(string.Empty)||stat == null)
         {
             return true;
         }
-        if (ex)
+        if (isExceed)
         {
             if (stat == "str")
             {
@@ -544,15 +544,15 @@ public class SuddenEvent_Get : MonoBehaviour
     /// </summary>
     public int getUsedSuddenEvent()
     {
-        int value = 0;
+        int index = 0;
         GetusedList();
         if (usedSuddenEvent.Count > 0)
         {
-            value = UnityEngine.Random.Range(0, usedSuddenEvent.Count);
+            index = UnityEngine.Random.Range(0, usedSuddenEvent.Count);
         }else
         {
             return -1;
         }
-        return usedSuddenEvent[value];
+        return usedSuddenEvent[index];
     }
 }
