@@ -24,7 +24,7 @@ public class Alba : MonoBehaviour
     float animTime = 0f;
     bool isStatTxt = false;
 
-    private int albaChance = -1;
+    private int albaResult = -1;
 
     private static Alba _instance = null;
     public static Alba Instance
@@ -120,15 +120,15 @@ public class Alba : MonoBehaviour
                 message += SetText(keyList[i], changeValue[keyList[i]]);
         }
         // Throws if "hour" was never added; AlbaEnd always adds it.
-        string Txt = "소모 시간 : " + changeValue["hour"];
-        // albaChance 2 is a success with level up.
-        if (albaChance == 0 || albaChance == 2)
+        string timeText = "소모 시간 : " + changeValue["hour"];
+        // albaResult 2 is a success with level up.
+        if (albaResult == 0 || albaResult == 2)
         {
-            UImanager.Instance.ShowReward("아르바이트 성공", Txt, "보상 : \n" + message);
+            UImanager.Instance.ShowReward("아르바이트 성공", timeText, "보상 : \n" + message);
         }
-        else if (albaChance == 1)
+        else if (albaResult == 1)
         {
-            UImanager.Instance.ShowReward("아르바이트 실패", Txt, "보상 : \n" + message);
+            UImanager.Instance.ShowReward("아르바이트 실패", timeText, "보상 : \n" + message);
         }
 
 
@@ -136,7 +136,7 @@ public class Alba : MonoBehaviour
         // result.
         changeValue = new Dictionary<string, int>();
         keyList = new List<string>();
-        albaChance = -1;
+        albaResult = -1;
         Invoke(nameof(hideShowAlbaMessage), 3f);
     }
 
@@ -151,51 +151,51 @@ public class Alba : MonoBehaviour
     /// </summary>
     string SetText(string key, int value)
     {
-        string str = string.Empty;
+        string label = string.Empty;
         if (key.Equals("fatigue"))
         {
-            str = "피로도";
+            label = "피로도";
         }
         else if (key.Equals("stress"))
         {
-            str = "스트레스";
+            label = "스트레스";
         }
         else if (key.Equals("Stressfail"))
         {
-            str = "스트레스";
+            label = "스트레스";
         }
         else if (key.Equals("hunger"))
         {
-            str = "배고픔";
+            label = "배고픔";
         }
         else if (key.Equals("thirsty"))
         {
-            str = "목마름";
+            label = "목마름";
         }
         else if (key.Equals("Money"))
         {
-            str = "돈";
+            label = "돈";
         }
         else if (key.Equals("Moneyfail"))
         {
-            str = "돈";
+            label = "돈";
         }
         else if (key.Equals("str"))
         {
-            str = "힘";
+            label = "힘";
         }
         else if (key.Equals("fri"))
         {
-            str = "친화력";
+            label = "친화력";
         }
         else if (key.Equals("hour"))
         {
-            str = "시간";
+            label = "시간";
         }
         if (value >= 0)
-            return str + " + " + value;
+            return label + " + " + value;
         else
-            return str + "  " + value;
+            return label + "  " + value;
     }
     /// <summary>
     /// Clears the quest lock at the given level for every NPC whose job has this id, so AlbaActive
@@ -222,20 +222,20 @@ public class Alba : MonoBehaviour
     string GetKey()
     {
         int index = UnityEngine.Random.Range(0, keyList.Count);
-        string str = string.Empty;
-        int cnt = 0;
+        string key = string.Empty;
+        int tries = 0;
         while (keyList[index] == string.Empty)
         {
             index = UnityEngine.Random.Range(0, keyList.Count);
-            cnt++;
-            if (cnt == 10)
+            tries++;
+            if (tries == 10)
             {
                 break;
             }
         }
-        str = keyList[index];
+        key = keyList[index];
         keyList[index] = string.Empty;
-        return str;
+        return key;
     }
     int GetValue(string key)
     {
@@ -273,14 +273,14 @@ public class Alba : MonoBehaviour
             if (albaText[idx].gameObject.activeSelf == false)
             {
                 albaText[idx].gameObject.SetActive(true);
-                int i = UnityEngine.Random.Range(0, 2);
+                int textKind = UnityEngine.Random.Range(0, 2);
                 // Once the stat keys run out, the remaining slots only show flavour lines from the
                 // NPC's Albatext.
                 if (isStatTxt)
                 {
-                    i = 1;
+                    textKind = 1;
                 }
-                if (i == 0)
+                if (textKind == 0)
                 {
                     string key = GetKey();
                     if (key == string.Empty)
@@ -299,7 +299,7 @@ public class Alba : MonoBehaviour
                         }
                     }
                 }
-                else if (i == 1)
+                else if (textKind == 1)
                 {
                     albaText[idx].text = GameSystem.Instance.albaNpcs[currentAlba].Albatext[UnityEngine.Random.Range
                     (0, GameSystem.Instance.albaNpcs[currentAlba].Albatext.Length)].Trim();
@@ -391,7 +391,7 @@ public class Alba : MonoBehaviour
     public void AlbaDialogueAlbaEnd(int dNum)
     {
         // Stores 0 success, 1 failure or 2 success with level up for showAlbaMessage.
-        albaChance = dNum;
+        albaResult = dNum;
         GameSystem.Instance.albaNpcs[currentAlba].EndAlbaDialogueGraph(dNum);
     }
     public void AllCheck()

@@ -17,11 +17,11 @@ public class EndingSetText : MonoBehaviour
 
     void setDay()
     {
-        string a = GameSystem.Instance.gameData.Day.ToString();
+        string day = GameSystem.Instance.gameData.Day.ToString();
         // Time is in minutes, so 754 shows "12시 34분".
-        string b = ((int)GameSystem.Instance.gameData.Time / 60).ToString();
-        string c = ((int)GameSystem.Instance.gameData.Time % 60).ToString();
-        txtDay.text = a + "일 " + b + "시 " + c + "분 ";
+        string hour = ((int)GameSystem.Instance.gameData.Time / 60).ToString();
+        string minute = ((int)GameSystem.Instance.gameData.Time % 60).ToString();
+        txtDay.text = day + "일 " + hour + "시 " + minute + "분 ";
     }
 
     public void Awake()

@@ -30,7 +30,7 @@ public class MethodCaller: MonoBehaviour
     {
         if (!Alba.Instance.GetAlbaActive((AlbaName)alba))
         {
-            if (alba == 2 && DataManager.Instance.q010Clear == false)
+            if ((AlbaName)alba == AlbaName.HopeAlba && DataManager.Instance.q010Clear == false)
             {
                 // Once ClearQ010_2 has run, the follow-up Q010_3 shows in place of Q010.
                 if (DataManager.Instance.q010_2Clear == false)
@@ -44,7 +44,7 @@ public class MethodCaller: MonoBehaviour
                 // This return skips the normal job dialogue and keeps the map title as it is.
                 return;
             }
-            if (alba == 4 && DataManager.Instance.q011Clear == false)
+            if ((AlbaName)alba == AlbaName.GroceryAlba && DataManager.Instance.q011Clear == false)
             {
                 if (DataManager.Instance.q011_2Clear == false)
                 {
@@ -274,19 +274,19 @@ public class MethodCaller: MonoBehaviour
         if (DataManager.Instance.money >= _money) return true;
         else return false;
     }
-    public void Hungry(int num)
+    public void Hungry(int hunger)
     {
-        // Quest message 2 shows before num is applied to hunger.
+        // Quest message 2 shows before hunger is set.
         TimelineManager.Instance.ShowQuestClearMsg(2);
-        DataManager.Instance.pData.stats["hunger"].SetValue(num);
+        DataManager.Instance.pData.stats["hunger"].SetValue(hunger);
     }
     public void VeryHungryMessage()
     {
         TimelineManager.Instance.ShowQuestClearMsg(11);
     }
-    public void Friend(int num)
+    public void Friend(int amount)
     {
-        DataManager.Instance.pData.UsedStatItem("fri", num);
+        DataManager.Instance.pData.UsedStatItem("fri", amount);
     }
     public void ShowQuestClearMsg(int _index)
     {

@@ -227,17 +227,17 @@ public class UImanager : MonoBehaviour
     }
 
 
-    public void StateViewOnOff(bool t)
+    public void StateViewOnOff(bool isOn)
     {
         // Opening is refused while the player can't interact, but closing is always allowed. This
         // lets the back button close the view at any time.
-        if (PlayerMovement.Instance.CanInteraction() && t == true)
+        if (PlayerMovement.Instance.CanInteraction() && isOn == true)
         {
             stateView.enabled = true;
             currentMenu = MenuState.stat;
         }
 
-        if (t == false)
+        if (isOn == false)
         {
             stateView.enabled = false;
             currentMenu = MenuState.none;
