@@ -176,9 +176,9 @@ public class DataManager : MonoBehaviour
         
     }
 
-    public bool isData(string n)
+    public bool isData(string key)
     {
-        if (ObscuredPrefs.HasKey(n))
+        if (ObscuredPrefs.HasKey(key))
         {
             return true;
         }
@@ -298,8 +298,7 @@ public class DataManager : MonoBehaviour
             var binaryFormatter = new BinaryFormatter();
             // The binder limits which types the stored bytes may name.
             binaryFormatter.Binder = new SaveDataBinder();
-            var ret = binaryFormatter.Deserialize(memoryStream);
-            return (T)ret;
+            return (T)binaryFormatter.Deserialize(memoryStream);
         }
     }
 

@@ -9,8 +9,8 @@ static public class JsonReader
     /// </summary>
     static public string LoadResourceTextfile(string path)
     {
-        string t = path.Replace(".json", string.Empty);
-        TextAsset target_file = Resources.Load<TextAsset>(t);
+        string resourcePath = path.Replace(".json", string.Empty);
+        TextAsset target_file = Resources.Load<TextAsset>(resourcePath);
         return target_file.text;
     }
     /// <summary>
@@ -23,14 +23,14 @@ static public class JsonReader
         {
             return null;
         }
-        List<string[]> l = new List<string[]>();
-        string[] n1 = result.Split('|');
-        for(int i=0;i< n1.Length;i++)
+        List<string[]> entries = new List<string[]>();
+        string[] parts = result.Split('|');
+        for(int i=0;i< parts.Length;i++)
         {
-            string[] n = n1[i].Split(',');
-            l.Add(n);
+            string[] fields = parts[i].Split(',');
+            entries.Add(fields);
         }
-        return l;
+        return entries;
     }
     /// <summary>
     /// The output keeps the same positions as the input: null or empty entries become null.
@@ -69,10 +69,10 @@ static public class JsonReader
             for (int j = 0; j < value.Length; j++)
             {
                 string[] splitValue = value[j].Split(',');
-                int reward = int.Parse(splitValue[0].ToString());
+                int reward = int.Parse(splitValue[0]);
                 int per = int.Parse(splitValue[1]);
-                int[] p = { reward, per };
-                multiChoice.Add(p);
+                int[] pair = { reward, per };
+                multiChoice.Add(pair);
 
             }
             choiceValue.Add(multiChoice);

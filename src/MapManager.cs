@@ -56,7 +56,7 @@ public class MapManager : MonoBehaviour
 
         // Waking outside starts on map 11, otherwise on map 1, with the player placed at that
         // map's spawn x.
-        if ((bool)DataManager.Instance.isOutSleep)
+        if (DataManager.Instance.isOutSleep)
         {
             currentMapNum = 11;
             PlayerMovement.Instance.transform.position = new Vector3(10.75f, PlayerMovement.Instance.transform.position.y, -1);
@@ -81,9 +81,7 @@ public class MapManager : MonoBehaviour
 
     public Bounds CurrentMapSize()
     {
-        Bounds returnValue = mapList[currentMapNum].GetComponent<PolygonCollider2D>().bounds;
-
-        return returnValue;
+        return mapList[currentMapNum].GetComponent<PolygonCollider2D>().bounds;
     }
 
     public void ChangeMap(int _nextMapNum)
@@ -94,7 +92,7 @@ public class MapManager : MonoBehaviour
             // Map 8 also requires quest q012 to be cleared.
             if(_nextMapNum == 8)
             {
-                if ((bool)DataManager.Instance.q012Clear) 
+                if (DataManager.Instance.q012Clear) 
                 {
                     StartCoroutine(FadeAndChangeMap(_nextMapNum));
                 }
@@ -207,10 +205,10 @@ public class MapManager : MonoBehaviour
         if (mapList[currentMapNum].GetComponent<MapData>().isHaveContent)
         {
             // A map with NpcIDdata starts NPC dialogue instead of its entranceDialog.
-            if((bool)mapList[currentMapNum].GetComponent<NpcIDdata>())
+            if(mapList[currentMapNum].GetComponent<NpcIDdata>())
             {
-                NpcIDdata _temp = mapList[currentMapNum].GetComponent<NpcIDdata>();
-                NPcManager.Instance.DialogueStart(_temp.id, _temp.isRandom);
+                NpcIDdata _npcIdData = mapList[currentMapNum].GetComponent<NpcIDdata>();
+                NPcManager.Instance.DialogueStart(_npcIdData.id, _npcIdData.isRandom);
             }
             else { IngameDialogue.Instance.ShowDialogue(mapList[currentMapNum].GetComponent<MapData>().entranceDialog); }
 
@@ -260,10 +258,10 @@ public class MapManager : MonoBehaviour
 
         if (mapList[currentMapNum].GetComponent<MapData>().isHaveContent)
         {
-            if ((bool)mapList[currentMapNum].GetComponent<NpcIDdata>())
+            if (mapList[currentMapNum].GetComponent<NpcIDdata>())
             {
-                NpcIDdata _temp = mapList[currentMapNum].GetComponent<NpcIDdata>();
-                NPcManager.Instance.DialogueStart(_temp.id, _temp.isRandom);
+                NpcIDdata _npcIdData = mapList[currentMapNum].GetComponent<NpcIDdata>();
+                NPcManager.Instance.DialogueStart(_npcIdData.id, _npcIdData.isRandom);
             }
             else { IngameDialogue.Instance.ShowDialogue(mapList[currentMapNum].GetComponent<MapData>().entranceDialog); }
 

@@ -11,8 +11,8 @@ public class MapSetting01 : MonoBehaviour
     private void OnEnable()
     {
         // mapSet01 is 0 for the untouched state and 1 once the door has been opened.
-        if((int)DataManager.Instance.mapSet01 == 0) { return; }
-        else if((int)DataManager.Instance.mapSet01 == 1)
+        if(DataManager.Instance.mapSet01 == 0) { return; }
+        else if(DataManager.Instance.mapSet01 == 1)
         {
             SetOpenedDoor();
         }

@@ -99,8 +99,8 @@ public class NPcManager : MonoBehaviour
                 // the list empty and the index fails.
                 if (random)
                 {
-                    int num = UnityEngine.Random.Range(0, npcList[i].npcState.normalDialogue.Count);
-                    IngameDialogue.Instance.ShowDialogue(npcList[i].npcState.normalDialogue[num]);
+                    int index = UnityEngine.Random.Range(0, npcList[i].npcState.normalDialogue.Count);
+                    IngameDialogue.Instance.ShowDialogue(npcList[i].npcState.normalDialogue[index]);
                     currentNPC = npcList[i];
                     break;
 
@@ -225,24 +225,24 @@ public class NPcManager : MonoBehaviour
         }
         for (int i = 0; i < NpcData.Count; i++)
         {
-            NpcData temp = gameObject.AddComponent<NpcData>();
+            NpcData npc = gameObject.AddComponent<NpcData>();
             // A non-numeric ID leaves the ID at 0 instead of throwing.
-            int.TryParse(NpcData[i]["ID"].ToString(), out temp.npcState.ID);
-            temp.npcState.npcName = NpcData[i]["NAME"].ToString();
+            int.TryParse(NpcData[i]["ID"].ToString(), out npc.npcState.ID);
+            npc.npcState.npcName = NpcData[i]["NAME"].ToString();
             // bool.Parse throws on anything but true or false, so these CSV columns must hold
             // exactly one of them, in any case.
-            temp.npcState.isEvent = bool.Parse(NpcData[i]["isEvent"].ToString().ToLower());
-            temp.npcState.isLike = bool.Parse(NpcData[i]["isLike"].ToString().ToLower());
-            temp.npcState.isFight = bool.Parse(NpcData[i]["isFight"].ToString().ToLower());
-            temp.npcState.isEnding = bool.Parse(NpcData[i]["ENDING"].ToString().ToLower());
-            temp.npcState.todayEvent = false;
+            npc.npcState.isEvent = bool.Parse(NpcData[i]["isEvent"].ToString().ToLower());
+            npc.npcState.isLike = bool.Parse(NpcData[i]["isLike"].ToString().ToLower());
+            npc.npcState.isFight = bool.Parse(NpcData[i]["isFight"].ToString().ToLower());
+            npc.npcState.isEnding = bool.Parse(NpcData[i]["ENDING"].ToString().ToLower());
+            npc.npcState.todayEvent = false;
             if (keys.Count > 0)
             {
                 for (int j = 0; j < keys.Count; j++)
                 {
-                    if (temp.npcState.ID == keys[j])
+                    if (npc.npcState.ID == keys[j])
                     {
-                        temp.npcState.todayEvent = DataManager.Instance.NpcEvent[keys[j]];
+                        npc.npcState.todayEvent = DataManager.Instance.NpcEvent[keys[j]];
                     }
                 }
             }
@@ -250,7 +250,7 @@ public class NPcManager : MonoBehaviour
             
             // Assets are read from NPCDialouge/<ID>/normal; anything there that is not a
             // DialogueGraph is skipped.
-            UnityEngine.Object[] normalDialouges = Resources.LoadAll("NPCDialouge/" + temp.npcState.ID + "/normal");
+            UnityEngine.Object[] normalDialouges = Resources.LoadAll("NPCDialouge/" + npc.npcState.ID + "/normal");
             if (normalDialouges.Length > 0)
             {
                 for (int j = 0; j < normalDialouges.Length; j++)
@@ -258,43 +258,43 @@ public class NPcManager : MonoBehaviour
                     
                     if (normalDialouges[j].GetType() == typeof(TAO.Dialogue.DialogueGraph))
                     {
-                        temp.npcState.normalDialogue.Add(normalDialouges[j] as DialogueGraph);
+                        npc.npcState.normalDialogue.Add(normalDialouges[j] as DialogueGraph);
                     }
                 }
             }
 
             // The exit graph must be named <ID>_exit; if it is missing, exitDialogue is null.
-            DialogueGraph exitDialouge = Resources.Load("NPCDialouge/" + temp.npcState.ID + "/exit/" + temp.npcState.ID + "_exit") as DialogueGraph;
-            temp.npcState.exitDialogue = exitDialouge;
+            DialogueGraph exitDialouge = Resources.Load("NPCDialouge/" + npc.npcState.ID + "/exit/" + npc.npcState.ID + "_exit") as DialogueGraph;
+            npc.npcState.exitDialogue = exitDialouge;
             // Like graphs are read from NPCDialouge/<ID>/like, one per like level in load order.
-            temp.npcState.likeDialouge = Resources.LoadAll<DialogueGraph>("NPCDialouge/" + temp.npcState.ID + "/like");
+            npc.npcState.likeDialouge = Resources.LoadAll<DialogueGraph>("NPCDialouge/" + npc.npcState.ID + "/like");
 
 
-            if (temp.npcState.isLike == true)
+            if (npc.npcState.isLike == true)
             {
                 // LikePoint is slash-separated pairs, each pair pipe-separated, e.g. "10|1/30|2"
                 // gives {10,1} and {30,2}.
-                string[] o = NpcData[i]["LikePoint"].ToString().Split('/');
-                for (int j = 0; j < o.Length; j++)
+                string[] pairs = NpcData[i]["LikePoint"].ToString().Split('/');
+                for (int j = 0; j < pairs.Length; j++)
                 {
-                    string[] ab = o[j].Split('|');
-                    int[] n = { int.Parse(ab[0]), int.Parse(ab[1]) };
-                    temp.npcState.like.levelPoint.Add(n);
+                    string[] pair = pairs[j].Split('|');
+                    int[] point = { int.Parse(pair[0]), int.Parse(pair[1]) };
+                    npc.npcState.like.levelPoint.Add(point);
                 }
             }
 
-            if (temp.npcState.isEvent == true)
+            if (npc.npcState.isEvent == true)
             {
-                temp.npcState.setChance(float.Parse(NpcData[i]["TRY"].ToString()));
-                temp.npcState.getMoney = new int[2] {int.Parse(NpcData[i]["MINMONEY"].ToString()), int.Parse(NpcData[i]["MAXMONEY"].ToString())};
-                temp.npcState.failLike = int.Parse(NpcData[i]["FAILL"].ToString());
-                temp.npcState.karma = int.Parse(NpcData[i]["KARMA"].ToString());
+                npc.npcState.setChance(float.Parse(NpcData[i]["TRY"].ToString()));
+                npc.npcState.getMoney = new int[2] {int.Parse(NpcData[i]["MINMONEY"].ToString()), int.Parse(NpcData[i]["MAXMONEY"].ToString())};
+                npc.npcState.failLike = int.Parse(NpcData[i]["FAILL"].ToString());
+                npc.npcState.karma = int.Parse(NpcData[i]["KARMA"].ToString());
                
                 // Exactly event0 and event1 are loaded; a missing one is added as null.
                 for(int j = 0; j < 2; j++ ) 
                 {
-                    DialogueGraph _eventDialouge = Resources.Load("NPCDialouge/" + temp.npcState.ID + "/event/event" + j) as DialogueGraph;
-                    temp.npcState.eventDialouge.Add(_eventDialouge);
+                    DialogueGraph _eventDialouge = Resources.Load("NPCDialouge/" + npc.npcState.ID + "/event/event" + j) as DialogueGraph;
+                    npc.npcState.eventDialouge.Add(_eventDialouge);
                 }
             }
 

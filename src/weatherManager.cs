@@ -72,18 +72,18 @@ public class WeatherManager : MonoBehaviour
         Cloud.transform.position = _center;
 
 
-        var shape = cloudeParticle.shape;
-        shape.scale = new Vector2(_size.x, _size.y);
+        var cloudShape = cloudeParticle.shape;
+        cloudShape.scale = new Vector2(_size.x, _size.y);
         for (int i = 0; i < rainParticle.Length; i++)
         {
-            var shape2 = rainParticle[i].shape;
-            shape2.scale = new Vector2(_size.x, _size.y);
+            var rainShape = rainParticle[i].shape;
+            rainShape.scale = new Vector2(_size.x, _size.y);
         }
 
         for (int i = 0; i < snowParticle.Length; i++)
         {
-            var shape3 = snowParticle[i].shape;
-            shape3.scale = new Vector2(_size.x, _size.y);
+            var snowShape = snowParticle[i].shape;
+            snowShape.scale = new Vector2(_size.x, _size.y);
         }
         // The weather switch runs before the room check below, so the tracked weather stays
         // current even when every effect is then hidden.
@@ -99,21 +99,21 @@ public class WeatherManager : MonoBehaviour
             { cloudeParticle.Stop(); Cloud.SetActive(false); }
     }
 
-    void LayerChange(int num)
+    void LayerChange(int order)
     {
         ParticleSystemRenderer cloud = cloudeParticle.GetComponent<ParticleSystemRenderer>();
-        cloud.sortingOrder = num;
+        cloud.sortingOrder = order;
 
         for (int i = 0; i < rainParticle.Length; i++)
         {
             ParticleSystemRenderer rain = rainParticle[i].GetComponent<ParticleSystemRenderer>();
-            rain.sortingOrder = num;
+            rain.sortingOrder = order;
         }
 
         for (int i = 0; i < snowParticle.Length; i++)
         {
             ParticleSystemRenderer snow = snowParticle[i].GetComponent<ParticleSystemRenderer>();
-            snow.sortingOrder = num;
+            snow.sortingOrder = order;
         }
     }
     //씬 변경시 레이어 순서 맞추기
