@@ -125,17 +125,17 @@ public class Inventory : MonoBehaviour
     /// <summary>
     /// Ids are parsed as type numbers; an unparsable string becomes 0 and matches type 0.
     /// </summary>
-    public void RemoveItems(string[] id)
+    public void RemoveItems(string[] typeNums)
     {
         List<int> list = new List<int>();
 
-        for (int i = 0; i < id.Length; i++)
+        for (int i = 0; i < typeNums.Length; i++)
         {
-            int _num = 0;
-            int.TryParse(id[i], out _num);
+            int typeNum = 0;
+            int.TryParse(typeNums[i], out typeNum);
             for (int k = 0; k < items.Count; k++)
             {
-                if(items[k].typeNum == _num)
+                if(items[k].typeNum == typeNum)
                 {
                     // A slot matching several ids is added more than once, raising its chance to
                     // be picked.
@@ -152,13 +152,13 @@ public class Inventory : MonoBehaviour
         }
     }
 
-    public void RemoveItemType(int num)
+    public void RemoveItemType(int typeNum)
     {
         List<int> list = new List<int>();
 
         for (int i = 0; i < items.Count; i++)
         {
-            if (items[i].typeNum == num)
+            if (items[i].typeNum == typeNum)
             {
                 list.Add(i);
             }
@@ -214,11 +214,11 @@ public class Inventory : MonoBehaviour
     }
 
     /// <summary>
-    /// Slot num must hold an item child; stacked items lose one, the last copy empties the slot.
+    /// The slot at slotIndex must hold an item child; stacked items lose one, the last copy empties the slot.
     /// </summary>
-    public void RemoveItem(int num)
+    public void RemoveItem(int slotIndex)
     {
-        InventoryItem _invenItem = slots[num].transform.GetChild(0).GetComponent<InventoryItem>();
+        InventoryItem _invenItem = slots[slotIndex].transform.GetChild(0).GetComponent<InventoryItem>();
         if(_invenItem.amount > 1)
         {
             _invenItem.amount--;
@@ -229,7 +229,7 @@ public class Inventory : MonoBehaviour
         {
             Destroy(_invenItem.gameObject);
             // Slot reset to a fresh itemBase so it counts as empty again.
-            items[num] = new itemBase();
+            items[slotIndex] = new itemBase();
             GetComponent<InventoryTooltip>().Deactivate();
         }
     }

@@ -18,7 +18,7 @@ public class InventoryTooltip : MonoBehaviour
     /// <summary>
     /// Weights passed to GameSystem.Choose. Index 0 carries 0.2, the infection chance in UseItem.
     /// </summary>
-    private float[] f = { 0.2f, 0.8f };
+    private float[] infectionWeights = { 0.2f, 0.8f };
 
     private void Start()
     {
@@ -108,12 +108,12 @@ public class InventoryTooltip : MonoBehaviour
     {
         BGMmanager.Instance.PlayEffectSound(eSound.eat);
         // The use button shows for consumables only (Activate).
-        UsableItem _item = (UsableItem)item;
+        UsableItem usableItem = (UsableItem)item;
         UImanager.Instance.ShowMessage(item.koreaName + "을(를) 먹었습니다.");
 
         /// 세균감염 2/10 확률로 발생
-        if((DataManager.Instance.pData.stats["hunger"].value>=200)&&((int)(_item.ID*0.001f) == (int)eItemType.usableDrink)
-            &&((int)GameSystem.Instance.Choose(f)==0))
+        if((DataManager.Instance.pData.stats["hunger"].value>=200)&&((int)(usableItem.ID*0.001f) == (int)eItemType.usableDrink)
+            &&((int)GameSystem.Instance.Choose(infectionWeights)==0))
         {
             PlayerManager.Instance.Dead = DeadState.Obstruction;
             GameSystem.Instance.isDying = true;
@@ -122,29 +122,29 @@ public class InventoryTooltip : MonoBehaviour
 
 
 
-        if (_item.hungry != 0)
+        if (usableItem.hungry != 0)
         {
-            DataManager.Instance.pData.stats["hunger"].usedItem(_item.hungry);
+            DataManager.Instance.pData.stats["hunger"].usedItem(usableItem.hungry);
         }
-        if (_item.thirsty!= 0)
+        if (usableItem.thirsty!= 0)
         {
-            DataManager.Instance.pData.stats["thirsty"].usedItem(_item.thirsty);
+            DataManager.Instance.pData.stats["thirsty"].usedItem(usableItem.thirsty);
         }
-        if (_item.alchol != 0)
+        if (usableItem.alchol != 0)
         {
-            DataManager.Instance.pData.stats["alchol"].usedItem(_item.alchol);
+            DataManager.Instance.pData.stats["alchol"].usedItem(usableItem.alchol);
         }
-        if (_item.stress != 0)
+        if (usableItem.stress != 0)
         {
-            DataManager.Instance.pData.stats["stress"].usedItem(_item.stress);
+            DataManager.Instance.pData.stats["stress"].usedItem(usableItem.stress);
         }
-        if (_item.fatigue != 0)
+        if (usableItem.fatigue != 0)
         {
-            DataManager.Instance.pData.stats["fatigue"].usedItem(_item.fatigue);
+            DataManager.Instance.pData.stats["fatigue"].usedItem(usableItem.fatigue);
         }
-        if (_item.temp != 0)
+        if (usableItem.temp != 0)
         {
-            DataManager.Instance.pData.stats["temp"].usedItem(_item.temp);
+            DataManager.Instance.pData.stats["temp"].usedItem(usableItem.temp);
         }
         // The UI is refreshed before removal, and removal clears the slot in curItemIndex, the one
         // OnPointerDown set.

@@ -66,16 +66,16 @@ public class StateViewChange : MonoBehaviour
     /// Refreshes the sliders and returns the icon; the order is STR, LUK, FRI, SPD, karma and needs
     /// at least five stat children.
     /// </summary>
-    public Sprite BoxChange( int num)
+    public Sprite BoxChange( int level)
     {
-        stat[0].changeSlider((int) DataManager.Instance.pData.STR);
-        stat[1].changeSlider((int) DataManager.Instance.pData.LUK);
-        stat[2].changeSlider((int)DataManager.Instance.pData.FRI);
+        stat[0].changeSlider(DataManager.Instance.pData.STR);
+        stat[1].changeSlider(DataManager.Instance.pData.LUK);
+        stat[2].changeSlider(DataManager.Instance.pData.FRI);
         // SPD is scaled by ten before the cast, so 2.5 shows as 25.
         stat[3].changeSlider((int)(DataManager.Instance.pData.SPD*10));
-        stat[4].changeSlider((int)DataManager.Instance.pData.karma);
+        stat[4].changeSlider(DataManager.Instance.pData.karma);
 
-        return stateIcon[num];
+        return stateIcon[level];
     }
 
 }
@@ -84,10 +84,10 @@ public class stats
 {
     public Text statText;
     public Slider statSlider;
-    public void changeSlider(int num) 
+    public void changeSlider(int value) 
     {
-        statSlider.value = num;
-        statText.text = num.ToString();
+        statSlider.value = value;
+        statText.text = value.ToString();
     }
 
 }

@@ -56,34 +56,34 @@ public class ItemDataBase : MonoBehaviour
         List<string> keys = new List<string>(objList[0].Keys);
         for (int i = 0; i < objList.Count; i++)
         {
-            UsableItem temp = new UsableItem();
+            UsableItem item = new UsableItem();
             // A failed TryParse leaves 0, so a bad ID cell maps the row to ID 0 (equipmentHead
             // range).
-            int.TryParse(objList[i][keys[0]].ToString(), out temp.ID);
-            temp.koreaName = objList[i][keys[1]].ToString();
-            temp.name = objList[i][keys[2]].ToString();
-            temp.type = objList[i][keys[3]].ToString();
-            temp.desc = objList[i][keys[4]].ToString();
-            int.TryParse(objList[i][keys[5]].ToString(), out temp.expiryDate);
+            int.TryParse(objList[i][keys[0]].ToString(), out item.ID);
+            item.koreaName = objList[i][keys[1]].ToString();
+            item.name = objList[i][keys[2]].ToString();
+            item.type = objList[i][keys[3]].ToString();
+            item.desc = objList[i][keys[4]].ToString();
+            int.TryParse(objList[i][keys[5]].ToString(), out item.expiryDate);
             // bool.Parse throws on anything but "true"/"false" after lowercasing, which stops the
             // load.
-            temp.isSell = bool.Parse(objList[i][keys[6]].ToString().ToLower());
-            temp.isDump = bool.Parse(objList[i][keys[7]].ToString().ToLower());
-            int.TryParse(objList[i][keys[8]].ToString(), out temp.hungry);
-            int.TryParse(objList[i][keys[9]].ToString(), out temp.thirsty);
-            int.TryParse(objList[i][keys[10]].ToString(), out temp.alchol);
-            int.TryParse(objList[i][keys[11]].ToString(), out temp.stress);
-            int.TryParse(objList[i][keys[12]].ToString(), out temp.fatigue);
-            int.TryParse(objList[i][keys[13]].ToString(), out temp.temp);
-            temp.isAnim = objList[i][keys[14]].ToString();
-            int.TryParse(objList[i][keys[15]].ToString(), out temp.buyCost);
-            int.TryParse(objList[i][keys[16]].ToString(), out temp.sellCost);
-            int.TryParse(objList[i][keys[17]].ToString(), out temp.typeNum);
+            item.isSell = bool.Parse(objList[i][keys[6]].ToString().ToLower());
+            item.isDump = bool.Parse(objList[i][keys[7]].ToString().ToLower());
+            int.TryParse(objList[i][keys[8]].ToString(), out item.hungry);
+            int.TryParse(objList[i][keys[9]].ToString(), out item.thirsty);
+            int.TryParse(objList[i][keys[10]].ToString(), out item.alchol);
+            int.TryParse(objList[i][keys[11]].ToString(), out item.stress);
+            int.TryParse(objList[i][keys[12]].ToString(), out item.fatigue);
+            int.TryParse(objList[i][keys[13]].ToString(), out item.temp);
+            item.isAnim = objList[i][keys[14]].ToString();
+            int.TryParse(objList[i][keys[15]].ToString(), out item.buyCost);
+            int.TryParse(objList[i][keys[16]].ToString(), out item.sellCost);
+            int.TryParse(objList[i][keys[17]].ToString(), out item.typeNum);
             // The sprite is loaded by the English name, so the file under Resources must match
             // that column exactly. A mismatch gives a null sprite.
-            temp.sprite = Resources.Load<Sprite>("Sprites/UsableItem/" + temp.name);
+            item.sprite = Resources.Load<Sprite>("Sprites/UsableItem/" + item.name);
 
-            usableItems.Add(temp);
+            usableItems.Add(item);
         }
     }
     /// <summary>
@@ -96,32 +96,32 @@ public class ItemDataBase : MonoBehaviour
         List<string> keys = new List<string>(objList[0].Keys);
         for (int i = 0; i < objList.Count; i++)
         {
-            EquipmentItem temp = new EquipmentItem();
-            int.TryParse(objList[i][keys[0]].ToString(), out temp.ID);
-            temp.koreaName = objList[i][keys[1]].ToString();
-            temp.name = objList[i][keys[2]].ToString();
-            temp.type = objList[i][keys[3]].ToString();
-            temp.desc = objList[i][keys[4]].ToString();
-            int.TryParse(objList[i][keys[5]].ToString(), out temp.buyCost);
-            int.TryParse(objList[i][keys[6]].ToString(), out temp.sellCost);
-            temp.isSell = bool.Parse(objList[i][keys[7]].ToString().ToLower());
-            temp.isDump = bool.Parse(objList[i][keys[8]].ToString().ToLower());
-            int.TryParse(objList[i][keys[9]].ToString(), out temp.ability);
-            int.TryParse(objList[i][keys[10]].ToString(), out temp.durability);
-            int.TryParse(objList[i][keys[11]].ToString(), out temp.str);
-            int.TryParse(objList[i][keys[12]].ToString(), out temp.fri);
-            int.TryParse(objList[i][keys[13]].ToString(), out temp.luk);
-            int.TryParse(objList[i][keys[14]].ToString(), out temp.spd);
-            int.TryParse(objList[i][keys[15]].ToString(), out temp.hungry);
-            int.TryParse(objList[i][keys[16]].ToString(), out temp.thirsty);
-            int.TryParse(objList[i][keys[17]].ToString(), out temp.alchol);
-            int.TryParse(objList[i][keys[18]].ToString(), out temp.stress);
-            int.TryParse(objList[i][keys[19]].ToString(), out temp.fatigue);
-            int.TryParse(objList[i][keys[20]].ToString(), out temp.temp);
-            int.TryParse(objList[i][keys[21]].ToString(), out temp.typeNum);
-            temp.sprite = Resources.Load<Sprite>("Sprites/EquipmentItem/" + temp.name);
+            EquipmentItem item = new EquipmentItem();
+            int.TryParse(objList[i][keys[0]].ToString(), out item.ID);
+            item.koreaName = objList[i][keys[1]].ToString();
+            item.name = objList[i][keys[2]].ToString();
+            item.type = objList[i][keys[3]].ToString();
+            item.desc = objList[i][keys[4]].ToString();
+            int.TryParse(objList[i][keys[5]].ToString(), out item.buyCost);
+            int.TryParse(objList[i][keys[6]].ToString(), out item.sellCost);
+            item.isSell = bool.Parse(objList[i][keys[7]].ToString().ToLower());
+            item.isDump = bool.Parse(objList[i][keys[8]].ToString().ToLower());
+            int.TryParse(objList[i][keys[9]].ToString(), out item.ability);
+            int.TryParse(objList[i][keys[10]].ToString(), out item.durability);
+            int.TryParse(objList[i][keys[11]].ToString(), out item.str);
+            int.TryParse(objList[i][keys[12]].ToString(), out item.fri);
+            int.TryParse(objList[i][keys[13]].ToString(), out item.luk);
+            int.TryParse(objList[i][keys[14]].ToString(), out item.spd);
+            int.TryParse(objList[i][keys[15]].ToString(), out item.hungry);
+            int.TryParse(objList[i][keys[16]].ToString(), out item.thirsty);
+            int.TryParse(objList[i][keys[17]].ToString(), out item.alchol);
+            int.TryParse(objList[i][keys[18]].ToString(), out item.stress);
+            int.TryParse(objList[i][keys[19]].ToString(), out item.fatigue);
+            int.TryParse(objList[i][keys[20]].ToString(), out item.temp);
+            int.TryParse(objList[i][keys[21]].ToString(), out item.typeNum);
+            item.sprite = Resources.Load<Sprite>("Sprites/EquipmentItem/" + item.name);
 
-            equipmentItems.Add(temp);
+            equipmentItems.Add(item);
         }
     }
 

@@ -110,24 +110,24 @@ public class PlayerTimlineAnimation : MonoBehaviour
     // 러닝
     public IEnumerator PlayerMoveRange()
     {
-        float n = 0;
+        float sign = 0;
         playerDirection dir = playerDirection.right;
         if ((targetPos.x - PlayerManager.Instance.Player.transform.position.x) >= 0)
         {
             dir = playerDirection.right;
-            n = 1;
+            sign = 1;
         }
         else
         {
             dir = playerDirection.left;
-            n = -1;
+            sign = -1;
         }
 
-        Vector3 move = new Vector3(n,0,-1);
+        Vector3 move = new Vector3(sign,0,-1);
 
         // Stops within 0.5 units of the target, or past it when one frame at high SPD steps over
         // that band.
-        while ((targetPos.x - PlayerManager.Instance.Player.transform.position.x) * n > 0.5f)
+        while ((targetPos.x - PlayerManager.Instance.Player.transform.position.x) * sign > 0.5f)
         {
 
             PlayerMovement.Instance.pWay = dir;

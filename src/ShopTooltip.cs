@@ -57,7 +57,7 @@ public class ShopTooltip : MonoBehaviour
 
     private void BuyItem()
     {
-        // Money is truncated to int before comparing. Free space is checked before any money is
+        // Money is read as a plain int before comparing. Free space is checked before any money is
         // taken, so a failed purchase costs nothing.
         if((int)DataManager.Instance.money >= item.buyCost)
         {

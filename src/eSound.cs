@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The enum is named eSound, not the file name; values follow declaration order.
+/// Values follow declaration order.
 /// </summary>
 public enum eSound
 {

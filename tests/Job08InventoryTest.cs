@@ -67,7 +67,7 @@ namespace Tests
             GameWithPlayerFree();
             Do("click Canvas/inGame/btn_inven");
             // the 2-in-10 roll made certain
-            typeof(InventoryTooltip).GetField("f", BindingFlags.NonPublic | BindingFlags.Instance)
+            typeof(InventoryTooltip).GetField("infectionWeights", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(Inv.GetComponent<InventoryTooltip>(), new float[] { 1f, 0f });
             foreach (int hunger in new[] { 199, 200 })
             {
