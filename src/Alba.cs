@@ -362,12 +362,12 @@ public class Alba : MonoBehaviour
     }
 
     // NPC와 대화 시작시 사용하는 함수
-    public int DialogueAlba(int num)
+    public int DialogueAlba(int albaNum)
     {
-        currentAlba = num;
+        currentAlba = albaNum;
         // Returns the AlbaStart code: 0 accepted, 1 refused today, 2 daily limit reached, 5 not
         // open now.
-        return GameSystem.Instance.albaNpcs[num].AlbaStart();
+        return GameSystem.Instance.albaNpcs[albaNum].AlbaStart();
     }
     public void DialogueAlbaEnd()
     {

@@ -592,8 +592,8 @@ public class PlayerManager : MonoBehaviour
     /// Weather changes stats once per call: 0 clear, 1 rain, 2 snow, 3 wind, 4 thunderstorm. Any
     /// other value does nothing.
     /// </summary>
-    public void WeatherValue(int num) { 
-        switch (num ) {
+    public void WeatherValue(int weatherNum) { 
+        switch (weatherNum ) {
             case 0: //맑음  평온
                 DataManager.Instance.pData.stats["stress"].ValueChange(-2);
                 break;
@@ -618,8 +618,8 @@ public class PlayerManager : MonoBehaviour
     /// Temperature band effects; 0 and unlisted values do nothing. Every listed band adds stress
     /// and fatigue.
     /// </summary>
-    public void TemperValue(int num) { 
-        switch (num)
+    public void TemperValue(int temperNum) { 
+        switch (temperNum)
         {
             case 1:
                 DataManager.Instance.pData.stats["temp"].ValueChange(-0.1f);

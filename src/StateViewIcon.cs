@@ -70,9 +70,9 @@ using UnityEngine.UI;
             statSlider.minValue = MinValue;
         }
 
-        public void SliderValue(int num)
+        public void SliderValue(int value)
         {
-            statSlider.value = num;
+            statSlider.value = value;
             FillColorChange();
         }
 

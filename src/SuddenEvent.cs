@@ -59,22 +59,22 @@ public class SuddenEvent : MonoBehaviour
     /// <summary>
     /// 퀘스트 처럼 보이게 바꾸기
     /// </summary>
-    /// <param name="num">이벤트 넘버</param>
+    /// <param name="eventNum">이벤트 넘버</param>
 
-    public void testSud(int num)
+    public void testSud(int eventNum)
     {
         // Skipped while the player cannot interact, so isSuddenEvent is left unchanged.
         if (!PlayerMovement.Instance.CanInteraction())
             return;
         // Index must be below the question count; larger values are logged and ignored rather than
         // thrown.
-        if (num >= data.list.Count)
+        if (eventNum >= data.list.Count)
         {
             Debug.LogError("SuddenEvent oversize!");
             return;
         }
 
-        ShowQuest(num);
+        ShowQuest(eventNum);
         GameSystem.Instance.isSuddenEvent = true;
     }
 
@@ -87,17 +87,17 @@ public class SuddenEvent : MonoBehaviour
             return;
         // -1 means no encounter is available and is checked after the upper bound, so it silently
         // returns.
-        int num = SuddenEvent_Get.Instance.getUsedSuddenEvent();
-        if (num >= data.list.Count)
+        int eventNum = SuddenEvent_Get.Instance.getUsedSuddenEvent();
+        if (eventNum >= data.list.Count)
         {
             Debug.LogError("SuddenEvent oversize!");
             return;
         }
-        else if (num == -1)
+        else if (eventNum == -1)
             return;
 
         // Stored because QuestHide runs a second later through Invoke and cannot take an argument.
-        Qnum = num;
+        Qnum = eventNum;
         IngameDialogue.Instance.ShowInteractionSudden();
 
         // Invoke looks the method up by name, so renaming QuestHide breaks this without a compile

@@ -38,8 +38,8 @@ public class TimelineCaller : MonoBehaviour
         TimelineManager.Instance.RestartTimelineDialogue();
     }
 
-    public void MapChange(int num)
+    public void MapChange(int mapNum)
     {
-        MapManager.Instance.ChangeMap(num);
+        MapManager.Instance.ChangeMap(mapNum);
     }
 }
