@@ -254,7 +254,7 @@ public class Alba : MonoBehaviour
     /// Called each frame. It returns true once more than 3 seconds have built up, and resets the
     /// timer then. Until then it reveals one hidden text slot per frame at random.
     /// </summary>
-    private bool AnimatorIsPlaying()
+    private bool AlbaAnimationDone()
     {
         if (animTime > 3f)
         {
@@ -341,7 +341,7 @@ public class Alba : MonoBehaviour
         {
             startAlba();
 
-            if (AnimatorIsPlaying())
+            if (AlbaAnimationDone())
             {
                 UImanager.Instance.DialogueCanvas.enabled = true;
                 GameSystem.Instance.isAlba = false;
